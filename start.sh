@@ -4,5 +4,15 @@ set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 case "${1:-}" in
-  *) echo "usage: ./start.sh NAME (no program can start yet)"; exit 2 ;;
+  gartevia)
+    # The device stand-in on the port of GarteVia.exe.config (DevicePort), then the program.
+    dotnet build 003_GarteVia/GarteVia.csproj -nologo -v q && dotnet build stubs/GarteViaDevice/GarteViaDevice.csproj -nologo -v q || exit 1
+    bin=003_GarteVia/bin/Debug/net48
+    port=$(sed -n 's/.*key="DevicePort" value="\([0-9]*\)".*/\1/p' "$bin/GarteVia.exe.config")
+    mono stubs/GarteViaDevice/bin/Debug/net48/GarteViaDevice.exe "$port" & device=$!
+    trap 'kill $device' EXIT
+    until (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; do sleep 0.2; done
+    if [ -n "${DISPLAY:-}" ]; then mono "$bin/GarteVia.exe"; else xvfb-run -a mono "$bin/GarteVia.exe"; fi
+    ;;
+  *) echo "usage: ./start.sh NAME (gartevia)"; exit 2 ;;
 esac

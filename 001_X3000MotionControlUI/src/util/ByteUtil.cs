@@ -2,7 +2,12 @@ using System;
 using System.Linq;
 using System.Text;
 
+// One file for both parts: GarteVia.csproj compiles it too, defining GARTEVIA.
+#if GARTEVIA
+namespace GarteVia.util
+#else
 namespace X3000_MotionControlUI.util
+#endif
 {
     public static class ByteUtil
     {

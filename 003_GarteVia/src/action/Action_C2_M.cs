@@ -30,7 +30,6 @@ namespace GarteVia.action
             int num_125_a_1 = Form2.getInstance().group_len_U0 % Form2.getInstance().C2_len;
             for (int num_125 = 0; num_125 < num_125_a; num_125++)
             {
-                begin = 0;
                 len = Form2.getInstance().C2_len;
                 // Byte 4 holds the start index and byte 5 the count, so both must fit in a byte.
                 entity.read_inquire[4] = (byte)begin;
@@ -69,7 +68,8 @@ namespace GarteVia.action
                     }
                     begin = begin + len;
                 }
-                // The remainder request is made inside the chunk loop, after each full chunk.
+            }
+                // The remainder is read after the full chunks.
                 if (num_125_a_1 != 0)
                 {
                     len = num_125_a_1;
@@ -105,7 +105,6 @@ namespace GarteVia.action
                         }
                     }
                 }
-            }
             return retB;
         }
         public bool doWrite(EntityBase entity0)

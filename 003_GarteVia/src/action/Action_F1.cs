@@ -38,6 +38,7 @@ namespace GarteVia.action
                 // The packet number is written at bytes 3 to 6 in BitConverter order, which is the
                 // machine's byte order, usually little-endian.
                 byte[] d12 = System.BitConverter.GetBytes(i2);
+                retBytes = null;
 
                 ByteUtil.copyBytes(d12, 0, 4, entity.write_inquire, 3);
                 ByteUtil.copyBytes(Form1.getInstance().binData, i2 * 120, 120, entity.write_inquire, 7);
@@ -89,6 +90,7 @@ namespace GarteVia.action
             if (res != 0)
             {
                 byte[] d2 = System.BitConverter.GetBytes(n);
+                retBytes = null;
                 ByteUtil.copyBytes(d2, 0, 4, entity.write_inquire, 3);
                 ByteUtil.copyBytes(Form1.getInstance().binData, n * 120, res, entity.write_inquire, 7);
 

@@ -16,8 +16,8 @@ namespace GarteVia.communication
         //制作数据
         public void make()
         {
-            // For read codes 3 and 4 only the first four request bytes are set; byte 5 of the
-            // write buffer is also set to 1.
+            // For read codes 3 and 4 the first four request bytes are set and the count (byte 5)
+            // is 1.
             if (code == 3 || code == 4)
             {
                 read_inquire[0] = dev_no;
@@ -25,7 +25,7 @@ namespace GarteVia.communication
                 ushort start_addr = address;
                 read_inquire[2] = (byte)(start_addr >> 8);
                 read_inquire[3] = (byte)(start_addr & 0xFF);
-                write_inquire[5] = 0X01;
+                read_inquire[5] = 0X01;
             }
             //write,数据写入和复位命令
             if (code == 6)
