@@ -14,5 +14,9 @@ case "${1:-}" in
     until (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; do sleep 0.2; done
     if [ -n "${DISPLAY:-}" ]; then mono "$bin/GarteVia.exe"; else xvfb-run -a mono "$bin/GarteVia.exe"; fi
     ;;
-  *) echo "usage: ./start.sh NAME (gartevia)"; exit 2 ;;
+  host)
+    dotnet build stubs/Host/Example/HostExample.csproj -nologo -v q || exit 1
+    run=(mono); [ -n "${DISPLAY:-}" ] || run=(xvfb-run -a mono)
+    exec "${run[@]}" stubs/Host/Example/bin/Debug/net48/HostExample.exe ;;
+  *) echo "usage: ./start.sh NAME (gartevia, host)"; exit 2 ;;
 esac
