@@ -169,12 +169,12 @@ namespace Host
         }
 
         /// <summary>
-        /// Has the open window of that name reload (its own RefreshWindow).
+        /// Has the open window of that name reload, when it has a RefreshWindow.
         /// </summary>
         public object RefreshWindow(string winName, object refreshType)
         {
             object window;
-            if (Windows.TryGetValue(winName, out window))
+            if (Windows.TryGetValue(winName, out window) && window.GetType().GetMethod("RefreshWindow") != null)
             {
                 window.GetType().InvokeMember("RefreshWindow", System.Reflection.BindingFlags.InvokeMethod, null, window, new object[] { winName, refreshType });
             }
