@@ -361,7 +361,7 @@ namespace X3000_MotionControlUI
                 }
                 MasterState = ECATMaster_VAR.GetMasterState();
 
-                if (MasterState != ECATMasterState.ECAT_STATE_OFF)
+                if (MasterState != ECATMasterState.Stopped)
                 {
                     for (int i = 0; i < Axis_dataGridView.RowCount; ++i)
                     {
@@ -386,19 +386,19 @@ namespace X3000_MotionControlUI
                                 if (ECATSlaves_VAR[j].Name == Axis_dataGridView.Rows[i].Cells[Bound_Servos.Index].Value.ToString())
                                 {
                                     ECATCfg.ECATSlaveState SlaveState = ECATSlaves_VAR[j].GetSlaveState();
-                                    if (SlaveState == ECATCfg.ECATSlaveState.ECAT_STATE_OP)
+                                    if (SlaveState == ECATCfg.ECATSlaveState.Operational)
                                     {
                                         Axis_dataGridView.Rows[i].Cells[Axis_Status.Index].Style.BackColor = System.Drawing.Color.Green;
                                     }
-                                    else if (SlaveState == ECATCfg.ECATSlaveState.ECAT_STATE_INIT)
+                                    else if (SlaveState == ECATCfg.ECATSlaveState.Init)
                                     {
                                         Axis_dataGridView.Rows[i].Cells[Axis_Status.Index].Style.BackColor = System.Drawing.Color.Gray;
                                     }
-                                    else if (SlaveState == ECATCfg.ECATSlaveState.ECAT_STATE_PREOP)
+                                    else if (SlaveState == ECATCfg.ECATSlaveState.PreOp)
                                     {
                                         Axis_dataGridView.Rows[i].Cells[Axis_Status.Index].Style.BackColor = System.Drawing.Color.SteelBlue;
                                     }
-                                    else if (SlaveState == ECATCfg.ECATSlaveState.ECAT_STATE_SAFEOP)
+                                    else if (SlaveState == ECATCfg.ECATSlaveState.SafeOperational)
                                     {
                                         Axis_dataGridView.Rows[i].Cells[Axis_Status.Index].Style.BackColor = System.Drawing.Color.Yellow;
                                     }
@@ -455,7 +455,7 @@ namespace X3000_MotionControlUI
                         {
                             try
                             {
-                                bool bMasterOperation = (ECATMaster_VAR.GetMasterState() == ECATMasterState.ECAT_STATE_OP);
+                                bool bMasterOperation = (ECATMaster_VAR.GetMasterState() == ECATMasterState.Operational);
                                 if (bMasterOperation || Axis_dataGridView.Rows[i].Cells[Axis_Type.Index].Value.ToString() == TranslateCH("Virtual"))
                                 {
                                     DebugResult = Check_Debug_Status_GDB(AxisID);

@@ -83,7 +83,7 @@ namespace X3000_MotionControlUI
                         // as Init and the master-state check below is bypassed.
                         if (AxisType_comBoBoxEx.SelectedIndex == 2)
                         {
-                            Communication_textBox.Text = ECATSlaveState.SlaveState_Init.ToString();
+                            Communication_textBox.Text = ECATSlaveState.Init.ToString();
                         }
 
                         if (AxisType_comBoBoxEx.SelectedIndex == 0)
@@ -123,7 +123,7 @@ namespace X3000_MotionControlUI
                         // Live values are read only when the master is Operational. In any other
                         // state the debug and enable controls are reset to their idle look, and
                         // both state flags are cleared so they are read again later.
-                        if (ECATMaster_VAR.GetMasterState() == ECATMasterState.MasterState_Operational || AxisType_comBoBoxEx.SelectedIndex == 2)
+                        if (ECATMaster_VAR.GetMasterState() == ECATMasterState.Operational || AxisType_comBoBoxEx.SelectedIndex == 2)
                         {
                             EnterServoDebugMode_button.Enabled = true;
                             

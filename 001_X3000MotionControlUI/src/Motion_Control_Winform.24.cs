@@ -16,7 +16,7 @@ namespace X3000_MotionControlUI
 			bool VG = false;
 			// PDO lookups run only when the online connection reports no error; any other result
 			// skips reading.
-			if (ECATOnlineResult.ECAT_NO_ERROR == VF)
+			if (ECATOnlineResult.OK == VF)
 			{
 				// Only the first enabled slave is used, so an empty slave list would fail here.
 				var ECATPDOPDOStatusWord = VE[0].FindPDO(0x1B03);
@@ -31,7 +31,7 @@ namespace X3000_MotionControlUI
 			var eCATMaster = (ECATMaster)m_PrileVanIntf.CallFunction("ECATCfg.GetMaster");
 			ECATSlave[] VE = eCATMaster.GetAllEnabledSlaves();
 			var VF = eCATMaster.OnlineConnect();
-			if (ECATOnlineResult.ECAT_NO_ERROR == VF)
+			if (ECATOnlineResult.OK == VF)
 			{
 				// Looks up entry 0x6040 in PDO 0x1703, the output mapping, rather than the 0x1B03
 				// input mapping.
@@ -44,13 +44,13 @@ namespace X3000_MotionControlUI
 			var eCATMaster = (ECATMaster)m_PrileVanIntf.CallFunction("ECATCfg.GetMaster");
 			var statusMaster = eCATMaster.GetMasterState();
 			// A stopped master ends the handler before any online connect is attempted.
-			if (statusMaster == ECATMasterState.ECM_STOPPED)
+			if (statusMaster == ECATMasterState.Stopped)
 			{
 				return;
 			}
 			ECATSlave[] VE = eCATMaster.GetAllEnabledSlaves();
 			var VF = eCATMaster.OnlineConnect();
-			if (ECATOnlineResult.ECAT_NO_ERROR == VF)
+			if (ECATOnlineResult.OK == VF)
 			{
 				var ECATPDOPDOStatusWord = VE[0].FindPDO(0x1B03);
 				var ECATPDOEntryStatusWord = ECATPDOPDOStatusWord.FindPDOEntry(0x6041, 0x00);
@@ -97,7 +97,7 @@ namespace X3000_MotionControlUI
 							
 							// With axis type index 2 the stopped or init master state is accepted
 							// without a warning.
-							if ((statusMasterNew == ECATMasterState.ECM_STOPPED || statusMasterNew== ECATMasterState.ECM_INIT) && AxisType_comBoBoxEx.SelectedIndex != 2)
+							if ((statusMasterNew == ECATMasterState.Stopped || statusMasterNew== ECATMasterState.Init) && AxisType_comBoBoxEx.SelectedIndex != 2)
 							{
 								MessageBox.Show(TranslateCH("The status of the master is unknown/stopped, please try to restart the controller and restart the master!"));
 							}

@@ -123,7 +123,7 @@ namespace X3000_MotionControlUI
                     var ECATSlaves = ECATMaster.GetAllEnabledSlaves();
                     for (int i = 0; i < ECATSlaves.Length; i++)
                     {
-                        var dictObjects = ECATSlaves[i].GetDictObjects(ECATCfg.ECATDictObjectFilter.TX);
+                        var dictObjects = ECATSlaves[i].GetDictObjects(ECATCfg.ECATDictObjectFilter.TxPDOObjectsWithoutPDOMapping);
                         var item = new ECATCfg.ECATFactory();
 
                         if (ECATSlaves[i].Name == InputDevice_comBoBoxEx.Text)
@@ -156,7 +156,7 @@ namespace X3000_MotionControlUI
                         var ECATSlaves = ECATMaster.GetAllEnabledSlaves();
                         for (int i = 0; i < ECATSlaves.Length; i++)
                         {
-                            var dictObjects = ECATSlaves[i].GetDictObjects(ECATCfg.ECATDictObjectFilter.TX);
+                            var dictObjects = ECATSlaves[i].GetDictObjects(ECATCfg.ECATDictObjectFilter.TxPDOObjectsWithoutPDOMapping);
                             var item = new ECATCfg.ECATFactory();
 
                             if (ECATSlaves[i].Name == OutputDevice_comBoBoxEx.Text)

@@ -26,7 +26,7 @@ namespace ECATCfg
             // DataLen keeps the logged length while Data holds at most the first 8 bytes. For
             // example, datalen 20 gives DataLen 20 and an 8-byte Data.
             DataLen = log.datalen;
-            int l = Math.Min(log.datalen, 8);
+            int l = Math.Min((int)log.datalen, 8);
             Data = new byte[l];
             // Array.Copy throws if log.data is shorter than l.
             Array.Copy(log.data, Data, l);

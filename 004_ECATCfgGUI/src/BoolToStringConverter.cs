@@ -54,13 +54,13 @@ namespace ECATCfgGUI
                 str = Utils.GetEnumDescription(mode);
                 switch (mode)
                 {
-                    case ECATOnlineMode.DLL:
+                    case ECATOnlineMode.ecatOnlineLocal:
                         str += " on network " + commString;
                         break;
-                    case ECATOnlineMode.GDB:
+                    case ECATOnlineMode.ecatOnlineGateway:
                         str += " on " + commString;
                         break;
-                    case ECATOnlineMode.DS402:
+                    case ECATOnlineMode.External:
                         // DS402 shows only the remote IP and port parsed from the comm string; if
                         // parsing fails, only the mode description is shown.
                         if (Utils.ParseGDBCommString(commString, out uint localNodeId, out string remoteIP, out ushort gdbPort))

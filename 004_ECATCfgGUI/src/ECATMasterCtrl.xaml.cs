@@ -309,7 +309,7 @@ namespace ECATCfgGUI
 
                 // A redundant connection counts as connected here, but on disconnect only Ok
                 // counts.
-                connected = rc == ECATOnlineResult.Ok || rc == ECATOnlineResult.RedundantConnection;
+                connected = rc == ECATOnlineResult.OK || rc == ECATOnlineResult.RedundantConnection;
 
                 // The master state is only checked when hot-connect groups exist; a failed read is
                 // treated as Invalid and so also warns.
@@ -340,7 +340,7 @@ namespace ECATCfgGUI
             else
             {
                 rc = m_master.OnlineDisconnect();
-                connected = rc == ECATOnlineResult.Ok;
+                connected = rc == ECATOnlineResult.OK;
             }
             // Failure on either connect or disconnect ends here with the result's description; the
             // toggle state comes only from the binding.
@@ -1047,7 +1047,7 @@ namespace ECATCfgGUI
             else
             {
                 // if local on pc then set new ENI folder before starting
-                if (m_master.OnlineMode == ECATOnlineMode.OfflinePC || m_master.OnlineMode == ECATOnlineMode.OnlinePC)
+                if (m_master.OnlineMode == ECATOnlineMode.ecatOnlineLocal || m_master.OnlineMode == ECATOnlineMode.ecatOnlineGateway)
                 {
                     ECATError error = m_master.WriteENIForLocalMaster();
                     if (error.Code != ECATErrorCode.Success)

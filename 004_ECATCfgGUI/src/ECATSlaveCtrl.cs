@@ -516,12 +516,12 @@ namespace ECATCfgGUI
 
             if (tabMapping_in.IsSelected)
             {
-                direction = ECATPDODirection.TxPDO;
+                direction = ECATPDODirection.Tx;
                 grid = gridMapping_in;
             }
             else if (tabMapping_out.IsSelected)
             {
-                direction = ECATPDODirection.RxPDO;
+                direction = ECATPDODirection.Rx;
                 grid = gridMapping_out;
             }
             else
@@ -721,7 +721,7 @@ namespace ECATCfgGUI
             }
 
             var pdo = (ECATPDO)e.Item;
-            e.Accepted = (pdo.Direction == ECATPDODirection.TxPDO);
+            e.Accepted = (pdo.Direction == ECATPDODirection.Tx);
 
             if (chkAssignedInOnly.IsChecked.HasValue && chkAssignedInOnly.IsChecked.Value)
                 e.Accepted = e.Accepted && (pdo.Sm != null);
@@ -737,7 +737,7 @@ namespace ECATCfgGUI
             }
 
             var pdo = (ECATPDO)e.Item;
-            e.Accepted = (pdo.Direction == ECATPDODirection.RxPDO);
+            e.Accepted = (pdo.Direction == ECATPDODirection.Rx);
 
             if (chkAssignedOutOnly.IsChecked.HasValue && chkAssignedOutOnly.IsChecked.Value)
                 e.Accepted = e.Accepted && (pdo.Sm != null);
@@ -1159,7 +1159,7 @@ namespace ECATCfgGUI
 
             // Items are KeyValuePairs. cmbSlaveState_SelectionChanged casts SelectedValue to
             // ECATSlaveState, so SelectedValuePath in the XAML must point at Key.
-            cmbSlaveState.Items.Add(NewSlaveStateToStringPair(ECATSlaveState.PreOperational));
+            cmbSlaveState.Items.Add(NewSlaveStateToStringPair(ECATSlaveState.PreOp));
             cmbSlaveState.Items.Add(NewSlaveStateToStringPair(ECATSlaveState.SafeOperational));
             cmbSlaveState.Items.Add(NewSlaveStateToStringPair(ECATSlaveState.Operational));
             cmbSlaveState.Items.Add(NewSlaveStateToStringPair(ECATSlaveState.Init));
@@ -1357,7 +1357,7 @@ namespace ECATCfgGUI
                             // Process data is only read in PreOperational or higher. Below that,
                             // each value is set to null so the list shows nothing rather than
                             // stale data.
-                            if (state >= ECATSlaveState.PreOperational)
+                            if (state >= ECATSlaveState.PreOp)
                             {
                                 var item = readList[i];
                                 try
@@ -1456,7 +1456,7 @@ namespace ECATCfgGUI
         {
             // Writes are refused unless the last polled state is PreOperational or higher. Before
             // the first poll the label holds Unknown, which also blocks.
-            if (!(lblSlaveState.Content is ECATSlaveState) || (ECATSlaveState)lblSlaveState.Content < ECATSlaveState.PreOperational)
+            if (!(lblSlaveState.Content is ECATSlaveState) || (ECATSlaveState)lblSlaveState.Content < ECATSlaveState.PreOp)
                 return;
 
             // IsBit requires a one-byte value, so toggling value[0] between 0 and 1 is valid. This

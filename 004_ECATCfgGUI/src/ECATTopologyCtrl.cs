@@ -172,8 +172,8 @@ namespace ECATCfgGUI
 
             ECATDeviceTemplate template = slave.Template;
 
-            ECATPort portB = template.GetPort(ECATPortNum.portNumB);
-            if (portB != null && portB.PortType != ECATPortType.NONE)
+            ECATPort portB = template.GetPort(ECATPortNum.B);
+            if (portB != null && portB.PortType != ECATPortType.Unused)
             {
                 var slave2 = m_networkGraph.GetConnectedSlave(slave, portB);
                 if (slave2 != null)
@@ -184,8 +184,8 @@ namespace ECATCfgGUI
                 }
             }
 
-            ECATPort portD = template.GetPort(ECATPortNum.portNumD);
-            if (portD != null && portD.PortType != ECATPortType.NONE)
+            ECATPort portD = template.GetPort(ECATPortNum.D);
+            if (portD != null && portD.PortType != ECATPortType.Unused)
             {
                 var slave2 = m_networkGraph.GetConnectedSlave(slave, portD);
                 if (slave2 != null)
@@ -195,8 +195,8 @@ namespace ECATCfgGUI
                 }
             }
 
-            ECATPort portC = template.GetPort(ECATPortNum.portNumC);
-            if (portC != null && portC.PortType != ECATPortType.NONE)
+            ECATPort portC = template.GetPort(ECATPortNum.C);
+            if (portC != null && portC.PortType != ECATPortType.Unused)
             {
                 var slave2 = m_networkGraph.GetConnectedSlave(slave, portC);
                 if (slave2 != null)
@@ -219,28 +219,28 @@ namespace ECATCfgGUI
 
             ECATDeviceTemplate template = slave.Template;
 
-            ECATPort port1 = template.GetPort(ECATPortNum.portNumB);
-            if (port1 != null && port1.PortType != ECATPortType.NONE)
+            ECATPort port1 = template.GetPort(ECATPortNum.B);
+            if (port1 != null && port1.PortType != ECATPortType.Unused)
             {
                 var slave2 = m_networkGraph.GetConnectedSlave(slave, port1);
                 if (slave2 != null)
                 {
                     // An EBUS neighbour sits right next to the icon (16 px) and gets no line;
                     // other port types skip a whole 32-pixel cell and are joined by a line.
-                    double x2 = x + (port1.PortType == ECATPortType.EBUS ? ICOSIZE : CELLSIZE);
+                    double x2 = x + (port1.PortType == ECATPortType.K_EBus ? ICOSIZE : CELLSIZE);
                     double y2 = y;
 
                     HeightUpDown hi = DrawSlave(slave2, x2, y2);
                     ret.heightUp += hi.heightUp;
                     ret.heightDown += hi.heightDown;
 
-                    if (port1.PortType != ECATPortType.EBUS)
+                    if (port1.PortType != ECATPortType.K_EBus)
                         DrawAngleLine(x + ICOSIZE + LINEOFS, y+8, x2- LINEOFS, y2+8);
                 }
             }
 
-            ECATPort port4 = template.GetPort(ECATPortNum.portNumD);
-            if (port4 != null && port4.PortType != ECATPortType.NONE)
+            ECATPort port4 = template.GetPort(ECATPortNum.D);
+            if (port4 != null && port4.PortType != ECATPortType.Unused)
             {
                 var slaveToRight = m_networkGraph.GetConnectedSlave(slave, port4);
                 if (slaveToRight != null)
@@ -262,8 +262,8 @@ namespace ECATCfgGUI
                 }
             }
 
-            ECATPort port3 = template.GetPort(ECATPortNum.portNumC);
-            if (port3 != null && port3.PortType != ECATPortType.NONE)
+            ECATPort port3 = template.GetPort(ECATPortNum.C);
+            if (port3 != null && port3.PortType != ECATPortType.Unused)
             {
                 var slaveToDown = m_networkGraph.GetConnectedSlave(slave, port3);
                 if (slaveToDown != null)

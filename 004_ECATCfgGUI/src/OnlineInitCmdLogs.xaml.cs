@@ -179,7 +179,7 @@ namespace ECATCfgGUI
             {
                 string msg = string.Format("{0} ({1})", ex.Message, ex.Code);
 
-                logger.PrintMessage("ERROR reading GetInitCmdLogStatus : " + msg, enuLogLevels.LOG_ERROR);
+                logger.PrintMessage("ERROR reading GetInitCmdLogStatus : " + msg, enuLogLevels.Error);
                 return;
             }
 
@@ -220,7 +220,7 @@ namespace ECATCfgGUI
                     }
                     catch (ECATException ex)
                     {
-                        logger.PrintMessage("ERROR reading at " + idxToRead + " : " + ex.Message, enuLogLevels.LOG_ERROR);
+                        logger.PrintMessage("ERROR reading at " + idxToRead + " : " + ex.Message, enuLogLevels.Error);
                         throw new Exception("can not read");
                     }
 
@@ -228,7 +228,7 @@ namespace ECATCfgGUI
                     // failure.
                     if (logs.Length == 0)
                     {
-                        logger.PrintMessage("No logs returned reading at " + idxToRead, enuLogLevels.LOG_ERROR);
+                        logger.PrintMessage("No logs returned reading at " + idxToRead, enuLogLevels.Error);
                         throw new Exception("can not read");
                     }
 
@@ -346,7 +346,7 @@ namespace ECATCfgGUI
                     catch (ECATException ex)
                     {
                         string msg = string.Format("{0} ({1})", ex.Message, ex.Code);
-                        logger.PrintMessage("ERROR reading : " + msg, enuLogLevels.LOG_ERROR);
+                        logger.PrintMessage("ERROR reading : " + msg, enuLogLevels.Error);
                     }
 
                     // Waits on the token's handle instead of sleeping, so a cancel wakes the loop

@@ -95,7 +95,7 @@ namespace ECATCfgGUI
 
             switch (master.OnlineMode)
             {
-                case ECATOnlineMode.Local:
+                case ECATOnlineMode.ecatOnlineLocal:
                     radLocal.IsChecked = true;
 
                     int index;
@@ -111,7 +111,7 @@ namespace ECATCfgGUI
                     }
                     break;
 
-                case ECATOnlineMode.Gateway:
+                case ECATOnlineMode.ecatOnlineGateway:
                     radGateway.IsChecked = true;
                     if (!string.IsNullOrEmpty(master.OnlineCommConf))
                     {
@@ -208,7 +208,7 @@ namespace ECATCfgGUI
                 {
                     return;
                 }
-                m_master.OnlineMode = ECATOnlineMode.Local;
+                m_master.OnlineMode = ECATOnlineMode.ecatOnlineLocal;
                 m_master.OnlineCommConf = cmbNetworkAdapters.SelectedIndex.ToString();
             }
             else if (radGateway.IsChecked.Value)
@@ -217,7 +217,7 @@ namespace ECATCfgGUI
                 {
                     return;
                 }
-                m_master.OnlineMode = ECATOnlineMode.Gateway;
+                m_master.OnlineMode = ECATOnlineMode.ecatOnlineGateway;
                 m_master.OnlineCommConf = txtGatewayIP.Text + ":" + txtGatewayPort.Text;
             }
             else if (radRemote.IsChecked.Value)
