@@ -59,7 +59,7 @@ namespace X3000_MotionControlUI.util
             return logiclab.GetProjectVariables();
         }
 
-        public object Translate(dynamic text)
+        public string Translate(dynamic text)
         {
             return m_BNFrameworkIntf.Translate(text);
         }
