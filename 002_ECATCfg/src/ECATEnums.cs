@@ -122,7 +122,7 @@ namespace ECATCfg
     {
         [Description("No error")]
         OK = 0,
-        [Description("Connection already open")]
+        [Description("Redundant connection")]
         RedundantConnection = 1,
         [Description("Unable to load the WinPcap library (wpcap.dll)")]
         UNABLE_LOAD_PCAP = 2,

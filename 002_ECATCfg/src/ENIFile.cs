@@ -480,7 +480,7 @@ namespace ENIFile
     }
 
     /// <summary>
-    /// How the read data is compared with Validate.Data; Unset = masked equality, nothing written.
+    /// Kind of validation of a command; Unset writes none.
     /// </summary>
     public enum ECatCmdTypeValidateType
     {
