@@ -8,7 +8,7 @@ using Steema.TeeChart.Tools;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
 
         #region 重新获取每个参数点的XYZ轴值Getgid（）

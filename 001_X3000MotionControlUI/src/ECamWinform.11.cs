@@ -11,7 +11,7 @@ using static System.Math;
 
 namespace X3000_MotionControlUI
 {
-	public partial class ECamWinform : UserControl, IECamWinform
+	public partial class ECamWinform : UserControl
 	{
 		public void gid()
 		{

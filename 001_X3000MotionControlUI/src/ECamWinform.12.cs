@@ -6,7 +6,7 @@ namespace X3000_MotionControlUI
 {
 
 
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
 
         #region

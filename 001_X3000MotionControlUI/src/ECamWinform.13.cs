@@ -5,7 +5,7 @@ using Binder = Microsoft.CSharp.RuntimeBinder.Binder;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
 private bool Detect_B_SPLINE_Selected (int row_index){
                 gentypes = m_BNFrameworkIntf.CallFunction("ECAM.MessageBox_Tr");

@@ -5,7 +5,7 @@ using X3000_MotionControlUI;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         /// <summary>
         /// The host is called late-bound, so the result's type is only checked when it is assigned,

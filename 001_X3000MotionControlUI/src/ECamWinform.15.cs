@@ -4,24 +4,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using AXIS_CONTROL_LIB;
-using ECatCFGNS;
-using AXCONFIG_UILIB;
-using ECAT_GET_OBJECT = AXIS_CONTROL_LIB.ECAT_GET_OBJECT;
-using ECAT_SET_OBJECT = AXIS_CONTROL_LIB.ECAT_SET_OBJECT;
-using AXIS_DataTab_print = AXIS_CONTROL.AXIS_DataTab_print;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
-using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Tools;
 
 namespace X3000_MotionControlUI
 {
-    [Guid("6A3B1967-DF9D-4A22-9607-ABA14201DBE6")]
-    [ComVisible(true)]
-    [ProgId("X3000_MotionControlUI.ECamWinform")]
-    [ClassInterface(ClassInterfaceType.None)]
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         /// <summary>
         /// ADD2 and DEL2 share Add_Click and Del_Click with the hidden add and del buttons; only

@@ -6,11 +6,9 @@ namespace X3000_MotionControlUI
     using System.Windows.Forms;
     using ECATCfg;
     using System.Dynamic;
-    using System.Windows.Forms.DataVisualization.Charting;
     using System.Drawing.Drawing2D;
     using static ECATCfg.EtherCAT_Master_SDK;
     using static ECATCfg.EtherCAT_Master_Motion_SDK;
-    using X3000_MotionControlUI.Common;
     using System.Security.AccessControl;
     using System.Windows;
     using System.Security.Cryptography;
@@ -19,13 +17,10 @@ namespace X3000_MotionControlUI
     using static X3000_MotionControlUI.ECamWinform;
     using static System.Net.Mime.MediaTypeNames;
     using Steema.TeeChart;
-    using Steema.TeeChart.Drawing;
     using Steema.TeeChart.Styles;
-    using System.Windows.Media.Animation;
     using Label = System.Windows.Forms.Label;
-    using System.ServiceModel.Channels;
 
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         #region struct & Param_Variable
         /// <summary>

@@ -18,7 +18,7 @@ using System.Drawing;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         private void ECAM_DataTablesLoad()
         {

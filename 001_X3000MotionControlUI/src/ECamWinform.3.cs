@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace X3000_MotionControlUI
 {
-	public partial class ECamWinform : UserControl, IECamWinform
+	public partial class ECamWinform : UserControl
 	{
 		private void DataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
@@ -50,7 +50,13 @@ namespace X3000_MotionControlUI
 					{
 						// Rounding goes through float, so 0.1 becomes 0.100000001490116 before
 						// rounding to 8 places gives 0.1.
-						dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = Math.Round((double)Convert.ToSingle(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), 8);
+						double rounded = Math.Round((double)Convert.ToSingle(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), 8);
+						// Written only when that changes the value: .NET raises CellValueChanged then only, Mono on
+						// every write.
+						if (!rounded.Equals(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value))
+						{
+							dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = rounded;
+						}
 					}
 					if (!deal_line_flag && DragPoint_flag == 0)
 					{

@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         /// <summary>
         /// Keeps a LINE segment's slope (column 3) consistent with the X/Y points in columns 1 and

@@ -1,12 +1,11 @@
 using Microsoft.Win32;
 using System;
 using System.Windows.Forms;
-using TeeChart.Styles;
-using SolriLin.Framework.ECATCfg;
+using static X3000_MotionControlUI.RotaryCutCamForm;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         private void DataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {

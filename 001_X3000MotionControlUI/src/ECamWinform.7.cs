@@ -6,7 +6,7 @@ using Steema.TeeChart;
 
 namespace X3000_MotionControlUI
 {
-	public partial class ECamWinform : UserControl, IECamWinform
+	public partial class ECamWinform : UserControl
 	{
 		public Real_para Pre_treatment_for_profile(byte CurveType)
 		{

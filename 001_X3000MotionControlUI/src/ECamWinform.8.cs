@@ -1,14 +1,11 @@
 using System.Windows.Forms;
-using ecat_cfg;
 using Steema.TeeChart;
-using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Styles;
 using Steema.TeeChart.Tools;
-using Steema.TeeChart.Functions;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         /// <summary>
         /// Evaluates the cam table at master position Mp for every axis up to Axis_N. CurveType 1

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace X3000_MotionControlUI
 {
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         /// <summary>
         /// Curve-type parameters must be computed first because interpolation consumes them.

@@ -6,23 +6,24 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using static X3000_MotionControlUI.RotaryCutCamForm;
 
 namespace X3000_MotionControlUI
 {
     [ProgId("X3000_MotionControlUI.ECamWinform")]
     [Guid("6A3B1967-DF9D-4A22-9607-ABA14201DBE6")]
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public partial class ECamWinform : UserControl, IECamWinform
+    public partial class ECamWinform : UserControl
     {
         #region ECam变量设置
         /// <summary>
         /// Host interface, called only through dynamic late binding. Init must run before SetData,
         /// or every DataGet and CallFunction call below fails at run time on a null target.
         /// </summary>
-        public object m_BNFrameworkIntf = null;
+        public dynamic m_BNFrameworkIntf = null;
         public string m_datapath;
-        public object gentypes;
-        public object genfuncs;
+        public dynamic gentypes;
+        public dynamic genfuncs;
         public object enuLogLevels;
         private int DragPoint_flag = 0;
         private int DragPoint_index = 0;

@@ -1,15 +1,8 @@
 using System; //EventArgs
 using System.Windows.Forms; //Form, MessageBox
 
-using TeeChart;
-using TeeChart.Functions;
-using TeeChart.Styles;
-using TeeChart.Axis;
 using System.Data;
 
-using static CTRL.ExtFunc;      //For extract from the CTRL-database (readonly)
-using static BECFG.CfgFunc;     //For storing in the BECFG-database (RW)
-using static BECTR.TransFunc;   //Language translation
 
 
 namespace X3000_MotionControlUI

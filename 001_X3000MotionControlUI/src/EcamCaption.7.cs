@@ -7,7 +7,6 @@ using System.Drawing.Design;
 using TAxisName = System.Int32;//Caption 
 using System.Xml.XPath;
 using TAxisValue = System.Double;
-using System.Windows.Shell;
 using TAxisAble = System.Boolean;
 using TRange = System.Tuple<double, double>;
 

@@ -1,14 +1,7 @@
 using System;
 using System.Windows.Forms;
-using BN.Framework.Script.Interface;
 //
-using comComponentEx;
-using BN.Framework.Script.Comp;
-using TeeChart.Tools;
-using TeeChart;
-using TeeChart.Series;
 using X3000_MotionControlUI;
-using ChartShowHoleConvert;
 using System.Timers;
 
 

@@ -28,7 +28,7 @@ namespace X3000_MotionControlUI
         /// <summary>
         /// Holds the host framework link set by Init; it stays null until Init is called.
         /// </summary>
-        public object m_BNFrameworkIntf;
+        public dynamic m_BNFrameworkIntf;
         public string m_datapath;
 
 

@@ -3,19 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Steema.TeeChart;
-using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Styles;
-using TeeChart;
 using Steema.TeeChart.Tools;
-using Steema.TeeChart.Themes;
-using Steema.TeeChart.Functions;
-using Steema.TeeChart.Interfaces;
-using Library.Communication.Ethernet;
 using System.Windows.Input;
 using Button = System.Windows.Forms.Button;
 using ListBox = System.Windows.Forms.ListBox;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
-using TestMessageCS;
 
 namespace X3000_MotionControlUI 
 {
