@@ -204,10 +204,11 @@ namespace X3000_MotionControlUI
             }
             else
             {
-                // Flags 1 and 3 stretch the window to two rows after the drag. When that row does
-                // not exist, Max_x stays 0 and the loop below does not run.
+                // Flags 1 and 3 stretch the window from the row before the drag to two rows after it.
+                // When that row does not exist, Max_x stays 0 and the loop below does not run.
                 if (drag_line_falg == 1 || drag_line_falg == 3)
                 {
+                    Min_x = Convert.ToDouble(dataGridView1.Rows[DragPoint_index - 1].Cells[1].Value);
                     if (DragPoint_index + 2 < dataGridView1.RowCount)
                     {
                         Max_x = Convert.ToDouble(dataGridView1.Rows[DragPoint_index + 2].Cells[1].Value);
@@ -242,9 +243,7 @@ namespace X3000_MotionControlUI
                 }
             }
 
-            // Turns Min_x into a sample index using that rule, rounded to nearest. If Min_x is
-            // left at 0 and the first master position is positive, num is negative and m_num drops
-            // to 0.
+            // Turns Min_x into a sample index using that rule, rounded to nearest.
             int num = Convert.ToInt16((Min_x - Convert.ToDouble(dataGridView1.Rows[0].Cells[1].Value)) / curve_cycle);
 
             int m_num = 0;

@@ -108,7 +108,7 @@ namespace X3000_MotionControlUI
 		/// </summary>
 		private static int BinarySearch(double[] array, double target, int index_temp)
 		{
-			if (index_temp + 1 > array.Length) return array.Length - 1;
+			if (index_temp + 1 >= array.Length) return array.Length - 1;
 			else if (index_temp == 0) return 0;
 			else
 			{

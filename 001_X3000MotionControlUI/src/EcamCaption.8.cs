@@ -50,12 +50,12 @@ namespace X3000_MotionControlUI
         }
 
         /// <summary>
-        /// Smoothing-over data type selected; writes the setting to the data store.
+        /// Jerk data type selected; writes the setting to the data store.
         /// </summary>
         private void Jerk_checkBox_CheckedChanged(object sender, EventArgs e)
         {
-            //myTag 30 "ECAM_From/@SmoothOver";
-            m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_From/@SmoothOver", 0, Convert.ToString(Jerk_checkBox.Checked));
+            //myTag 30 "ECAM_From/@Jerk";
+            m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_From/@Jerk", 0, Convert.ToString(Jerk_checkBox.Checked));
             OK_button.Enabled = true;
         }
 
