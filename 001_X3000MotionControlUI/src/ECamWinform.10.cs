@@ -122,11 +122,11 @@ namespace X3000_MotionControlUI
             points[2] = new Points(this.tChart3.Chart);
             points[3] = new Points(this.tChart4.Chart);
 
-            // Only the first three point series get a drag tool. points[3] can be clicked by
-            // nothing here.
+            // Each point series gets its drag tool. points[3] can be clicked by nothing here.
             this.dragPoint1.Series = points[0];
             this.dragPoint2.Series = points[1];
             this.dragPoint3.Series = points[2];
+            this.dragPoint4.Series = points[3];
 
             // The click handlers are hooked again each time, because the old series are gone after
             // the Clear calls.

@@ -187,12 +187,12 @@ namespace Tests.Ecam
         /// <summary>
         /// Dragging a point on the position chart moves it in the table and the document, keeps the LINE
         /// segment after it straight, and redraws the curve as a full reload draws it, also when the master
-        /// range does not start at 0.
+        /// range does not start at 0. A jerk dragged on the jerk chart goes to the table and the curve.
         /// </summary>
         [Fact]
         public void DraggedPointMovesTheTableAndTheCurve()
         {
-            SetPoints(new object[] { 30, 0, 0, 0, 0, "POLY5" }, new object[] { 90, 60, 1, 0, 0, "POLY5" }, new object[] { 270, 240, 1, 0, 0, "LINE" }, new object[] { 360, 300, 0, 0, 0, "POLY5" });
+            SetPoints(new object[] { 30, 0, 0, 0, 0, "POLY5" }, new object[] { 90, 60, 1, 0, 0, "POLY5" }, new object[] { 270, 240, 1, 0, 0, "LINE" }, new object[] { 360, 300, 0, 0, 0, "POLY7" });
             ECamWinform editor = OpenEditor();
             DataGridView grid = editor.dataGridView1;
 
@@ -213,6 +213,12 @@ namespace Tests.Ecam
                 Assert.Equal(editor.linen[0].YValues[i], position[i], 6);
                 Assert.Equal(editor.linen[1].YValues[i], velocity[i], 6);
             }
+
+            // The jerk of a POLY7 point, after the redraw.
+            Drag(editor.tChart4, editor.points[3], 3, 360, 0.001);
+            Assert.Equal(0.001, Convert.ToDouble(grid.Rows[3].Cells[5].Value), 4);
+            Assert.Equal(Framework.Text(grid.Rows[3].Cells[5].Value), Point(4, "dJ"));
+            Assert.Equal(Convert.ToDouble(grid.Rows[3].Cells[5].Value), editor.linen[3].YValues[Sample(editor.linen[3], 359.95)], 5);
         }
 
         /// <summary>
