@@ -917,10 +917,8 @@ namespace ECATCfg
             if (String.IsNullOrEmpty(m_catalogPath))
                 return false;
 
-            // The catalog manager is a COM class created by CLSID, so it must be registered on the
-            // machine.
-            var t = Marshal.GetTypeFromCLSID(new Guid("DA5DAE39-6428-4067-A58D-E36937C6CC26"));
-            m_catalogMng = (CatalogManager.CatalogInterface)Activator.CreateInstance(t);
+            // The catalog manager's COM class is not available; its stand-in class is created.
+            m_catalogMng = new CatalogManager.CatalogInterface();
 
             return m_catalogMng.Load(m_catalogPath);
         }

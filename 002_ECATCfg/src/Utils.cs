@@ -226,6 +226,22 @@ namespace ECATCfg
             char[] seps = { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar };
             return string.Equals(Path.GetFullPath(path1).TrimEnd(seps), Path.GetFullPath(path2).TrimEnd(seps), StringComparison.OrdinalIgnoreCase);
         }
+
+        /// <summary>
+        /// Appends the slaves of list to result, each followed by the slaves of its sub-networks.
+        /// With enabledOnly, a disabled slave is left out with its sub-networks.
+        /// </summary>
+        internal static void GetAllSlavesHelper(ECATSlavesList list, System.Collections.Generic.List<ECATSlave> result, bool enabledOnly)
+        {
+            foreach (ECATSlave slave in list)
+            {
+                if (enabledOnly && !slave.Enabled)
+                    continue;
+                result.Add(slave);
+                foreach (ECATSlavesList subNetwork in slave.SubNetworks)
+                    GetAllSlavesHelper(subNetwork, result, enabledOnly);
+            }
+        }
     }
 
     /// <summary>
