@@ -307,7 +307,7 @@ namespace ECATCfg
             if (destCatalogDir == null)
                 destCatalogDir = ETHERCAT_CUSTOM_DIR;
 
-            // CatalogPath always ends with a backslash, so the sub-directory can be appended
+            // CatalogPath always ends with a separator, so the sub-directory can be appended
             // directly.
             catalogDir = CatalogPath + destCatalogDir + ds;
             if (!Directory.Exists(catalogDir))
@@ -871,8 +871,9 @@ namespace ECATCfg
                 if (String.IsNullOrEmpty(value))
                     throw new ArgumentNullException("value");
 
-                // se è una directory finisce per forza per "\"
-                m_catalogPath = value + (value.EndsWith("\\") ? "" : "\\");
+                // se è una directory finisce per forza per il separatore ("\" su Windows)
+                string ds = Path.DirectorySeparatorChar.ToString();
+                m_catalogPath = value + (value.EndsWith(ds) ? "" : ds);
             }
         }
 
