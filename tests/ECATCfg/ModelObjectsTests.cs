@@ -14,8 +14,8 @@ namespace Tests.ECATCfg
     /// </summary>
     public class ModelObjectsTests
     {
-        const string Drive = "Drive402_999_00001234_00020001";
-        const string Coupler = "Coupler_999_00005678_00010000";
+        const uint Drive = 0x1234, DriveRevision = 0x00020001;
+        const uint Coupler = 0x5678, CouplerRevision = 0x00010000;
 
         static string DataFile(string name, [CallerFilePath] string src = "")
         {
@@ -36,15 +36,15 @@ namespace Tests.ECATCfg
         });
 
         /// <summary>
-        /// A new project with one master holding one slave of the device template deviceId.
+        /// A new project with one master holding one slave of the catalog's device productCode.
         /// </summary>
-        static ECATSlave NewSlave(string deviceId, out ECATPrj prj)
+        static ECATSlave NewSlave(uint productCode, uint revisionNo, out ECATPrj prj)
         {
             var factory = new ECATFactory { CatalogPath = s_catalog.Value };
             prj = factory.CreatePrj(Path.GetTempPath());
             ECATMaster master = factory.CreateMaster();
             Assert.True(prj.AddMaster(master));
-            ECATSlave slave = factory.CreateSlave(factory.LoadDeviceTemplate("EtherCATcustom\\" + deviceId + ".PCT"));
+            ECATSlave slave = factory.CreateSlave(factory.LoadDeviceTemplate(factory.QueryCatalogForDeviceTemplate(0x999, productCode, revisionNo, null)));
             Assert.True(master.SlavesList.AddSlave(slave));
             prj.ModifiedFlag = false;
             return slave;
@@ -53,7 +53,7 @@ namespace Tests.ECATCfg
         [Fact]
         public void PdoMappingEditsChangeTheSyncManagerData()
         {
-            ECATSlave slave = NewSlave(Drive, out ECATPrj prj);
+            ECATSlave slave = NewSlave(Drive, DriveRevision, out ECATPrj prj);
             ECATFactory factory = prj.Factory;
 
             ECATPDO tx = slave.FindPDO(0x1A00);
@@ -109,7 +109,7 @@ namespace Tests.ECATCfg
         [Fact]
         public void CoeStartupListHoldsTheDeviceCommandAndNewOnes()
         {
-            ECATSlave slave = NewSlave(Drive, out ECATPrj prj);
+            ECATSlave slave = NewSlave(Drive, DriveRevision, out ECATPrj prj);
 
             // The device's command; no dictionary object describes 0x6060, so the data size
             // gives its type.
@@ -153,7 +153,7 @@ namespace Tests.ECATCfg
         [Fact]
         public void DcOperationModeAssignsItsPdosToTheSyncManager()
         {
-            ECATSlave slave = NewSlave(Drive, out ECATPrj prj);
+            ECATSlave slave = NewSlave(Drive, DriveRevision, out ECATPrj prj);
             ECATPDO tx = slave.FindPDO(0x1A00);
             ECATSyncManager inputs = slave.GetSyncManager(3);
 
@@ -183,7 +183,7 @@ namespace Tests.ECATCfg
         [Fact]
         public void SlotWithAModuleAddsItsPdosCommandsAndObjects()
         {
-            ECATSlave slave = NewSlave(Coupler, out ECATPrj prj);
+            ECATSlave slave = NewSlave(Coupler, CouplerRevision, out ECATPrj prj);
             Assert.Equal(2, slave.SlotsCount);
             Assert.Equal(0, slave.PDOCount);
             ECATSlot slot0 = slave.GetSlot(0), slot1 = slave.GetSlot(1);
@@ -241,7 +241,7 @@ namespace Tests.ECATCfg
         [Fact]
         public void SyncUnitAndTaskNamesStayUniqueInTheMaster()
         {
-            ECATSlave slave = NewSlave(Drive, out ECATPrj prj);
+            ECATSlave slave = NewSlave(Drive, DriveRevision, out ECATPrj prj);
             ECATFactory factory = prj.Factory;
             ECATMaster master = slave.Master;
 
@@ -276,7 +276,7 @@ namespace Tests.ECATCfg
         [Fact]
         public void PlcVariablesOfMappedEntriesAreFoundAndRenamed()
         {
-            ECATSlave slave = NewSlave(Drive, out ECATPrj prj);
+            ECATSlave slave = NewSlave(Drive, DriveRevision, out ECATPrj prj);
             ECATPDO tx = slave.FindPDO(0x1A00);
             tx.FindPDOEntry(0x6041, 0).PLCVariable = "gStatus";
             slave.FindPDO(0x1600).FindPDOEntry(0x6040, 0).PLCVariable = "gControl";
