@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 namespace X3000_MotionControlUI
 {
-    [ComVisible(true), ProgId("X3000_MotionControlUI.Motion_Control_Winform"), Guid("778288D7-6304-4D54-801F-5FF7A799FF22"), ClassInterface(ClassInterfaceType.None)]
     public partial class Motion_Control_Winform : UserControl, IMotion_Control_Winform
     {
         /// <summary>
@@ -12,26 +11,7 @@ namespace X3000_MotionControlUI
         /// time.
         /// </summary>
         public dynamic m_BNFrameworkIntf;
-        public string m_datapath;//存储主程序路径
 
-        private TextBox ReturnOForiginApproachVelocity_textBox;
-        private TextBox OriginReturnVelocity_textBox;
-        private TextBox MaximumVelocity_textBox;
-        private TextBox JogMaximumVelocity_textBox;
-        
-        /// <summary>
-        /// These static paths are shared by every instance of this control.
-        /// </summary>
-        public static string JogMaximumVelocity_Path;//JOG最高速度   
-
-        public static string PositiveTorqueMaximum_Path;
-        public static string NegativeTorqueMaximum_Path;
-
-        public static string OriginReturnVelocity_Path;//原点回归速度
-        public static string OriginReturnAcceleration_Path;
-        public static string ReturnOForiginApproachVelocity_Path;//回归原点接近速度
-        public static string TimeoutOForiginReturn_Path;//原点回归过载保护时间
-        
         private void JogMaximumVelocity_textBox_Leave(object sender, EventArgs e)
         {
             TextBox_Leave(sender, e, 0, 9999999, 0, 7, JogMaximumVelocity_Path,

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using System.Windows.Media.Animation;
 using System.Xml.Serialization;
-using EcatCfg;
 using System.Timers;
 using System.Security.AccessControl;
 
@@ -12,7 +10,11 @@ namespace X3000_MotionControlUI
     #region Interface
     public interface IMotion_Control_Winform
     {
-    } 
+        void Init(object intf);
+        void SetData(object data);
+        void RefreshWindow(string winName, dynamic data);
+        bool OnClose(string winName);
+    }
     #endregion
 
     public partial class Motion_Control_Winform : System.Windows.Forms.UserControl, IMotion_Control_Winform

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using EcatCfgLIB;
 namespace X3000_MotionControlUI
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using EcatCfg;
 using System.Drawing.Text;
 
 namespace X3000_MotionControlUI

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using TMC;
-using ECAT_3000;
 namespace X3000_MotionControlUI
 {
     public partial class Motion_Control_Winform : UserControl, IMotion_Control_Winform

@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using Freedom.BasicInterface;
 using ECATCfg;
-using Freedom.FrmCommon;
 
 namespace X3000_MotionControlUI
 {

@@ -3,15 +3,10 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Forms;
-using System.Windows.Interop;
 using ECATCfg;
 
 namespace X3000_MotionControlUI
 {
-	[ClassInterface(ClassInterfaceType.None)]
-	[Guid("778288D7-6304-4D54-801F-5FF7A799FF22")]
-	[ComVisible(true)]
-	[ProgId("X3000_MotionControlUI.Motion_Control_Winform")]
 	public partial class Motion_Control_Winform : UserControl, IMotion_Control_Winform
 	{
         /// <summary>

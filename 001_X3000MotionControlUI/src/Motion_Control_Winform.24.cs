@@ -10,7 +10,7 @@ namespace X3000_MotionControlUI
 		private void TextBox1_TextChanged(object sender, EventArgs e)
 		{
 			// Each text change fetches the bus master and reconnects online before any PDO access.
-			var eCATMaster = (ECATMaster)m_PrileVanIntf.CallFunction("ECATCfg.GetMaster");
+			var eCATMaster = (ECATMaster)m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
 			ECATSlave[] VE = eCATMaster.GetAllEnabledSlaves();
 			var VF = eCATMaster.OnlineConnect();
 			bool VG = false;
@@ -21,14 +21,14 @@ namespace X3000_MotionControlUI
 				// Only the first enabled slave is used, so an empty slave list would fail here.
 				var ECATPDOPDOStatusWord = VE[0].FindPDO(0x1B03);
 				var ECATPDOEntryStatusWord = ECATPDOPDOStatusWord.FindPDOEntry(0x6041, 0x00);
-				// Reads object 0x6041 sub-index 0 from PDO 0x1B03; VG is passed by reference to
-				// receive a flag from the read.
-				var statusWord = VE[0].ReadPDOEntry(ECATPDOEntryStatusWord, ref VG);
+				// Reads object 0x6041 sub-index 0 from PDO 0x1B03; VG is an out argument that
+				// receives a flag from the read.
+				var statusWord = VE[0].ReadPDOEntry(ECATPDOEntryStatusWord, out VG);
 			}
 		}
 		private void TextBox2_TextChanged(object sender, EventArgs e)
 		{
-			var eCATMaster = (ECATMaster)m_PrileVanIntf.CallFunction("ECATCfg.GetMaster");
+			var eCATMaster = (ECATMaster)m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
 			ECATSlave[] VE = eCATMaster.GetAllEnabledSlaves();
 			var VF = eCATMaster.OnlineConnect();
 			if (ECATOnlineResult.OK == VF)
@@ -41,7 +41,7 @@ namespace X3000_MotionControlUI
 		}
 		private void TextBox3_TextChanged(object sender, EventArgs e)
 		{
-			var eCATMaster = (ECATMaster)m_PrileVanIntf.CallFunction("ECATCfg.GetMaster");
+			var eCATMaster = (ECATMaster)m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
 			var statusMaster = eCATMaster.GetMasterState();
 			// A stopped master ends the handler before any online connect is attempted.
 			if (statusMaster == ECATMasterState.Stopped)
@@ -62,7 +62,7 @@ namespace X3000_MotionControlUI
 			// Tab index 4 is the axis test page; every other tab disables polling below.
 			if (MotionHome_tabControl.SelectedIndex == 4)
 			{
-				dynamic prileVanIntf_MotionControlOLE = m_PrileVanIntf.CallFunction("MOTION.OLE");
+				dynamic prileVanIntf_MotionControlOLE = m_BNFrameworkIntf.CallFunction("MOTION.OLE");
 				if (!prileVanIntf_MotionControlOLE.Connected)
 				{
 					// Switching back to tab 0 re-enters this handler, which stops timer2 and
@@ -80,7 +80,7 @@ namespace X3000_MotionControlUI
 					else
 					{
 						AxisErrorCode_toolTip.SetToolTip(AxisError_textBox, logiclabInterFace.Translate(GetErrorCodeDescription(0)));
-						var EcatMasterNew = (ECATMaster)m_PrileVanIntf.CallFunction("ECATCfg.GetMaster");
+						var EcatMasterNew = (ECATMaster)m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
 						if (EcatMasterNew != null) EcatMaster = EcatMasterNew;
 						// Disconnects first so the following connect starts from a fresh online
 						// session.

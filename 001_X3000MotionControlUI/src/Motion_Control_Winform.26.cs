@@ -3,7 +3,6 @@ using X3000_MotionControlUI.Properties;
 using System.Timers;
 using System.Windows.Forms;
 using System.Reflection;
-using TeeChart;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using ECATCfg;

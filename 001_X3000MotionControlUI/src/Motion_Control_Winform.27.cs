@@ -1,5 +1,4 @@
 using System;
-using ECATCFGLib;
 using System.Windows.Forms;
 
 

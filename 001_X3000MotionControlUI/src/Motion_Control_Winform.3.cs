@@ -6,7 +6,6 @@ using Microsoft.Win32;
 
 using System.Windows.Forms;
 
-using TeeChart;
 
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -14,10 +13,6 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace X3000_MotionControlUI
 {
-    [ProgId("X3000_MotionControlUI.Motion_Control_Winform")]
-    [Guid("778288D7-6304-4D54-801F-5FF7A799FF22")]
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.None)]
     public partial class Motion_Control_Winform : System.Windows.Forms.UserControl, IMotion_Control_Winform
     {
         #region 主頁面載入資料

@@ -1,16 +1,7 @@
-using BECKHOFF.TF5000.UI.Tools;
-using BECKHOFF.UI.Enums;
-using BN_FrameworkInterface;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using X3000_MotionControlUI.util;
-using BECKHOFF.UI.Tools.LampDisplay;
-using X3000_MotionControlUI.Settings;
-using X3000_MotionControlUI.Filters;
-using X3000_MotionControlUI.Profile;
-using BECKHOFF.UI.Contracts.Interfaces;
-using BECKHOFF.TF5000.LogicLabExtension;
 
 namespace X3000_MotionControlUI
 {

@@ -10,10 +10,6 @@ namespace X3000_MotionControlUI
     /// This Motion_Control_Winform class is user-defined Windows Form Control.
     /// This class is a event or function for Winform Control to use.
     /// </summary>
-    [ProgId("X3000_MotionControlUI.Motion_Control_Winform")]
-    [Guid("778288D7-6304-4D54-801F-5FF7A799FF22")]
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.None)]
     public partial class Motion_Control_Winform : UserControl, IMotion_Control_Winform
     {
         /// <summary>

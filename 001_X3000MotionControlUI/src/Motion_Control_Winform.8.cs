@@ -3,15 +3,10 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using TeeChart;
 using ECATCfg;
 
 namespace X3000_MotionControlUI
 {
-    [ClassInterface(ClassInterfaceType.None)]//生成的类不会有类接口。
-    [ProgId("X3000_MotionControlUI.Motion_Control_Winform")]
-    [Guid("778288D7-6304-4D54-801F-5FF7A799FF22")]
-    [ComVisible(true)]
 	public partial class Motion_Control_Winform : System.Windows.Forms.UserControl, IMotion_Control_Winform
     {
         /// <summary>

@@ -40,7 +40,6 @@ namespace X3000_MotionControlUI
         private int hoveredTabIndex = -1;
 
         private ECATMaster ECATMaster_VAR = null;
-        public object m_BNFrameworkIntf = null;
         public string m_datapath;
         // For PLC Variable Nickname
         public object[] PlcVar = null;
