@@ -148,7 +148,7 @@ namespace X3000_MotionControlUI
                 if (axisType == "0")
                 {
                     boundDevice = m_BNFrameworkIntf.DataGet(axisPath + "/AxisBaseSetUp/OutputDevice", 0);
-                    if (boundDevice == "0")
+                    if (boundDevice == Motion_Control_Winform.UNASSIGNED_CH_EN)
                     {
                         boundDevice = TranslateCH("<Undistributed>");
                     }
@@ -157,7 +157,7 @@ namespace X3000_MotionControlUI
                 if (axisType == "1")
                 {
                     boundDevice = m_BNFrameworkIntf.DataGet(axisPath + "/AxisBaseSetUp/InputDevice", 0);
-                    if (boundDevice == "0")
+                    if (boundDevice == Motion_Control_Winform.UNASSIGNED_CH_EN)
                     {
                         boundDevice = TranslateCH("<Undistributed>");
                     }

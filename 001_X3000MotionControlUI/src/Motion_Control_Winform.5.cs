@@ -20,7 +20,7 @@ namespace X3000_MotionControlUI
 
             // The stored choice is read first so the list can reselect it; a stored name that no
             // longer matches any listed variable is reset to unassigned at the end.
-            string CachePath = logiclabInterFace.DataGet(m_datapath + "/EncoderPDO/Output/@CurrentCountValue");
+            string CachePath = logiclabInterFace.DataGet(m_datapath + EncoderCurrentCountValue_Path);
             bool checkCache = false; ;
             if (CachePath == UNASSIGNED_CH_EN)
             {
@@ -62,7 +62,7 @@ namespace X3000_MotionControlUI
             if (!checkCache)
             {
                 EncoderCurrentCountValue_comBoBoxEx2.Text = UNASSIGNED_CH_EN;
-                logiclabInterFace.DataSet(m_datapath + "/EncoderPDO/Output/@CurrentCountValue", UNASSIGNED_CH_EN);
+                logiclabInterFace.DataSet(m_datapath + EncoderCurrentCountValue_Path, UNASSIGNED_CH_EN);
             }
         }
 

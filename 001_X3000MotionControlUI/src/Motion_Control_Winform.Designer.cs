@@ -402,6 +402,10 @@ namespace X3000_MotionControlUI
 
         private static T Cell<T>(TableLayoutPanel table, T control, int column, int row) where T : Control
         {
+            if (control.Dock == DockStyle.None)
+            {
+                control.Anchor = AnchorStyles.Left;
+            }
             table.Controls.Add(control, column, row);
             return control;
         }
@@ -428,17 +432,17 @@ namespace X3000_MotionControlUI
 
         private static Label NewLabel(string text)
         {
-            return new Label { Text = text, AutoSize = true, Anchor = AnchorStyles.Left };
+            return new Label { Text = text, AutoSize = true };
         }
 
         private static Label NewValueLabel()
         {
-            return new Label { Text = "0", Size = new Size(165, 24), BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter, Anchor = AnchorStyles.Left };
+            return new Label { Text = "0", Size = new Size(165, 24), BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter };
         }
 
         private static T NewIcon<T>(Image image) where T : PictureBox, new()
         {
-            return new T { Image = image, Size = new Size(24, 24), SizeMode = PictureBoxSizeMode.Zoom, Anchor = AnchorStyles.Left };
+            return new T { Image = image, Size = new Size(24, 24), SizeMode = PictureBoxSizeMode.Zoom };
         }
 
         private comBoBoxEx NewCombo(int width, params object[] items)
@@ -449,8 +453,7 @@ namespace X3000_MotionControlUI
                 DrawMode = DrawMode.OwnerDrawFixed,
                 DropDownStyle = ComboBoxStyle.DropDownList,
                 FlatStyle = FlatStyle.Popup,
-                Size = new Size(width, 25),
-                Anchor = AnchorStyles.Left
+                Size = new Size(width, 25)
             };
             combo.Items.AddRange(items);
             combo.DrawItem += new DrawItemEventHandler(this.ComboBox_DrawItem);
@@ -463,7 +466,7 @@ namespace X3000_MotionControlUI
         /// </summary>
         private TextBox NewTextBox(EventHandler leave, KeyPressEventHandler keyPress)
         {
-            TextBox box = new TextBox { Size = new Size(130, 25), Anchor = AnchorStyles.Left };
+            TextBox box = new TextBox { Size = new Size(130, 25) };
             box.KeyDown += new KeyEventHandler(this.TextBox_KeyDown);
             if (leave != null)
             {
