@@ -105,9 +105,9 @@ namespace X3000_MotionControlUI
                                 timer2.Enabled = false;
                                 return;
                             }
-                            // The auto-increment address is used as an index into the slave array.
-                            // An out-of-range or non-numeric value lands in the catch below.
-                            ECATSlave[] AllSlave = EcatMaster.GetAllSlaves();
+                            // The stored address is the slave's processing order, its place among the
+                            // enabled slaves. An out-of-range or non-numeric value lands in the catch below.
+                            ECATSlave[] AllSlave = EcatMaster.GetAllEnabledSlaves();
                             try
                             {
                                 Communication_textBox.Text = AllSlave[Convert.ToInt16((dynamic)AutoIncrAddr)].GetSlaveState().ToString();
