@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using X3000_MotionControlUI.util;
-using EtherCAT;
 
 
 namespace  X3000_MotionControlUI

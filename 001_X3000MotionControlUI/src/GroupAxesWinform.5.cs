@@ -2,17 +2,11 @@ using ECATCfg;
 using System;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using X3000_MotionControlUI.Dialog;
 using System.Linq;
-using TeeChart;
 using System.Runtime.InteropServices;
 
 namespace X3000_MotionControlUI
 {
-    [ClassInterface(ClassInterfaceType.None)]
-    [Guid("79C35A24-D38A-4CD9-A7F2-54E5C35DEC08")]
-    [ComVisible(true)]
-    [ProgId("X3000_MotionControlUI.GroupAxesWinform")]
     /// <summary>
     /// Group Axes
     /// </summary>
@@ -35,7 +29,7 @@ namespace X3000_MotionControlUI
                 // The model is matched by substring against the translated label, so the match
                 // follows the current UI language and any name containing the label counts.
                 if ((name.Contains(logiclabInterface.Translate("KIN_GANTRY3"))
-                        || name.Contains(logiclabInterface.Translate("KIN_GANTRY3_C"))))
+                        && !name.Contains(logiclabInterface.Translate("KIN_GANTRY3_C"))))
                 {
                     root = GroupNodePath[0].selectSingleNode(GroupAxesWinform.KinematicsNodeString.Kinematics_BasicParameters);
                     // Every node is emptied before defaults are written, so attributes left by a

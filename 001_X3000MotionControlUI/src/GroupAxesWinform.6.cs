@@ -70,11 +70,11 @@ namespace X3000_MotionControlUI
             if (!LOADGROUPAXSE)
             {
                 //改變後直接存檔
-                logiclabInterface.DataSet(m_datapath + KinematicsXPathString.Kinematics + "/@name", this.TypeOfKinematics_comBoBoxEx1.Text);
+                logiclabInterface.DataSet(m_datapath + KinematicsXPathString.Kinematics_name, this.TypeOfKinematics_comBoBoxEx1.Text);
                 // Enum.Parse throws if the combo text is not a KinType member name, so the item
                 // text must match the enum names exactly.
                 KinType _Kinematics_Type = (KinType)Enum.Parse(typeof(KinType), TypeOfKinematics_comBoBoxEx1.Text.ToString());
-                logiclabInterface.DataSet(m_datapath + KinematicsXPathString.Kinematics + "/@TypeOfKinematics", _Kinematics_Type);
+                logiclabInterface.DataSet(m_datapath + KinematicsXPathString.Kinematics + "@TypeOfKinematics", (int)_Kinematics_Type);
             }
             UseGantryChangePictureBox(TypeOfKinematics_comBoBoxEx1.Text);
             CreateData_to_PRJ(TypeOfKinematics_comBoBoxEx1.Text);
@@ -141,9 +141,12 @@ namespace X3000_MotionControlUI
 
         private void DynamicsSelect_comBoBoxEx_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The index is saved with no load guard, so filling the combo during load writes it
-            // back too.
-            logiclabInterface.DataSet(m_datapath + KinematicsXPathString.Kinematics_Dynamics_DynamicsSelect, DynamicsSelect_comBoBoxEx.SelectedIndex);
+            // Only a user change is saved; while the group is loading the combo is being filled
+            // from the project.
+            if (!LOADGROUPAXSE)
+            {
+                logiclabInterface.DataSet(m_datapath + KinematicsXPathString.Kinematics_Dynamics_DynamicsSelect, DynamicsSelect_comBoBoxEx.SelectedIndex);
+            }
 
             // Only index 0 selects Dynamic1. Every other index, including -1 when nothing is
             // selected, loads Dynamic2.

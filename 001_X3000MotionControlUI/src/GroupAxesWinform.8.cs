@@ -5,12 +5,6 @@ using DataTable = System.Data.DataTable;
 
 namespace X3000_MotionControlUI
 {
-    [
-    ComVisible(true),
-    Guid("79C35A24-D38A-4CD9-A7F2-54E5C35DEC08"),
-    ProgId("X3000_MotionControlUI.GroupAxesWinform"),
-    ClassInterface(ClassInterfaceType.None),
-    ]
     public partial class GroupAxesWinform : UserControl, IGroupAxesWinform
     {
         /// <summary>

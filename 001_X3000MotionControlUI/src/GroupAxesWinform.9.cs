@@ -5,15 +5,6 @@ namespace X3000_MotionControlUI
 {
     public partial class GroupAxesWinform : UserControl, IGroupAxesWinform
     {
-        public struct AxseList
-        {
-            public string[] axisName;
-
-            public bool[] used;
-
-            public string[] AttributeName;
-        }
-
         /// <summary>
         /// Values are numbered from 0 in declaration order, so inserting an entry shifts every
         /// later value.

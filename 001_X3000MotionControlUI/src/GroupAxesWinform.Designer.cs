@@ -1042,7 +1042,7 @@ namespace X3000_MotionControlUI
             ToolCoordinateSystem.Controls.Add(label33);
             ToolCoordinateSystem.Cursor = System.Windows.Forms.Cursors.Arrow;
             ToolCoordinateSystem.Location = new System.Drawing.Point(4, 44);
-            ToolCoordinateSystem.Name = "ToolCoordinateSystem";
+            ToolCoordinateSystem.Name = "Tool";
             ToolCoordinateSystem.Size = new System.Drawing.Size(1167, 835);
             ToolCoordinateSystem.TabIndex = 7;
             ToolCoordinateSystem.Text = "Tool Coordinate System";

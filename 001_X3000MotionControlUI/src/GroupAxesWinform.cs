@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
-using TeeChart;
-using BN.WinForms;
 using System.Collections.Generic;
 using System.CodeDom;
 using ECATCfg;
-using CommonLib.Common;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Drawing;
@@ -36,7 +33,7 @@ namespace X3000_MotionControlUI
 
         private int hoveredTabIndex = -1;
         private bool LOADGROUPAXSE = false;  //标记初始化
-        public object GroupNodePath = null;
+        public dynamic GroupNodePath = null;
 
         private bool refresh1_flag = false;
         private bool Isload_axis_to_dataGridView = false;

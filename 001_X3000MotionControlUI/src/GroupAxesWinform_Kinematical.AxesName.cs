@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Xml.XPath;
-using X3000_MotionControlUI.Globals;
 using ECATCfg;
 
 namespace X3000_MotionControlUI
