@@ -249,5 +249,49 @@ namespace Tests.Ecam
             }
             Assert.Equal(4, viewer.points[0].Count);
         }
+
+        private static void Leave(Control dialog, string box, string text)
+        {
+            Control control = dialog.Controls.Find(box, true)[0];
+            control.Text = text;
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// The properties dialog refuses a master end not above the master start with its message, writes a
+        /// good one and trims the points past it, saves each flag under its own name, and on closing has the
+        /// open cam editor reload the changed points.
+        /// </summary>
+        [Fact]
+        public void PropertiesDialogChecksAndWritesTheRanges()
+        {
+            framework.DataSet(Cam + "/ECAM_From/@Jerk", 0, true);
+            ECamWinform editor = OpenEditor();
+            framework.Windows[Cam] = editor;
+            framework.CurrentWindow = Cam;
+            EcamCaption dialog = new EcamCaption();
+            dialog.Init(framework);
+            dialog.SetData(Cam);
+            Assert.Equal("False", framework.DataGet(Cam + "/ECAM_From/@SmoothOver", 0));
+            ((CheckBox)dialog.Controls.Find("Jerk_checkBox", true)[0]).Checked = false;
+            Assert.Equal("False", framework.DataGet(Cam + "/ECAM_From/@Jerk", 0));
+
+            Leave(dialog, "MasterEnd_textBox", "-5");
+            Assert.Equal("360", dialog.Controls.Find("MasterEnd_textBox", true)[0].Text);
+            Assert.Equal("360", framework.DataGet(Cam + "/ECAM_From/@MasterEnd", 0));
+            Assert.Contains("must be greater than the start value", framework.Messages.Last());
+
+            Leave(dialog, "MasterEnd_textBox", "200");
+            Assert.Equal("200", framework.DataGet(Cam + "/ECAM_From/@MasterEnd", 0));
+            Assert.Equal("3", framework.DataGet(Points + "/@nElements", 0));
+            Assert.Equal("200", Point(3, "dX"));
+            Leave(dialog, "SlaveStart_textBox", "100");
+            Assert.Equal(new[] { "100", "100", "240" }, Enumerable.Range(1, 3).Select(i => Point(i, "dY")));
+            Assert.True(dialog.Controls.Find("OK_button", true)[0].Enabled);
+
+            dialog.OnClose("Cam_1 properties");
+            Assert.Equal(3, editor.dataGridView1.RowCount);
+            Assert.Equal("200", editor.dataGridView1.Rows[2].Cells[1].Value);
+        }
     }
 }
