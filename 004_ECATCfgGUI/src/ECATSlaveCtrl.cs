@@ -1317,7 +1317,7 @@ namespace ECATCfgGUI
             bool[] forcedResults = new bool[readList.Count];
             // Progress<T> is created here on the UI thread, so its callback runs on the dispatcher
             // and may touch controls and raise PropertyChanged.
-            var progress = new Progress<ECATSlaveState>(state =>
+            IProgress<ECATSlaveState> progress = new Progress<ECATSlaveState>(state =>
                 {
                     lblSlaveState.Content = state;
                     if (state == ECATSlaveState.Bootstrap)
@@ -1366,7 +1366,7 @@ namespace ECATCfgGUI
                                     // also locks m_slave never runs alongside a read.
                                     lock (m_slave)
                                     {
-                                        valueResults[i] = m_slave.ReadPDOEntry_Array(item.PDOEntry, ref forcedResults[i]);
+                                        valueResults[i] = m_slave.ReadPDOEntry_Array(item.PDOEntry, out forcedResults[i]);
                                     }
                                 }
                                 catch (ECATException ecatException)

@@ -171,7 +171,7 @@ namespace ECATCfgGUI
 
             // Progress captures the UI context when created here, so this callback runs on the UI
             // thread and may touch controls.
-            var progress = new Progress<Tuple<ECATCfg.ECATFoEState, uint>>(value =>
+            IProgress<Tuple<ECATCfg.ECATFoEState, uint>> progress = new Progress<Tuple<ECATCfg.ECATFoEState, uint>>(value =>
             {
                 var state = value.Item1;
                 if (state == ECATCfg.ECATFoEState.Error)

@@ -64,7 +64,7 @@ namespace ECATCfgGUI
                     for (int i = 0; i < network_adapters_strings.Length; i++)
                     {
                         var key_value_pair = network_adapters_strings[i].Split('\t');
-                        string mac = key_value_pair[0];
+                        string mac = key_value_pair[2];
                         string description = key_value_pair[1];
 
                         var nic = master.GetRealNetworkInterface(mac, all_network_interfaces);
