@@ -126,6 +126,18 @@ namespace ECATCfg
         RedundantConnection = 1,
         [Description("Unable to load the WinPcap library (wpcap.dll)")]
         UNABLE_LOAD_PCAP = 2,
+        [Description("Not connected")]
+        NotConnected = 3,
+        [Description("Invalid connection settings")]
+        InvalidCommConf = 4,
+        [Description("Slave not found")]
+        SlaveNotFound = 5,
+        [Description("Invalid state")]
+        InvalidState = 6,
+        [Description("SDO abort")]
+        SDOAbort = 7,
+        [Description("Invalid parameter")]
+        InvalidParameter = 8,
         [Description("Timeout")]
         Timeout = 21
     }

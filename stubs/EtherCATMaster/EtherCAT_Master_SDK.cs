@@ -39,7 +39,7 @@ namespace ECATCfg
         {
             public string Name;
             public ushort PhysAddr;
-            public uint VendorId, ProductCode, RevisionNo, SerialNo;
+            public uint VendorId, ProductCode, RevisionNo;
             public bool FoE;
             /// <summary>Dictionary objects and process data entries; the first of an index and sub-index counts.</summary>
             public List<EcObject> Objects = new List<EcObject>();
@@ -74,7 +74,7 @@ namespace ECATCfg
 
         public struct EcIdentity
         {
-            public uint vendorID, productCode, revisionNo, serialNo;
+            public uint vendorID, productCode, revisionNo;
         }
 
         public struct EcEmergency
@@ -109,7 +109,6 @@ namespace ECATCfg
             public ushort adp, ado;
             public ushort index;
             public byte subindex;
-            public bool completeAccess;
             public byte css;
         }
 
@@ -423,7 +422,8 @@ namespace ECATCfg
 
         /// <summary>
         /// Starts a file transfer with the slave: write sends the file to it, read fetches the slave's
-        /// file of that name into it. The mailbox works from PreOp on and in Bootstrap.
+        /// file of that name into it. The mailbox works from PreOp on and in Bootstrap. The simulated
+        /// slaves ask for no password.
         /// </summary>
         public static int StartFoE(uint handle, ushort autoIncAddr, string fileName, bool write, uint password, out ulong foeHandle)
         {

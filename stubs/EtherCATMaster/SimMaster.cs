@@ -1,7 +1,7 @@
 // Stand-in for the EtherCAT master device and its slaves, which the master SDK reaches over the network.
 // There is no device here: a master and its slaves are simulated in memory, with the master's state
-// machine and log buffers, and per slave its ESC registers (AL state machine), EEPROM words, object
-// dictionary (SDO and process data values), FoE files and last emergency.
+// machine and log buffers, and per slave its ESC registers (AL state machine), EEPROM words (identity from
+// word 8 on), object dictionary (SDO and process data values), FoE files and last emergency.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -163,7 +163,7 @@ namespace ECATCfg
             Config = cfg;
             BitConverter.GetBytes(cfg.PhysAddr).CopyTo(Registers, 0x0010);
             Registers[RegALControl] = Registers[RegALStatus] = 1;
-            uint[] identity = { cfg.VendorId, cfg.ProductCode, cfg.RevisionNo, cfg.SerialNo };
+            uint[] identity = { cfg.VendorId, cfg.ProductCode, cfg.RevisionNo };
             for (int i = 0; i < identity.Length; i++)
             {
                 Eeprom[8 + 2 * i] = (ushort)identity[i];
@@ -231,7 +231,7 @@ namespace ECATCfg
         {
             return new EtherCAT_Master_SDK.EcIdentity
             {
-                vendorID = ReadEeprom(8), productCode = ReadEeprom(10), revisionNo = ReadEeprom(12), serialNo = ReadEeprom(14)
+                vendorID = ReadEeprom(8), productCode = ReadEeprom(10), revisionNo = ReadEeprom(12)
             };
         }
 
