@@ -148,7 +148,10 @@ namespace ECATCfg
     public enum ECATErrorCode
     {
         Success = 0,
-        ERROR_UNKNOWN_PLCVARIABLE
+        ERROR_UNKNOWN_PLCVARIABLE,
+        ERROR_SLOT_MIN_INSTANCES,
+        ERROR_DUPLICATE_PHYSADDR,
+        ERROR_WRITE_ENI
     }
 
     /// <summary>
@@ -271,6 +274,7 @@ namespace ECATCfg
         WatchdogSM = 0x0420,
         EEPROMConfig = 0x0500,
         EEPROMControl = 0x0502,
+        EEPROMData = 0x0508,
         FMMU0 = 0x0600, FMMU1 = 0x0610, FMMU2 = 0x0620, FMMU3 = 0x0630,
         FMMU4 = 0x0640, FMMU5 = 0x0650, FMMU6 = 0x0660, FMMU7 = 0x0670,
         FMMU8 = 0x0680, FMMU9 = 0x0690, FMMU10 = 0x06A0, FMMU11 = 0x06B0,
@@ -279,10 +283,12 @@ namespace ECATCfg
         SM4 = 0x0820, SM5 = 0x0828, SM6 = 0x0830, SM7 = 0x0838,
         SM8 = 0x0840, SM9 = 0x0848, SM10 = 0x0850, SM11 = 0x0858,
         SM12 = 0x0860, SM13 = 0x0868, SM14 = 0x0870, SM15 = 0x0878,
+        DCSystemTime = 0x0910,
         DCSpeedCntStart = 0x0930,
         DCSysTimeDiffFilter = 0x0934,
         DCCyclicUnitControl = 0x0980,
-        DCActivation = 0x0981
+        DCActivation = 0x0981,
+        DCSync0CycleTime = 0x09A0
     }
 
     /// <summary>
