@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml;
+using ECATCfg;
 using GDBDEVLib;
 
 namespace Host
@@ -43,6 +44,18 @@ namespace Host
 
         public bool ModifiedFlag { get; set; }
 
+        private ECATMaster master;
+
+        /// <summary>
+        /// The catalog of SampleDevices.xml, imported once into a temporary folder.
+        /// </summary>
+        private static readonly Lazy<string> catalog = new Lazy<string>(() =>
+        {
+            string path = Path.Combine(Path.GetTempPath(), "HostCatalog_" + Guid.NewGuid().ToString("N"));
+            new ECATFactory { CatalogPath = path }.ImportESI(Path.Combine(Folder, "SampleDevices.xml"), null);
+            return path;
+        });
+
         public Framework() : this(Path.Combine(Folder, "SampleProject.xml"))
         {
         }
@@ -53,6 +66,30 @@ namespace Host
             Ask = (text, caption, flags) => Types.MSGBOX.IDOK;
             Motion = new MotionOle(DeviceLink);
             LogicLab = new LogicLab(this);
+        }
+
+        /// <summary>
+        /// The project's EtherCAT master, made on first use: the servo drive, then the encoder terminal
+        /// of SampleDevices.xml.
+        /// </summary>
+        public ECATMaster Master
+        {
+            get
+            {
+                if (master == null)
+                {
+                    string workPath = Path.Combine(Path.GetTempPath(), "HostProject_" + Guid.NewGuid().ToString("N"));
+                    Directory.CreateDirectory(workPath);
+                    ECATFactory factory = new ECATFactory { CatalogPath = catalog.Value };
+                    master = factory.CreateMaster();
+                    factory.CreatePrj(workPath).AddMaster(master);
+                    foreach (uint productCode in new uint[] { 0x402, 0x5001 })
+                    {
+                        master.SlavesList.AddSlaveFromTemplate(factory.LoadDeviceTemplate(factory.QueryCatalogForDeviceTemplate(0x1234, productCode, 1, null)));
+                    }
+                }
+                return master;
+            }
         }
 
         /// <summary>
@@ -194,6 +231,8 @@ namespace Host
             object arg = args != null && args.Length > 0 ? args[0] : null;
             switch (name)
             {
+                case "ECATCfg.GetMaster":
+                    return Master;
                 case "MOTION.OLE":
                     return Motion;
                 case "MOTION.Translate_Csharp":
