@@ -96,7 +96,12 @@ namespace GDBDEVLib
             public const ushort ErrorAxisDisabled = 1280;
 
             public bool Enabled;
-            public bool DebugMode;
+
+            /// <summary>
+            /// Servo debug mode, which the controller's PLC program sets; the simulated controller has
+            /// its axes in it, so that the debug page's commands are open.
+            /// </summary>
+            public bool DebugMode = true;
             public bool PositiveHardwareLimit;
             public bool NegativeHardwareLimit;
             public bool OriginSwitch;
