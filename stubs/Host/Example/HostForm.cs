@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using ECATCfg;
 
 namespace Host.Example
 {
@@ -31,6 +32,10 @@ namespace Host.Example
             Text = "Host: " + framework.Document.DocumentElement.Name;
             Size = new Size(1400, 900);
             framework.Ask = (text, caption, flags) => (int)MessageBox.Show(this, text, caption, (MessageBoxButtons)(flags & 0xF), (MessageBoxIcon)(flags & 0xF0));
+            // The controller runs its EtherCAT network: the master goes to Operational.
+            framework.Master.OnlineConnect();
+            framework.Master.SetMasterState(ECATMasterState.Operational);
+            framework.Master.OnlineDisconnect();
 
             AddWindow("Axes", "MainMotionWinForm", root + "motionD[1]/");
             XmlNodeList axes = framework.Document.SelectNodes(root + "motionD[1]/Axis_D");

@@ -70,7 +70,7 @@ namespace Host
 
         /// <summary>
         /// The project's EtherCAT master, made on first use: the servo drive, then the encoder terminal
-        /// of SampleDevices.xml.
+        /// of SampleDevices.xml, on the local master at this PC's first network adapter.
         /// </summary>
         public ECATMaster Master
         {
@@ -82,6 +82,8 @@ namespace Host
                     Directory.CreateDirectory(workPath);
                     ECATFactory factory = new ECATFactory { CatalogPath = catalog.Value };
                     master = factory.CreateMaster();
+                    master.OnlineMode = ECATOnlineMode.ecatOnlineLocal;
+                    master.OnlineCommConf = "0";
                     factory.CreatePrj(workPath).AddMaster(master);
                     foreach (uint productCode in new uint[] { 0x402, 0x5001 })
                     {
