@@ -20,12 +20,13 @@ namespace Tests.GarteVia
     {
         public readonly Device device = new Device(0);
         public Form1 form;
+        private readonly Thread ui;
 
         public GarteViaFixture()
         {
             device.Start();
             ManualResetEvent ready = new ManualResetEvent(false);
-            Thread ui = new Thread(() =>
+            ui = new Thread(() =>
             {
                 form = Form1.getInstance();
                 IntPtr handle = form.Handle;
@@ -38,8 +39,11 @@ namespace Tests.GarteVia
             ready.WaitOne();
         }
 
+        // The loop ends with the class: Mono's X11 driver must not serve another thread's windows meanwhile.
         public void Dispose()
         {
+            form.Invoke(new MethodInvoker(() => { form.timer1.Enabled = false; Application.ExitThread(); }));
+            ui.Join();
             device.Stop();
         }
     }
