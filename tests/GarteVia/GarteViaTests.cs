@@ -21,6 +21,7 @@ namespace Tests.GarteVia
         public readonly Device device = new Device(0);
         public Form1 form;
         private readonly Thread ui;
+        private volatile bool closing;
 
         public GarteViaFixture()
         {
@@ -31,7 +32,14 @@ namespace Tests.GarteVia
                 form = Form1.getInstance();
                 IntPtr handle = form.Handle;
                 ready.Set();
-                Application.Run();
+                // A loop of its own rather than Application.Run: under Mono, ExitThread's quit message goes
+                // to the thread that first opened the display, which need not be this one.
+                while (!closing)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(5);
+                }
+                form.timer1.Enabled = false;
             });
             ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);
@@ -42,7 +50,7 @@ namespace Tests.GarteVia
         // The loop ends with the class: Mono's X11 driver must not serve another thread's windows meanwhile.
         public void Dispose()
         {
-            form.Invoke(new MethodInvoker(() => { form.timer1.Enabled = false; Application.ExitThread(); }));
+            closing = true;
             ui.Join();
             device.Stop();
         }
