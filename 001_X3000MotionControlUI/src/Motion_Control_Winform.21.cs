@@ -137,10 +137,10 @@ namespace X3000_MotionControlUI
                                             CurrentActualValue_comBoBoxEx.Items.AddRange(array);
                                             Dig_Inputs_comBoBoxEx.Items.AddRange(array);
 
-                                            // Item k of this block sits at k + 1 in the drop-down
-                                            // because of the leading unassigned entry. That is
-                                            // only true for the first Tx PDO; later blocks are
-                                            // offset further.
+                                            // Item k of this block sits at first + k in the
+                                            // drop-down, after the leading unassigned entry and
+                                            // the earlier Tx PDOs' blocks.
+                                            int first = ErrorCode_comBoBoxEx.Items.Count - array.Length;
                                             for (int k = 0; k < array.Length; k++)
                                             {
                                                 // A match sets the selection. Otherwise, on the last
@@ -152,7 +152,7 @@ namespace X3000_MotionControlUI
                                                 // more digits.
                                                 if (array[k].Contains("#603f_0"))
                                                 {
-                                                    ErrorCode_comBoBoxEx.SelectedIndex = k + 1;
+                                                    ErrorCode_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {
@@ -164,7 +164,7 @@ namespace X3000_MotionControlUI
 
                                                 if (array[k].Contains("#6041_0"))
                                                 {
-                                                    StatusWord_comBoBoxEx.SelectedIndex = k + 1;
+                                                    StatusWord_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {
@@ -176,7 +176,7 @@ namespace X3000_MotionControlUI
 
                                                 if (array[k].Contains("#6061_0"))
                                                 {
-                                                    ModesOfOperationDisplay_comBoBoxEx.SelectedIndex = k + 1;
+                                                    ModesOfOperationDisplay_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {
@@ -188,7 +188,7 @@ namespace X3000_MotionControlUI
 
                                                 if (array[k].Contains("#6064_0"))
                                                 {
-                                                    PositionActualValue_comBoBoxEx.SelectedIndex = k + 1;
+                                                    PositionActualValue_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {
@@ -200,7 +200,7 @@ namespace X3000_MotionControlUI
 
                                                 if (array[k].Contains("#606c_0"))
                                                 {
-                                                    VelocityActualValue_comBoBoxEx.SelectedIndex = k + 1;
+                                                    VelocityActualValue_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {
@@ -212,7 +212,7 @@ namespace X3000_MotionControlUI
 
                                                 if (array[k].Contains("#6077_0"))
                                                 {
-                                                    TorqueActualValue_comBoBoxEx.SelectedIndex = k + 1;
+                                                    TorqueActualValue_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {
@@ -224,7 +224,7 @@ namespace X3000_MotionControlUI
 
                                                 if (array[k].Contains("#6078_0"))
                                                 {
-                                                    CurrentActualValue_comBoBoxEx.SelectedIndex = k + 1;
+                                                    CurrentActualValue_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {
@@ -236,7 +236,7 @@ namespace X3000_MotionControlUI
 
                                                 if (array[k].Contains("#60fd_0"))
                                                 {
-                                                    Dig_Inputs_comBoBoxEx.SelectedIndex = k + 1;
+                                                    Dig_Inputs_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else
                                                 {

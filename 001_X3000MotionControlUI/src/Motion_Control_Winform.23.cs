@@ -12,7 +12,7 @@ namespace X3000_MotionControlUI
         /// Fills the output-entry dropdowns for the slave named slaveName, using the page chosen in
         /// AxisType_comBoBoxEx: index 0 fills the axis command boxes, index 1 the encoder boxes,
         /// and any other index fills nothing. Every box first gets UNASSIGNED_CH_EN at index 0, so
-        /// entry k of a PDO list sits at combo index k + 1.
+        /// the entries of the PDOs follow it in order.
         /// </summary>
         private void ShowPDOListOUT2(string slaveName)
         {
@@ -135,6 +135,7 @@ namespace X3000_MotionControlUI
                                             ProfileAcceleration_comBoBoxEx.Items.AddRange(entryStringList);
                                             ProfileDeceleration_comBoBoxEx.Items.AddRange(entryStringList);
                                             TargetVelocity_comBoBoxEx.Items.AddRange(entryStringList);
+                                            int first = ControlWord_comBoBoxEx.Items.Count - entryStringList.Length;
 
                                             for (int k = 0; k < entryStringList.Length; k++)
                                             {
@@ -147,13 +148,9 @@ namespace X3000_MotionControlUI
                                                 // the entry name.
                                                 if (entryStringList[k].Contains("#6040_0"))
                                                 {
-                                                    // The + 1 skips the UNASSIGNED_CH_EN item at index
-                                                    // 0. Every Rx PDO runs this loop against its own
-                                                    // list, so k only matches combo positions for the
-                                                    // first Rx PDO that has entries. When a later PDO
-                                                    // holds the entry, the index points at an earlier
-                                                    // item.
-                                                    ControlWord_comBoBoxEx.SelectedIndex = k + 1;
+                                                    // Entry k of this PDO sits at first + k, after
+                                                    // UNASSIGNED_CH_EN and the earlier PDOs' entries.
+                                                    ControlWord_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else if (entryStringList.Length - 1 == k && ControlWord_comBoBoxEx.SelectedIndex == -1)
                                                 {
@@ -162,7 +159,7 @@ namespace X3000_MotionControlUI
 
                                                 if (entryStringList[k].Contains("#6060_0"))
                                                 {
-                                                    ModesOfOperation_comBoBoxEx.SelectedIndex = k + 1;
+                                                    ModesOfOperation_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else if (entryStringList.Length - 1 == k && ModesOfOperation_comBoBoxEx.SelectedIndex == -1)
                                                 {
@@ -171,7 +168,7 @@ namespace X3000_MotionControlUI
 
                                                 if (entryStringList[k].Contains("#607a_0"))
                                                 {
-                                                    TargetPosition_comBoBoxEx.SelectedIndex = k + 1;
+                                                    TargetPosition_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else if (entryStringList.Length - 1 == k && TargetPosition_comBoBoxEx.SelectedIndex == -1)
                                                 {
@@ -180,7 +177,7 @@ namespace X3000_MotionControlUI
 
                                                 if (entryStringList[k].Contains("#6081_0"))
                                                 {
-                                                    ProfileVelocity_comBoBoxEx.SelectedIndex = k + 1;
+                                                    ProfileVelocity_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else if (entryStringList.Length - 1 == k && ProfileVelocity_comBoBoxEx.SelectedIndex == -1)
                                                 {
@@ -189,7 +186,7 @@ namespace X3000_MotionControlUI
 
                                                 if (entryStringList[k].Contains("#6083_0"))
                                                 {
-                                                    ProfileAcceleration_comBoBoxEx.SelectedIndex = k + 1;
+                                                    ProfileAcceleration_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else if (entryStringList.Length - 1 == k && ProfileAcceleration_comBoBoxEx.SelectedIndex == -1)
                                                 {
@@ -198,7 +195,7 @@ namespace X3000_MotionControlUI
 
                                                 if (entryStringList[k].Contains("#6084_0"))
                                                 {
-                                                    ProfileDeceleration_comBoBoxEx.SelectedIndex = k + 1;
+                                                    ProfileDeceleration_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else if (entryStringList.Length - 1 == k && ProfileDeceleration_comBoBoxEx.SelectedIndex == -1)
                                                 {
@@ -207,7 +204,7 @@ namespace X3000_MotionControlUI
 
                                                 if (entryStringList[k].Contains("#60ff_0"))
                                                 {
-                                                    TargetVelocity_comBoBoxEx.SelectedIndex = k + 1;
+                                                    TargetVelocity_comBoBoxEx.SelectedIndex = first + k;
                                                 }
                                                 else if (entryStringList.Length - 1 == k && TargetVelocity_comBoBoxEx.SelectedIndex == -1)
                                                 {

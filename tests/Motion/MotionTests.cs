@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
 using ECATCfg;
@@ -247,6 +249,36 @@ namespace Tests.Motion
             Assert.Equal("SD402_1", Ui.Data(framework, 1, "AxisBaseSetUp/OutputDevice"));
             Assert.Equal("0", Ui.Data(framework, 1, "AxisBaseSetUp/AutoIncrAddr"));
             Assert.Equal("True", Ui.Data(framework, 1, "AxisBaseSetUp/AutomaticMapping"));
+        }
+
+        [Fact]
+        public void BindingADriveWithSeveralPdosPreselectsEachEntryInItsBox()
+        {
+            // TwoPdoDrive.xml: outputs 0x1600 (6040, 6060) and 0x1601 (607A ... 60FF), inputs 0x1A00
+            // (603F, 6041, 6061) and 0x1A01 (6064 ... 60FD).
+            ECATFactory factory = new ECATFactory { CatalogPath = Path.Combine(Path.GetTempPath(), "MotionCatalog_" + Guid.NewGuid().ToString("N")) };
+            factory.ImportESI(DataFile("TwoPdoDrive.xml"), null);
+            ECATSlave drive = framework.Master.SlavesList.AddSlaveFromTemplate(factory.LoadDeviceTemplate(factory.QueryCatalogForDeviceTemplate(0x1234, 0x403, 1, null)));
+            Motion_Control_Winform axis = Ui.OpenAxis(framework, 1);
+            ComboBox output = Ui.Get<ComboBox>(axis, "OutputDevice_comBoBoxEx");
+            output.SelectedIndex = output.FindStringExact(drive.Name);
+            var expected = new Dictionary<string, string>
+            {
+                { "ControlWord", "#6040_0:Controlword" }, { "ModesOfOperation", "#6060_0:Modes of operation" },
+                { "TargetPosition", "#607a_0:Target position" }, { "ProfileVelocity", "#6081_0:Profile velocity" },
+                { "ProfileAcceleration", "#6083_0:Profile acceleration" }, { "ProfileDeceleration", "#6084_0:Profile deceleration" },
+                { "TargetVelocity", "#60ff_0:Target velocity" }, { "ErrorCode", "#603f_0:Error code" },
+                { "StatusWord", "#6041_0:Statusword" }, { "ModesOfOperationDisplay", "#6061_0:Modes of operation display" },
+                { "PositionActualValue", "#6064_0:Position actual value" }, { "VelocityActualValue", "#606c_0:Velocity actual value" },
+                { "TorqueActualValue", "#6077_0:Torque actual value" }, { "CurrentActualValue", "#6078_0:Current actual value" },
+                { "Dig_Inputs", "#60fd_0:Digital inputs" },
+            };
+            Assert.Equal(expected, expected.ToDictionary(box => box.Key, box => Ui.Get<ComboBox>(axis, box.Key + "_comBoBoxEx").Text));
+        }
+
+        private static string DataFile(string name, [CallerFilePath] string source = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(source), name);
         }
 
         [Fact]
