@@ -96,7 +96,7 @@ namespace ECATCfgGUI
         private void AddIcon(string path, double x, double y, string tooltip)
         {
             Image img = new Image();
-            img.Source = new BitmapImage(new Uri(path, UriKind.Relative));
+            img.Source = new BitmapImage(new Uri(new Uri("pack://application:,,,/ECATCfgGUI;component/src/"), path));
             RenderOptions.SetBitmapScalingMode(img, BitmapScalingMode.NearestNeighbor);
             img.ToolTip = tooltip;
 
