@@ -102,13 +102,15 @@ namespace GDBDEVLib
             /// its axes in it, so that the debug page's commands are open.
             /// </summary>
             public bool DebugMode = true;
-            public bool PositiveHardwareLimit;
-            public bool NegativeHardwareLimit;
-            public bool OriginSwitch;
-            public bool PositiveSoftwareLimit;
-            public bool NegativeSoftwareLimit;
             public ushort AxisError;
-            public ushort ServoError;
+
+            // Limits, the origin switch, torque and servo errors are not simulated: fixed replies.
+            private const bool PositiveHardwareLimit = false;
+            private const bool NegativeHardwareLimit = false;
+            private const bool OriginSwitch = false;
+            private const bool PositiveSoftwareLimit = false;
+            private const bool NegativeSoftwareLimit = false;
+            private const ushort ServoError = 0;
             public double Velocity;
 
             private double position;
@@ -126,7 +128,7 @@ namespace GDBDEVLib
             {
                 get
                 {
-                    if (AxisError != 0 || ServoError != 0) return 7;
+                    if (AxisError != 0) return 7;
                     if (!Enabled) return 0;
                     return (byte)(Velocity != 0 ? 4 : 1);
                 }
@@ -141,7 +143,6 @@ namespace GDBDEVLib
             public void Reset()
             {
                 AxisError = 0;
-                ServoError = 0;
             }
 
             public void Stop()

@@ -49,7 +49,7 @@ namespace Host
     {
         private readonly Dictionary<string, Dictionary<string, int>> enums = new Dictionary<string, Dictionary<string, int>>
         {
-            { "enuLogLevels", new Dictionary<string, int> { { "logInfo", 0 }, { "logError", 0x100 } } },
+            { "enuLogLevels", new Dictionary<string, int>() },
             { "enuRefreshWinType", new Dictionary<string, int> { { "refFullReload", 1 } } },
         };
 
