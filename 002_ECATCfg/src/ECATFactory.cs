@@ -500,9 +500,7 @@ namespace ECATCfg
                 string bmpFileName = GetESIReferencedFilePath(esiParentDir, (string)esiDevice.Item);
                 if (File.Exists(bmpFileName))
                 {
-                    // File.Copy without overwrite throws if this icon already exists from an
-                    // earlier import into the same directory.
-                    File.Copy(bmpFileName, destPath + deviceInfo.icon);
+                    File.Copy(bmpFileName, destPath + deviceInfo.icon, true);
                     ResizeBitmap(destPath + deviceInfo.icon);
                     sourceFiles.Add(bmpFileName);
                 }
@@ -541,7 +539,7 @@ namespace ECATCfg
                 string bmpFileName = GetESIReferencedFilePath(esiParentDir, (string)esiInfo.Vendor.Item);
                 if (File.Exists(bmpFileName))
                 {
-                    File.Copy(bmpFileName, destPath + dstGroup.icon);
+                    File.Copy(bmpFileName, destPath + dstGroup.icon, true);
                     ResizeBitmap(destPath + dstGroup.icon);
                     sourceFiles.Add(bmpFileName);
                 }
@@ -595,7 +593,7 @@ namespace ECATCfg
                     string bmpFileName = GetESIReferencedFilePath(esiParentDir, (string)groupInfo.Item);
                     if (File.Exists(bmpFileName))
                     {
-                        File.Copy(bmpFileName, destPath + dstGroup.icon);
+                        File.Copy(bmpFileName, destPath + dstGroup.icon, true);
                         ResizeBitmap(destPath + dstGroup.icon);
                         sourceFiles.Add(bmpFileName);
                     }
@@ -1140,7 +1138,7 @@ namespace ECATCfg
                     string bmpFileName = GetESIReferencedFilePath(esiParentDir, (string)slot.Item);
                     if (File.Exists(bmpFileName))
                     {
-                        File.Copy(bmpFileName, destPath + slotFileName);
+                        File.Copy(bmpFileName, destPath + slotFileName, true);
                         done = true;
                         sourceFiles.Add(bmpFileName);
                     }
@@ -1194,7 +1192,7 @@ namespace ECATCfg
                     string bmpFileName = GetESIReferencedFilePath(esiParentDir, (string)slotGrp.Item);
                     if (File.Exists(bmpFileName))
                     {
-                        File.Copy(bmpFileName, destPath + slotFileName);
+                        File.Copy(bmpFileName, destPath + slotFileName, true);
                         done = true;
                         sourceFiles.Add(bmpFileName);
                     }
@@ -1234,7 +1232,7 @@ namespace ECATCfg
                     string bmpFileName = GetESIReferencedFilePath(esiParentDir, (string)slot.Item);
                     if (File.Exists(bmpFileName))
                     {
-                        File.Copy(bmpFileName, destPath + clsFileName);
+                        File.Copy(bmpFileName, destPath + clsFileName, true);
                         done = true;
                         sourceFiles.Add(bmpFileName);
                     }
@@ -1276,7 +1274,7 @@ namespace ECATCfg
                     string bmpFileName = GetESIReferencedFilePath(esiParentDir, (string)module.Item);
                     if (File.Exists(bmpFileName))
                     {
-                        File.Copy(bmpFileName, destPath + moduleFileName);
+                        File.Copy(bmpFileName, destPath + moduleFileName, true);
                         done = true;
                         sourceFiles.Add(bmpFileName);
                     }

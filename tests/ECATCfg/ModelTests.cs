@@ -117,6 +117,28 @@ namespace Tests.ECATCfg
         }
 
         [Fact]
+        public void ImportESICopiesAVendorImageItsDevicesShareAgain()
+        {
+            // The junction's ESI with a second device and the vendor image in an external file.
+            string dir = Path.Combine(Path.GetTempPath(), "ModelTestsShared_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            using (Bitmap bmp = new Bitmap(16, 14, PixelFormat.Format24bppRgb))
+                bmp.Save(Path.Combine(dir, "vendor.bmp"), ImageFormat.Bmp);
+            string esi = Path.Combine(dir, "Junctions.xml");
+            File.WriteAllText(esi, File.ReadAllText(DataFile("Junction.xml"))
+                .Replace("</Vendor>", "<ImageFile16x14>vendor.bmp</ImageFile16x14></Vendor>")
+                .Replace("</Devices>", "<Device Physics=\"YY\"><Type ProductCode=\"#x00000005\" RevisionNo=\"#x00010000\">Junction2</Type>"
+                    + "<Name LcId=\"1033\">2-port junction</Name></Device></Devices>"));
+
+            var factory = new ECATFactory { CatalogPath = Path.Combine(dir, "catalog") };
+            Assert.Equal(2, factory.ImportESI(esi, null));
+            Assert.Equal(2, factory.ImportESI(esi, null));
+            string custom = Path.Combine(dir, "catalog", "EtherCATcustom");
+            Assert.True(File.Exists(Path.Combine(custom, "Junction_999_00000004_00010000.PCT")));
+            Assert.True(File.Exists(Path.Combine(custom, "Junction2_999_00000005_00010000.PCT")));
+        }
+
+        [Fact]
         public void CatalogFindsTemplatesByIdentityAndCaption()
         {
             ECATFactory factory = NewFactory();
