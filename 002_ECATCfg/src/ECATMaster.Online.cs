@@ -105,14 +105,13 @@ namespace ECATCfg
         }
 
         /// <summary>
-        /// The interface of an adapter of GetNetworkAdapters: the one whose id ends its device name
-        /// or whose MAC address it is. Null if none.
+        /// The interface of an adapter of GetNetworkAdapters: the one whose MAC address it is. Null if
+        /// none.
         /// </summary>
         public NetworkInterface GetRealNetworkInterface(string mac, NetworkInterface[] nics)
         {
             string address = mac.Replace(":", "").Replace("-", "");
-            return nics.FirstOrDefault(nic => mac.EndsWith(nic.Id, StringComparison.OrdinalIgnoreCase)
-                || string.Equals(nic.GetPhysicalAddress().ToString(), address, StringComparison.OrdinalIgnoreCase));
+            return nics.FirstOrDefault(nic => string.Equals(nic.GetPhysicalAddress().ToString(), address, StringComparison.OrdinalIgnoreCase));
         }
 
         public ECATMasterState GetMasterState()

@@ -335,7 +335,6 @@ namespace ESIFile
     /// </summary>
     public class ObjectInfoType
     {
-        public string DefaultString { get; set; }
         [XmlElement(DataType = "hexBinary")] public byte[] DefaultData { get; set; }
         [XmlElement(DataType = "hexBinary")] public byte[] MinData { get; set; }
         [XmlElement(DataType = "hexBinary")] public byte[] MaxData { get; set; }
@@ -349,12 +348,11 @@ namespace ESIFile
     }
 
     /// <summary>
-    /// Access ("ro", "rw", "wo"), category and PDO mapping ("R", "T", "RT") of an object.
+    /// Access ("ro", "rw", "wo") and PDO mapping ("R", "T", "RT") of an object.
     /// </summary>
     public class ObjectFlagsType
     {
         public string Access { get; set; }
-        public string Category { get; set; }
         public string PdoMapping { get; set; }
     }
 

@@ -80,7 +80,7 @@ namespace Tests.ECATCfg
         {
             ECATMaster master = NewMaster();
             string[] adapters = master.GetNetworkAdapters();
-            Assert.All(adapters, a => Assert.NotNull(master.GetRealNetworkInterface(a.Split('\t')[0], NetworkInterface.GetAllNetworkInterfaces())));
+            Assert.All(adapters, a => Assert.NotNull(master.GetRealNetworkInterface(a.Split('\t')[2], NetworkInterface.GetAllNetworkInterfaces())));
 
             master.OnlineMode = ECATOnlineMode.ecatOnlineLocal;
             master.OnlineCommConf = adapters.Length.ToString();
