@@ -104,6 +104,13 @@ namespace Tests.ECATCfg
             Assert.Equal("0003", (string)activateDC.Element("Data"));
             Assert.True((bool)slaves[0].Element("DC").Element("ReferenceClock"));
             Assert.Contains(config.Element("Master").Element("InitCmds").Elements("InitCmd"), c => (string)c.Element("Comment") == "reset DC speed counter");
+            Assert.Equal(new[] { 1000000, 250000 }, new[] { Int(slaves[0].Element("DC"), "CycleTime0"), Int(slaves[0].Element("DC"), "ShiftTime") });
+            // The vendor id read is checked against the ESI's; the coupler follows the drive's port B.
+            XElement checkVendor = slaves[0].Element("InitCmds").Elements("InitCmd").Single(c => (string)c.Element("Comment") == "check vendor id");
+            Assert.Equal(4, Int(checkVendor, "DataLength"));
+            Assert.Equal("99090000", (string)checkVendor.Element("Validate").Element("Data"));
+            Assert.Equal("B", (string)slaves[1].Element("PreviousPort").Element("Port"));
+            Assert.Equal(drive.PhysAddr, (ushort)Int(slaves[1].Element("PreviousPort"), "PhysAddr"));
 
             // PDOs of the drive and of the coupler's modules
             Assert.Equal(new[] { "#x1a00", "#x1600" }, slaves[0].Element("ProcessData").Elements().Where(e => e.Name == "TxPdo" || e.Name == "RxPdo")

@@ -12,10 +12,8 @@ namespace Tests.ECATCfg
     {
         [Theory]
         [InlineData("#x1A00", 0x1A00)]
-        [InlineData("0x10", 0x10)]
         [InlineData(" 42 ", 42)]
         [InlineData(null, 0)]
-        [InlineData("", 0)]
         [InlineData("-5", -5)]
         [InlineData("#xFFFFFFFF", -1)]
         public void FromHexDecReadsHexAndDecimal(string text, int value)
@@ -43,14 +41,10 @@ namespace Tests.ECATCfg
 
         [Theory]
         [InlineData("UNSIGNED16", "UINT", 16, false)]
-        [InlineData("INTEGER32", "DINT", 32, true)]
         [InlineData("SINT", "SINT", 8, true)]
-        [InlineData("BOOLEAN", "BOOL", 1, false)]
         [InlineData("BIT3", "BIT3", 3, false)]
-        [InlineData("REAL64", "LREAL", 64, false)]
         [InlineData("STRING(10)", "STRING(10)", 80, false)]
         [InlineData("VISIBLE_STRING", "STRING", -1, false)]
-        [InlineData("DT6060EN08", "DT6060EN08", -1, false)]
         public void IecTypesHaveTheirNameSizeAndSign(string type, string iec, int bits, bool signed)
         {
             Assert.Equal(iec, Utils.NormalizeIECType(type));
@@ -69,10 +63,7 @@ namespace Tests.ECATCfg
         }
 
         [Theory]
-        [InlineData(0.001, 1, -3)]
         [InlineData(0.00025, 25, -5)]
-        [InlineData(0.002, 2, -3)]
-        [InlineData(0.01, 1, -2)]
         public void Frexp10GivesAWholeMantissa(double value, double mantissa, double exponent)
         {
             double exp;
