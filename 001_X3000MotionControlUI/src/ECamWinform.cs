@@ -101,6 +101,9 @@ namespace X3000_MotionControlUI
         {
             this.AutoScaleMode = AutoScaleMode.Dpi;
             InitializeComponent();
+            // The grid's own BindingContext: Mono's combo cell reads it when an edit begins, and a first read that
+            // makes the form's would rebind the grid and end that edit with the combo box still empty.
+            dataGridView1.BindingContext = new BindingContext();
         }
 
         public void Init(object intf)

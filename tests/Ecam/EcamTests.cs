@@ -222,23 +222,36 @@ namespace Tests.Ecam
         }
 
         /// <summary>
-        /// The rotary-cut viewer opened on the cam's points draws the curves the cam editor draws.
+        /// A curve type picked in the table's drop-down, as a user picks it, is stored and redraws the segment
+        /// before the point: POLY3 from (0, 0) at rest to (90, 60) at speed 1 has a constant jerk.
+        /// </summary>
+        [Fact]
+        public void CurveTypePickedInTheTableIsStoredAndRedrawn()
+        {
+            ECamWinform editor = OpenEditor();
+            DataGridView grid = editor.dataGridView1;
+            grid.CurrentCell = grid.Rows[1].Cells[6];
+            grid.BeginEdit(false);
+            ((ComboBox)grid.EditingControl).SelectedItem = "POLY3";
+            grid.EndEdit();
+            Assert.Equal("POLY3", grid.Rows[1].Cells[6].Value);
+            Assert.Equal("POLY3", Point(2, "type"));
+            Assert.Equal(1.0 / 45, Convert.ToDouble(grid.Rows[0].Cells[4].Value), 6);
+            Assert.Equal(-1.0 / 4050, Convert.ToDouble(grid.Rows[1].Cells[5].Value), 6);
+            Assert.Equal(1.0 / 90, editor.linen[2].YValues[Sample(editor.linen[2], 45)], 4);
+            Assert.Equal(-1.0 / 4050, editor.linen[3].YValues[Sample(editor.linen[3], 45)], 6);
+        }
+
+        /// <summary>
+        /// The rotary-cut viewer opened on the cam editor's grid draws the cam's points and the curves the editor draws.
         /// </summary>
         [Fact]
         public void RotaryCutViewerDrawsTheCamCurves()
         {
             ECamWinform editor = OpenEditor();
-            DataGridView points = new DataGridView { AllowUserToAddRows = false };
-            string[] names = { "ordinal", "dX", "dY", "dV", "dA", "dJ", "type" };
-            foreach (string name in names)
-            {
-                points.Columns.Add(name, name);
-            }
-            for (int i = 1; i <= 4; i++)
-            {
-                points.Rows.Add(names.Select(name => (object)Point(i, name)).ToArray());
-            }
-            RotaryCutCamForm viewer = new RotaryCutCamForm(points, framework, Cam + "/");
+            RotaryCutCamForm viewer = new RotaryCutCamForm(editor.dataGridView1, framework, Cam + "/");
+            Assert.Equal(new[] { "0", "90", "270", "360" }, viewer.points[0].XValues.Value.Select(v => Framework.Text(v)));
+            Assert.Equal(new[] { "0", "60", "240", "300" }, viewer.points[0].YValues.Value.Select(v => Framework.Text(v)));
             for (int k = 0; k < 3; k++)
             {
                 Assert.Equal(editor.linen[k].Count, viewer.linen[k].Count);
@@ -247,7 +260,6 @@ namespace Tests.Ecam
                     Assert.Equal(editor.linen[k].YValues[i], viewer.linen[k].YValues[i], 6);
                 }
             }
-            Assert.Equal(4, viewer.points[0].Count);
         }
 
         private static void Leave(Control dialog, string box, string text)
