@@ -3,7 +3,6 @@
 // the IDE does (create, Init(framework), SetData(data path), OnClose(window name) when its window
 // closes). A control whose class is not in the build yet is not listed.
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -77,7 +76,16 @@ namespace Host.Example
             {
                 if (window[0] == "RotaryCutCamForm")
                 {
-                    ((Form)Activator.CreateInstance(type, CamPoints(path), framework, path)).Show(this);
+                    // The viewer reads the cam editor's grid: the open editor's, else one made as for its tab.
+                    string cam = path.TrimEnd('/');
+                    object editor;
+                    if (!framework.Windows.TryGetValue(cam, out editor))
+                    {
+                        editor = Activator.CreateInstance(controls.GetType("X3000_MotionControlUI.ECamWinform"));
+                        ((dynamic)editor).Init(framework);
+                        ((dynamic)editor).SetData(cam);
+                    }
+                    ((Form)Activator.CreateInstance(type, ((dynamic)editor).dataGridView1, framework, path)).Show(this);
                     return;
                 }
                 if (tabs.TabPages.ContainsKey(path) && window[0] != "EcamCaption")
@@ -122,30 +130,6 @@ namespace Host.Example
                 ((dynamic)control).OnClose(page.Name);
             }
             tabs.TabPages.Remove(page);
-        }
-
-        /// <summary>
-        /// The cam's points as the cam editor's grid holds them: ordinal, X, Y, V, A, J, type.
-        /// </summary>
-        private DataGridView CamPoints(string cam)
-        {
-            DataGridView grid = new DataGridView { AllowUserToAddRows = false };
-            string[] attributes = { "ordinal", "dX", "dY", "dV", "dA", "dJ", "type" };
-            foreach (string attribute in attributes)
-            {
-                grid.Columns.Add(attribute, attribute);
-            }
-            int count = int.Parse(framework.DataGet(cam + "ECAM_Points/@nElements", 0));
-            for (int i = 1; i <= count; i++)
-            {
-                List<object> row = new List<object>();
-                foreach (string attribute in attributes)
-                {
-                    row.Add(framework.DataGet(cam + "ECAM_Points/point[" + i + "]/@" + attribute, 0));
-                }
-                grid.Rows.Add(row.ToArray());
-            }
-            return grid;
         }
     }
 }
