@@ -28,10 +28,10 @@ namespace GarteVia.action
             // leftover; for example, 1000 bytes gives 8 full packets and 40 bytes left.
             int n = Form1.getInstance().binData.Length / 120;
             int res = Form1.getInstance().binData.Length % 120;
-            Form1.getInstance().progressBar1.Value = 0;
+            Form1.getInstance().BeginInvoke(new Action<int>(value => Form1.getInstance().progressBar1.Value = value), 0);
             // The bar maximum includes an extra 1000 so it does not reach full during sending; F3
             // resets it when the result arrives.
-            Form1.getInstance().progressBar1.Maximum = n + 1 + 1000;
+            Form1.getInstance().BeginInvoke(new Action<int>(value => Form1.getInstance().progressBar1.Maximum = value), n + 1 + 1000);
 
             for (int i2 = 0; i2 < n; i2++)
             {
@@ -82,7 +82,7 @@ namespace GarteVia.action
                         byte data = retBytes[7];
                         Form1.getInstance().complete_index = data;
                         retB = true;
-                        Form1.getInstance().progressBar1.Value = i2;
+                        Form1.getInstance().BeginInvoke(new Action<int>(value => Form1.getInstance().progressBar1.Value = value), i2);
                     }
                 }
             }
