@@ -43,6 +43,7 @@ namespace GarteVia
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.listView1 = new System.Windows.Forms.ListView();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.timerMonitor = new System.Windows.Forms.Timer(this.components);
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
@@ -146,6 +147,7 @@ namespace GarteVia
             this.listView1.Size = new System.Drawing.Size(553, 110);
             this.listView1.View = System.Windows.Forms.View.List;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.timerMonitor.Tick += new System.EventHandler(this.timer1_Tick);
             this.groupBox1.Controls.Add(this.label0);
             this.groupBox1.Controls.Add(this.label1);
             this.groupBox1.Controls.Add(this.label2);
@@ -211,6 +213,7 @@ namespace GarteVia
         public System.Windows.Forms.ProgressBar progressBar1;
         public System.Windows.Forms.ListView listView1;
         public System.Windows.Forms.Timer timer1;
+        public System.Windows.Forms.Timer timerMonitor;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
     }
 }

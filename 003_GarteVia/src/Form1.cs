@@ -13,7 +13,7 @@ namespace GarteVia
 {
     /// <summary>
     /// 主窗体: the link to the device (host and port from App.config), its tags, the polling of the
-    /// current page on timer1 and the buttons that send the commands.
+    /// monitor page on timerMonitor and of the upgrade page on timer1, and the buttons that send the commands.
     /// </summary>
     public partial class Form1 : Form
     {
@@ -59,6 +59,7 @@ namespace GarteVia
         {
             InitializeComponent();
             timer1.Interval = ConstDef.INTERVAL_UPDATE_TIME;
+            timerMonitor.Interval = ConstDef.INTERVAL_UPDATE_TIME;
             // A (no line names its code; A0 here): [2..3] 1 = start, 0 = stop. FF: [2] curve.
             // C2: [2..3] table, [4] first entry, [5] count.
             // C3: read 8 bytes, write 10 with the erase value at [6..7]. F1/F2/F3: [2] 0.
@@ -115,20 +116,22 @@ namespace GarteVia
             {
                 listView1.Items.Add(ex.Message);
             }
-            timer1.Enabled = true;
+            timerMonitor.Enabled = true;
         }
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             timer1.Enabled = false;
+            timerMonitor.Enabled = false;
             newclient.Close();
         }
 
         // The actions block on the link and marshal their display back, so the tags of the page are
-        // read off the UI thread, one round at a time.
+        // read off the UI thread, one round at a time. timerMonitor polls the monitor page, but not while
+        // timer1 polls the upgrade page (page_id 1) until F3 stops it.
         private void timer1_Tick(object sender, EventArgs e)
         {
-            if (polling)
+            if (polling || sender == timerMonitor && page_id != 0)
             {
                 return;
             }
