@@ -44,6 +44,7 @@ namespace GarteVia
             this.numericUpDownC2.Location = new System.Drawing.Point(120, 42);
             this.numericUpDownC2.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.numericUpDownC2.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+            this.numericUpDownC2.ValueChanged += new System.EventHandler(this.numericUpDownC2_ValueChanged);
             this.numericUpDownC2.Name = "numericUpDownC2";
             this.numericUpDownC2.Size = new System.Drawing.Size(100, 21);
             this.numericUpDownErase.Location = new System.Drawing.Point(120, 72);

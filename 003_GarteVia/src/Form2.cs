@@ -34,6 +34,13 @@ namespace GarteVia
             numericUpDownErase.Value = erase_plc;
         }
 
+        // C2_M sends each read's first entry in one byte: the group ends before a read would start past 255.
+        private void numericUpDownC2_ValueChanged(object sender, EventArgs e)
+        {
+            int count = (int)numericUpDownC2.Value;
+            numericUpDownGroup.Maximum = (255 / count + 1) * count;
+        }
+
         private void buttonOK_Click(object sender, EventArgs e)
         {
             group_len_U0 = (int)numericUpDownGroup.Value;
