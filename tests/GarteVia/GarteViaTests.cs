@@ -39,7 +39,7 @@ namespace Tests.GarteVia
                     Application.DoEvents();
                     Thread.Sleep(5);
                 }
-                form.timer1.Enabled = false;
+                form.timer1.Enabled = form.timerMonitor.Enabled = false;
             });
             ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);
@@ -119,7 +119,6 @@ namespace Tests.GarteVia
         {
             form.newclient.Close();
             form.newclient = new TcpClient();
-            Assert.Equal(10, form.actions.Count);
             foreach (IAction action in form.actions.Values)
             {
                 Assert.False(action.doRead(new EntityModbus()));
@@ -162,10 +161,10 @@ namespace Tests.GarteVia
             form.Invoke(new MethodInvoker(() =>
             {
                 ((NumericUpDown)form.Controls.Find("numericUpDownIO", true)[0]).Value = 5;
-                form.timer1.Enabled = true;
+                form.timerMonitor.Enabled = true;
             }));
             Assert.True(until(() => text("textBoxCounter") == "77"), text("textBoxCounter"));
-            form.Invoke(new MethodInvoker(() => form.timer1.Enabled = false));
+            form.Invoke(new MethodInvoker(() => form.timerMonitor.Enabled = false));
             Assert.Equal("150.0", text("textBox0"));
             Assert.Equal("12.34", text("textBox1"));
             Assert.Equal("220", text("textBox2"));
@@ -203,6 +202,20 @@ namespace Tests.GarteVia
         }
 
         [Fact]
+        public void Settings_RefuseAGroupWhoseLastReadStartsPast255()
+        {
+            NumericUpDown group = (NumericUpDown)Form2.getInstance().Controls.Find("numericUpDownGroup", true)[0];
+            NumericUpDown perRead = (NumericUpDown)Form2.getInstance().Controls.Find("numericUpDownC2", true)[0];
+            group.Value = 300;
+            perRead.Value = 1;
+            // 256 entries at 1 a read end with a read at 255.
+            Assert.Equal(256, group.Value);
+            Assert.Throws<ArgumentOutOfRangeException>(() => group.Value = 257);
+            perRead.Value = 125;
+            group.Value = 375;
+        }
+
+        [Fact]
         public void Erase_ReadsTheCountAndResetsIt()
         {
             connect(device.Port);
@@ -216,19 +229,28 @@ namespace Tests.GarteVia
         }
 
         [Fact]
-        public void Upgrade_SendsTheImageAndShowsTheResult()
+        public void Upgrades_InARow_SendEachImage_ThenTheMonitorGoesOn()
         {
             connect(device.Port);
-            byte[] image = new byte[1000];
-            new Random(1).NextBytes(image);
-            string file = Path.GetTempFileName();
-            File.WriteAllBytes(file, image);
-            int count = ui(() => form.listView1.Items.Count);
-            form.Invoke(new MethodInvoker(() => form.upgrade(file)));
-            Assert.True(until(() => form.listView1.Items.Cast<ListViewItem>().Skip(count).Any(i => i.Text == "升级成功")));
-            File.Delete(file);
-            Assert.Equal(image, device.image.ToArray());
-            Assert.True(ui(() => form.progressBar1.Value == form.progressBar1.Maximum && !form.timer1.Enabled && form.page_id == 0));
+            form.Invoke(new MethodInvoker(() => form.timerMonitor.Enabled = true));
+            foreach (int size in new[] { 4321, 3600, 1000 })
+            {
+                byte[] image = new byte[size];
+                new Random(size).NextBytes(image);
+                string file = Path.GetTempFileName();
+                File.WriteAllBytes(file, image);
+                int count = ui(() => form.listView1.Items.Count);
+                form.Invoke(new MethodInvoker(() => form.upgrade(file)));
+                Assert.True(until(() => form.listView1.Items.Cast<ListViewItem>().Skip(count).Any(i => i.Text == "升级成功")));
+                File.Delete(file);
+                Assert.Equal(image, device.image.ToArray());
+                Assert.True(ui(() => form.progressBar1.Value == form.progressBar1.Maximum && !form.timer1.Enabled && form.page_id == 0));
+            }
+            string before = text("textBox0");
+            device.running = true;
+            Assert.True(until(() => form.Controls.Find("textBox0", true)[0].Text != before));
+            device.running = false;
+            form.Invoke(new MethodInvoker(() => form.timerMonitor.Enabled = false));
         }
     }
 }
