@@ -48,7 +48,7 @@ namespace  X3000_MotionControlUI
                     // reads its own gantry and deviation settings.
                     string path = m_datapath + KinematicsXPathString.Kinematics_Interconnection_UseGantry + "/@" + item.Cells[0].Value;
                     GetData = logiclabInterface.DataGet(path);
-                    item.Cells[UseGantry.Index].Value = GetData;
+                    item.Cells[UseGantry.Index].Value = Convert.ToBoolean(GetData);
 
                     path = m_datapath + KinematicsXPathString.Kinematics_Interconnection_Deviation + "/@" + KinAxesName_dataGridView.Rows[item.Index].Cells[0].Value;
                     GetData = logiclabInterface.DataGet(path);

@@ -27,7 +27,7 @@ namespace X3000_MotionControlUI
                 // node currently being written.
                 var root = GroupNodePath[0];
                 // The model is matched by substring against the translated label, so the match
-                // follows the current UI language and any name containing the label counts.
+                // follows the current UI language; names with the KIN_GANTRY3_C label do not count.
                 if ((name.Contains(logiclabInterface.Translate("KIN_GANTRY3"))
                         && !name.Contains(logiclabInterface.Translate("KIN_GANTRY3_C"))))
                 {

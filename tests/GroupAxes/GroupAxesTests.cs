@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -56,6 +58,20 @@ namespace Tests.GroupAxes
             grid.EndEdit();
         }
 
+        /// <summary>
+        /// Clicks a cell the way the user does: the grid's own left-button messages at the cell's middle,
+        /// with the cell's column scrolled into view.
+        /// </summary>
+        private static void Click(DataGridView grid, int column, int row)
+        {
+            grid.FirstDisplayedScrollingColumnIndex = column;
+            Rectangle cell = grid.GetCellDisplayRectangle(column, row, false);
+            IntPtr at = (IntPtr)((cell.Y + cell.Height / 2) << 16 | (cell.X + cell.Width / 2));
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, 0x201, (IntPtr)1, at) });
+            wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, 0x202, IntPtr.Zero, at) });
+        }
+
         private static TextBox Box(Control parent, string name)
         {
             return (TextBox)parent.Controls.Find(name, true).Single();
@@ -104,7 +120,7 @@ namespace Tests.GroupAxes
             Assert.Equal("KIN_GANTRY3_C", Get<ComboBox>(control, "TypeOfKinematics_comBoBoxEx1").Text);
             grid = Get<DataGridView>(control, "KinAxesName_dataGridView");
             control.group_axis_tabControl.SelectedTab = Get<TabPage>(control, "Interconnection");
-            Assert.Equal(new object[] { "A1", "Axis_1", "Axis_2", "0.5", "true" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+            Assert.Equal(new object[] { "A1", "Axis_1", "Axis_2", "0.5", true }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
             Assert.Equal("180", Box(Get<Panel>(control, "Geometry_joinUserControl_panel"), "Cmax_textBox").Text);
             Assert.Equal(1, Get<ComboBox>(control, "DynamicsSelect_comBoBoxEx").SelectedIndex);
             Assert.Equal("500", Box(Get<Panel>(control, "DynamicJoin_panel"), "MaxVel_textBox").Text);
@@ -165,6 +181,22 @@ namespace Tests.GroupAxes
             Assert.True(grid[3, 1].ReadOnly);
             grid[3, 1].Value = "9";
             Assert.Equal("0.1", Stored("Interconnection/Deviation/@A2"));
+            Close(control);
+        }
+    
+        [Fact]
+        public void TickingUseGantryInTheGrid_IsStoredAndShownOnReopening()
+        {
+            GroupAxesWinform control = Open();
+            control.group_axis_tabControl.SelectedTab = Get<TabPage>(control, "Interconnection");
+            Click(Get<DataGridView>(control, "KinAxesName_dataGridView"), 4, 0);
+            Close(control);
+            Assert.Equal("true", Stored("Interconnection/UseGantry/@A1"));
+
+            control = Open();
+            control.group_axis_tabControl.SelectedTab = Get<TabPage>(control, "Interconnection");
+            // The check box cell draws and toggles a bool value; the stored text would show an empty box.
+            Assert.Equal(true, Get<DataGridView>(control, "KinAxesName_dataGridView")[4, 0].Value);
             Close(control);
         }
     }
