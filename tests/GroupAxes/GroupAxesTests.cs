@@ -183,7 +183,7 @@ namespace Tests.GroupAxes
             Assert.Equal("0.1", Stored("Interconnection/Deviation/@A2"));
             Close(control);
         }
-    
+
         [Fact]
         public void TickingUseGantryInTheGrid_IsStoredAndShownOnReopening()
         {
