@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using ECATCfg;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests.ECATCfg
 {
@@ -18,11 +18,6 @@ namespace Tests.ECATCfg
     /// </summary>
     public class EniTests
     {
-        static string DataFile(string name, [CallerFilePath] string src = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(src), name);
-        }
-
         static readonly Lazy<string> s_catalog = new Lazy<string>(() =>
         {
             string dir = Path.Combine(Path.GetTempPath(), "EniTests_" + Guid.NewGuid().ToString("N"));

@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using ECATCfg;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests.ECATCfg
 {
@@ -12,11 +12,6 @@ namespace Tests.ECATCfg
     /// </summary>
     public class FileFormatTests
     {
-        static string DataFile(string name, [CallerFilePath] string src = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(src), name);
-        }
-
         [Fact]
         public void EdsFileParsesIntoItsObjects()
         {

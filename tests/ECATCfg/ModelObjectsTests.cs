@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using ECATCfg;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests.ECATCfg
 {
@@ -16,11 +16,6 @@ namespace Tests.ECATCfg
     {
         const uint Drive = 0x1234, DriveRevision = 0x00020001;
         const uint Coupler = 0x5678, CouplerRevision = 0x00010000;
-
-        static string DataFile(string name, [CallerFilePath] string src = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(src), name);
-        }
 
         /// <summary>
         /// One catalog for all tests, with both test devices imported.

@@ -3,9 +3,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using ECATCfg;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests.ECATCfg
 {
@@ -19,11 +19,6 @@ namespace Tests.ECATCfg
     public class ModelTests
     {
         const uint Vendor = 0x999;
-
-        static string DataFile(string name, [CallerFilePath] string src = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(src), name);
-        }
 
         /// <summary>
         /// The ESI files (with the drive's EDS and a vendor image) copied to a folder of their own

@@ -3,10 +3,10 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using ECATCfg;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests.ECATCfg
 {
@@ -20,11 +20,6 @@ namespace Tests.ECATCfg
     {
         const uint Vendor = 0x999, Drive = 0x1234, DriveRevision = 0x00020001, Coupler = 0x5678, CouplerRevision = 0x00010000;
         static int s_place;
-
-        static string DataFile(string name, [CallerFilePath] string src = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(src), name);
-        }
 
         static readonly Lazy<string> s_catalog = new Lazy<string>(() =>
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
 using ECATCfg;
@@ -11,6 +10,7 @@ using GDBDEVLib;
 using Host;
 using X3000_MotionControlUI;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests.Motion
 {
@@ -274,11 +274,6 @@ namespace Tests.Motion
                 { "Dig_Inputs", "#60fd_0:Digital inputs" },
             };
             Assert.Equal(expected, expected.ToDictionary(box => box.Key, box => Ui.Get<ComboBox>(axis, box.Key + "_comBoBoxEx").Text));
-        }
-
-        private static string DataFile(string name, [CallerFilePath] string source = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(source), name);
         }
 
         [Fact]
