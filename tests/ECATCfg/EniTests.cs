@@ -18,23 +18,13 @@ namespace Tests.ECATCfg
     /// </summary>
     public class EniTests
     {
-        static readonly Lazy<string> s_catalog = new Lazy<string>(() =>
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "EniTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var factory = new ECATFactory { CatalogPath = dir };
-            factory.ImportESI(DataFile("Drive402.xml"), null);
-            factory.ImportESI(DataFile("Coupler.xml"), null);
-            return dir;
-        });
-
         /// <summary>
         /// A master in a project with the drive and the coupler, the coupler in a sync unit of its
         /// own (which comes first in the frame); the coupler's slots are filled only when withModules is true.
         /// </summary>
         static ECATMaster NewNetwork(bool withModules, out ECATSlave drive, out ECATSlave coupler)
         {
-            var factory = new ECATFactory { CatalogPath = s_catalog.Value };
+            var factory = new ECATFactory { CatalogPath = DriveAndCouplerCatalog.Value };
             ECATPrj prj = factory.CreatePrj(Path.GetTempPath());
             ECATMaster master = factory.CreateMaster();
             Assert.True(prj.AddMaster(master));

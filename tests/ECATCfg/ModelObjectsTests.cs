@@ -18,24 +18,11 @@ namespace Tests.ECATCfg
         const uint Coupler = 0x5678, CouplerRevision = 0x00010000;
 
         /// <summary>
-        /// One catalog for all tests, with both test devices imported.
-        /// </summary>
-        static readonly Lazy<string> s_catalog = new Lazy<string>(() =>
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "ModelObjectsTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var factory = new ECATFactory { CatalogPath = dir };
-            factory.ImportESI(DataFile("Drive402.xml"), null);
-            factory.ImportESI(DataFile("Coupler.xml"), null);
-            return dir;
-        });
-
-        /// <summary>
         /// A new project with one master holding one slave of the catalog's device productCode.
         /// </summary>
         static ECATSlave NewSlave(uint productCode, uint revisionNo, out ECATPrj prj)
         {
-            var factory = new ECATFactory { CatalogPath = s_catalog.Value };
+            var factory = new ECATFactory { CatalogPath = DriveAndCouplerCatalog.Value };
             prj = factory.CreatePrj(Path.GetTempPath());
             ECATMaster master = factory.CreateMaster();
             Assert.True(prj.AddMaster(master));

@@ -21,16 +21,6 @@ namespace Tests.ECATCfg
         const uint Vendor = 0x999, Drive = 0x1234, DriveRevision = 0x00020001, Coupler = 0x5678, CouplerRevision = 0x00010000;
         static int s_place;
 
-        static readonly Lazy<string> s_catalog = new Lazy<string>(() =>
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "OnlineTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var factory = new ECATFactory { CatalogPath = dir };
-            factory.ImportESI(DataFile("Drive402.xml"), null);
-            factory.ImportESI(DataFile("Coupler.xml"), null);
-            return dir;
-        });
-
         static ECATSlave NewSlave(ECATFactory factory, uint productCode, uint revisionNo)
         {
             return factory.CreateSlave(factory.LoadDeviceTemplate(factory.QueryCatalogForDeviceTemplate(Vendor, productCode, revisionNo, null)));
@@ -42,7 +32,7 @@ namespace Tests.ECATCfg
         /// </summary>
         static ECATMaster NewMaster()
         {
-            var factory = new ECATFactory { CatalogPath = s_catalog.Value };
+            var factory = new ECATFactory { CatalogPath = DriveAndCouplerCatalog.Value };
             ECATPrj prj = factory.CreatePrj(Path.GetTempPath());
             ECATMaster master = factory.CreateMaster();
             Assert.True(prj.AddMaster(master));
