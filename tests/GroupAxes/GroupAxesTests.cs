@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Host;
 using X3000_MotionControlUI;
 using Xunit;
+using static Tests.Motion.Ui;
 
 namespace Tests.GroupAxes
 {
@@ -34,11 +35,6 @@ namespace Tests.GroupAxes
             Form form = control.FindForm();
             control.OnClose(Group);
             form.Close();
-        }
-
-        private static T Get<T>(object control, string field)
-        {
-            return (T)control.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(control);
         }
 
         private string Stored(string path)
