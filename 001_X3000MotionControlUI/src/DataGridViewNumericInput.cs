@@ -48,13 +48,16 @@ namespace X3000_MotionControlUI
             };
 
             // 限制特定单元格的输入为数字
+            KeyPressEventHandler keyPressHandler = null;
             dataGridView.EditingControlShowing += (sender, e) =>
             {
+                if (e.Control is TextBox editingBox)
+                    editingBox.KeyPress -= keyPressHandler;
                 if (dataGridView.CurrentCell.ColumnIndex == columnIndex &&
                     dataGridView.CurrentCell.RowIndex == rowIndex &&
                     e.Control is TextBox textBox)
                 {
-                    textBox.KeyPress += (s, ke) =>
+                    keyPressHandler = (s, ke) =>
                     {
                         // Control keys such as Backspace and all digits always pass; only '-', '.'
                         // or ',' can be allowed on top, depending on the input type.
@@ -76,7 +79,8 @@ namespace X3000_MotionControlUI
                                 case NumericInputType.PositiveOrNegativeFloat:
                                 case NumericInputType.AnyNumber:
                                     // 允许小数点
-                                    allowCharacter = (ke.KeyChar == '.' || ke.KeyChar == ',');
+                                    allowCharacter = (ke.KeyChar == '.' || ke.KeyChar == ',' ||
+                                        (ke.KeyChar == '-' && inputType != NumericInputType.PositiveFloat));
                                     break;
                             }
 
@@ -86,6 +90,7 @@ namespace X3000_MotionControlUI
                             }
                         }
                     };
+                    textBox.KeyPress += keyPressHandler;
                 }
             };
         }
