@@ -182,7 +182,7 @@ namespace X3000_MotionControlUI
             for (int i = 1; i < (tChart1.Axes.Left.Position - middleAxis) / 4.5; i++)
             {
                 // Only leading spaces are stripped, so the format text itself is never cut.
-                if (tChart1.Axes.Left.Labels.ValueFormat[0] == ' ')
+                if (tChart1.Axes.Left.Labels.ValueFormat.Length > 0 && tChart1.Axes.Left.Labels.ValueFormat[0] == ' ')
                 {
                     tChart1.Axes.Left.Labels.ValueFormat = tChart1.Axes.Left.Labels.ValueFormat.Remove(0, 1);
                 }
