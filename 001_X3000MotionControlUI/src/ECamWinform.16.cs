@@ -336,9 +336,9 @@ namespace X3000_MotionControlUI
 
         #region #3. Basics
         /// <summary>
-        /// Adds a row, rebuilds the table data, then numbers the combo 1..n. Items.Count is re-read
-        /// on each pass, so an added item lengthens the loop. With an empty combo the body never
-        /// runs.
+        /// Adds a row, rebuilds the table data, then numbers the combo 1..n. The bound is re-read
+        /// on each pass, so an added item lengthens the loop. With an empty combo the body runs
+        /// once per profile row.
         /// </summary>
         private void RenewalECamProfileTable()
         {
@@ -347,7 +347,7 @@ namespace X3000_MotionControlUI
             if (RunDataList != null)
             {
                 Renewal_ECamTable();
-                for (int i = 0; i < CurrentTaskNum_comboBox.Items.Count; i++)
+                for (int i = 0; i < Math.Max(RunDataList.Count, CurrentTaskNum_comboBox.Items.Count); i++)
                 {
                     if (RunDataList.Count != CurrentTaskNum_comboBox.Items.Count)
                     {
@@ -360,7 +360,7 @@ namespace X3000_MotionControlUI
                     }
                 }
 
-                if (CurrentTaskNum_comboBox.SelectedIndex < 0)
+                if (CurrentTaskNum_comboBox.SelectedIndex < 0 && CurrentTaskNum_comboBox.Items.Count > 0)
                 {
                     CurrentTaskNum_comboBox.SelectedIndex = 0;
                 }
@@ -546,6 +546,12 @@ namespace X3000_MotionControlUI
                 masterDeviceID = TaskModel.CartesianMachine.AxisGroup_List[TaskModel.Task_Setting].AxisInform_List[0].AxisNo;
             }
 
+            // No slave axis is selected, so there is no profile to draw.
+            if (ECamControlState.AxisGroup_Selected < 0)
+            {
+                return;
+            }
+
             int slaveDeviceID = TaskModel.CartesianMachine.AxisGroup_List[TaskModel.Task_Setting].AxisInform_List[ECamControlState.AxisGroup_Selected].AxisNo;
 
             ECAMProperty ecam = new ECAMProperty();
@@ -716,12 +722,12 @@ namespace X3000_MotionControlUI
 
             dataGridViewECamProfileTable[0, profileIndex].Value = profileIndex + 1;
             dataGridViewECamProfileTable[1, profileIndex].Value = true;
-            // Column 1 is set to true just above, so columns 2 and 3 always take the previous
+            // The first row takes the recorded position as is. Later rows take the previous
             // row's value plus the recorded position. Example: previous 40 plus recorded 5 gives
             // 45.
-            dataGridViewECamProfileTable[2, profileIndex].Value = dataGridViewECamProfileTable[1, profileIndex].Value == null ?
+            dataGridViewECamProfileTable[2, profileIndex].Value = profileIndex == 0 ?
                 RunProfilePosition[0] : Convert.ToDouble(dataGridViewECamProfileTable[2, profileIndex - 1].Value) + RunProfilePosition[0];
-            dataGridViewECamProfileTable[3, profileIndex].Value = dataGridViewECamProfileTable[1, profileIndex].Value == null ?
+            dataGridViewECamProfileTable[3, profileIndex].Value = profileIndex == 0 ?
                 RunProfilePosition[1] : Convert.ToDouble(dataGridViewECamProfileTable[3, profileIndex - 1].Value) + RunProfilePosition[1];
             if (radioButton_ECam_AbsSlave.Checked == true)
             { dataGridViewECamProfileTable[4, profileIndex].Value = true; }
