@@ -114,7 +114,7 @@ namespace X3000_MotionControlUI
                         for (J = 0; J < In_V.Axis_N; J++)
                         {
                             // Or_L_S below 0.1 selects the polynomial blend for this segment.
-                            // Otherwise only the straight-line position is written, and velocity,
+                            // Otherwise the straight-line position and velocity are written, and
                             // acceleration and jerk keep their initial zero.
                             if (In_V.Or_L_S[k - 1] < 0.1)
                             {
@@ -141,6 +141,7 @@ namespace X3000_MotionControlUI
                             else
                             {
                                 result.Slave_position[J] = In_V.S_P[k - 1] + (Mp - In_V.M_P[k - 1]) * (In_V.S_P[k] - In_V.S_P[k - 1]) / (In_V.M_P[k] - In_V.M_P[k - 1]);
+                                result.Slave_velocity[J] = (In_V.S_P[k] - In_V.S_P[k - 1]) / (In_V.M_P[k] - In_V.M_P[k - 1]);
                             }
                         }
                     }
@@ -237,6 +238,7 @@ namespace X3000_MotionControlUI
                             else
                             {
                                 result.Slave_position[J] = In_V.S_P[k - 1] + (Mp - In_V.M_P[k - 1]) * (In_V.S_P[k] - In_V.S_P[k - 1]) / (In_V.M_P[k] - In_V.M_P[k - 1]);
+                                result.Slave_velocity[J] = (In_V.S_P[k] - In_V.S_P[k - 1]) / (In_V.M_P[k] - In_V.M_P[k - 1]);
                             }
                         }
                     }
@@ -350,6 +352,7 @@ namespace X3000_MotionControlUI
                             else
                             {
                                 result.Slave_position[J] = In_V.S_P[k - 1] + (Mp - In_V.M_P[k - 1]) * (In_V.S_P[k] - In_V.S_P[k - 1]) / (In_V.M_P[k] - In_V.M_P[k - 1]);
+                                result.Slave_velocity[J] = (In_V.S_P[k] - In_V.S_P[k - 1]) / (In_V.M_P[k] - In_V.M_P[k - 1]);
                             }
                         }
                     }
