@@ -10,7 +10,13 @@ namespace X3000_MotionControlUI
             TB_Leave = new Motion_Control_Winform();
 
             // A start at or above the end is rejected, and the last accepted value is restored.
-            if (Convert.ToDouble(MasterStart_textBox.Text) >= Convert.ToDouble(MasterEnd_textBox.Text))
+            double startValue, endValue;
+            if (!double.TryParse(MasterStart_textBox.Text, out startValue) || !double.TryParse(MasterEnd_textBox.Text, out endValue))
+            {
+                MasterStart_textBox.Text = MasterStartValue;
+                return;
+            }
+            if (startValue >= endValue)
             {
                 MasterStart_textBox.Text = MasterStartValue;
                 m_BNFrameworkIntf.MessageBox(TranslateCH("The starting value of the master axis position must be less than the ending value of the master axis position!"));
