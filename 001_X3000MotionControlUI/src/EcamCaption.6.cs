@@ -21,7 +21,8 @@ namespace X3000_MotionControlUI
         {
             TB_Leave = new Motion_Control_Winform();
             //开始值小于结束值
-            if (Convert.ToDouble(SlaveStart_textBox.Text) >= Convert.ToDouble(SlaveEnd_textBox.Text))
+            double slaveStart, slaveEnd;
+            if (!double.TryParse(SlaveStart_textBox.Text, out slaveStart) || !double.TryParse(SlaveEnd_textBox.Text, out slaveEnd) || slaveStart >= slaveEnd)
             {
                 // SlaveStartValue holds the last accepted start, so a rejected entry falls back to
                 // it.
