@@ -19,7 +19,8 @@ namespace X3000_MotionControlUI
         {
             TB_Leave = new Motion_Control_Winform();
 
-            if (Convert.ToDouble(SlaveEnd_textBox.Text) <= Convert.ToDouble(SlaveStart_textBox.Text))
+            double slaveEnd;
+            if (!double.TryParse(SlaveEnd_textBox.Text, out slaveEnd) || slaveEnd <= Convert.ToDouble(SlaveStart_textBox.Text))
             {
                 // An end value not greater than the start value is rejected and the last accepted
                 // value is restored.
@@ -65,15 +66,18 @@ namespace X3000_MotionControlUI
 
             ECAM_npoints = Convert.ToInt16(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/@nElements", 0));
             // With smooth transition the profile must start where it ends: the last point's
-            // position and velocity are copied onto point 0. With zero points the ordinal becomes
-            // -1.
-            object temp = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + (ECAM_npoints - 1) + "]/@dY", 0);
+            // position and velocity are copied onto point 0. Nothing is copied when there are no
+            // points.
+            if (SmoothOver_checkBox.Checked && ECAM_npoints > 0)
+            {
+                object temp = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + (ECAM_npoints - 1) + "]/@dY", 0);
 
-            object tempV = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + (ECAM_npoints - 1) + "]/@dV", 0);
+                object tempV = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + (ECAM_npoints - 1) + "]/@dV", 0);
 
-            m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_Points/point[@ordinal = 0]/@dY", 0, temp);
+                m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_Points/point[@ordinal = 0]/@dY", 0, temp);
 
-            m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_Points/point[@ordinal = 0]/@dV", 0, tempV);
+                m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_Points/point[@ordinal = 0]/@dV", 0, tempV);
+            }
 
             OK_button.Enabled = true;
         }
