@@ -33,9 +33,9 @@ namespace X3000_MotionControlUI
             {
                 // 將編輯控制項轉換為ComboBox
                 cbo = e.Control as ComboBox;
-                // The grid reuses one editing ComboBox across cells, so this handler is added
-                // again each time editing starts on one of these two columns and can run more than
-                // once for a single selection.
+                // The grid reuses one editing ComboBox across cells, so any earlier subscription
+                // is removed before the handler is added, keeping it attached only once.
+                cbo.SelectedIndexChanged -= new EventHandler(ComboBox_SelectedIndexChanged);
                 cbo.SelectedIndexChanged += new EventHandler(ComboBox_SelectedIndexChanged);
             }
         }
