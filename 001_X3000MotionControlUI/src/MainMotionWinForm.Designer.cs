@@ -456,7 +456,7 @@ namespace X3000_MotionControlUI
                             try
                             {
                                 bool bMasterOperation = (ECATMaster_VAR.GetMasterState() == ECATMasterState.Operational);
-                                if (bMasterOperation || Axis_dataGridView.Rows[i].Cells[Axis_Type.Index].Value.ToString() == TranslateCH("Virtual"))
+                                if (bMasterOperation || Axis_dataGridView.Rows[i].Cells[Axis_Type.Index].Value.ToString() == TranslateCH("Virtual Servo"))
                                 {
                                     DebugResult = Check_Debug_Status_GDB(AxisID);
                                 }
