@@ -56,6 +56,8 @@ namespace X3000_MotionControlUI
             catch
             {
                 ((dynamic)m_BNFrameworkIntf).PrintMessage("error setP");
+                //Unlock the communication with the device
+                ((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.UnlockComm");
                 return;
             }
         }
