@@ -30,17 +30,28 @@ namespace X3000_MotionControlUI
 
             wSubCmd = 3;
 
+            short wAxis;
+            try
+            {
+                wAxis = Convert.ToInt16(AxisID.Text);
+            }
+            catch
+            {
+                m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
+                return;
+            }
+
             // The caption is compared with its translated form, so the command depends on
             // TranslateCH returning the same text used to set the caption.
             if (Enable_button.Text == TranslateCH("-Enable-"))
             {
                 // The fifth argument selects the state: 1 here enables the axis, 0 in the disable
                 // branch below disables it.
-                pbData = SendDataGDB("ADebug", Convert.ToInt16(AxisID.Text), 'E', 0, 1, 0, 0, 0, Convert.ToInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), 0);
+                pbData = SendDataGDB("ADebug", wAxis, 'E', 0, 1, 0, 0, 0, Convert.ToInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), 0);
             }
             if (Enable_button.Text == TranslateCH("-Disable-"))
             {
-                pbData = SendDataGDB("ADebug", Convert.ToInt16(AxisID.Text), 'E', 0, 0, 0, 0, 0, Convert.ToInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), 0);
+                pbData = SendDataGDB("ADebug", wAxis, 'E', 0, 0, 0, 0, 0, Convert.ToInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), 0);
             }
 
             int dwRacksToCheck = 8209;
@@ -49,12 +60,13 @@ namespace X3000_MotionControlUI
 
             try
             {
-                // If sending throws, the method returns before UnlockComm and before the caption
+                // If sending throws, the method releases the link and returns before the caption
                 // changes, so the button keeps showing the last state that was sent successfully.
                 byte[] returned_bytes = gdb.PacketVARIANT(wSubCmd, pbData, dwTimeout, dwRacksToCheck);
             }
             catch
             {
+                m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
                 return;
             }
 
@@ -91,9 +103,10 @@ namespace X3000_MotionControlUI
             #region FrameworkCheck
 
             if (!m_BNFrameworkIntf.CallFunction("logiclab.get_Connected")) { return; };
+            GDBDEVLib.Gdb gdb = null;
             try
             {
-                GDBDEVLib.Gdb gdb = m_BNFrameworkIntf.CallFunction("logiclab.GetDeviceLink");
+                gdb = m_BNFrameworkIntf.CallFunction("logiclab.GetDeviceLink");
                 short wSubCmd = 3;
                 // Convert.ToInt16 throws on empty or non-numeric AxisID text; here that lands in
                 // the catch and only prints a message.
@@ -110,6 +123,7 @@ namespace X3000_MotionControlUI
             }
             catch
             {
+                if (gdb != null) m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
                 PrintMsg("Reset_button error");
             }
             #endregion
@@ -124,9 +138,10 @@ namespace X3000_MotionControlUI
             #region FrameworkCheck
 
             if (!m_BNFrameworkIntf.CallFunction("logiclab.get_Connected")) { return; };
+            GDBDEVLib.Gdb gdb = null;
             try
             {
-                GDBDEVLib.Gdb gdb = m_BNFrameworkIntf.CallFunction("logiclab.GetDeviceLink");
+                gdb = m_BNFrameworkIntf.CallFunction("logiclab.GetDeviceLink");
                 short wSubCmd = 3;
                 byte[] pbData = SendDataGDB("ADebug", Convert.ToInt16(AxisID.Text), 'S', 0, 1, 0, 0, 0, Convert.ToInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), Convert.ToUInt32(0), 0);
                 int dwRacksToCheck = 8209;
@@ -140,6 +155,7 @@ namespace X3000_MotionControlUI
             }
             catch
             {
+                if (gdb != null) m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
                 PrintMsg("Stop_button error");
             }
 
