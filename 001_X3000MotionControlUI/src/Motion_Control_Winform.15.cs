@@ -48,8 +48,8 @@ namespace X3000_MotionControlUI
                     ActualTorqueValue_label.Text = AxisVAR.mActTor.ToString("e4");
                     MotionState_label.Text = AxisVAR.mMotionState.ToString() ?? "";
                     HardwarePositiveLimitState_label.Text = AxisVAR.mPhLimit.ToString() ?? "";
-                    HardwareNegativeLimitState_label.Text = AxisVAR.mHomeState.ToString() ?? "";
-                    OriginSwitchingState_label.Text = AxisVAR.mMotionState.ToString() ?? "";
+                    HardwareNegativeLimitState_label.Text = AxisVAR.mNhLimit.ToString() ?? "";
+                    OriginSwitchingState_label.Text = AxisVAR.mHomeState.ToString() ?? "";
                     SoftwarePositiveLimitState_label.Text = AxisVAR.mPsLimit.ToString() ?? "";
                     SoftwareNegativeLimitState_label.Text = AxisVAR.mNsLimit.ToString() ?? "";
                 }
