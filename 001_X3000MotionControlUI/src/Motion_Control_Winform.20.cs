@@ -136,8 +136,8 @@ namespace X3000_MotionControlUI
 
                                             // 24639 is 0x603F, the entry the comment calls the
                                             // motor fault code. Only subindex 0 matches. The item
-                                            // for entry j is taken to sit at j + 1, one place
-                                            // after the unassigned entry at 0.
+                                            // for entry j is the one just added, the last item
+                                            // in the list.
                                             if (slave.PDOList[i].PDOEntriesList[j].Index == 24639 && slave.PDOList[i].PDOEntriesList[j].SubIndex == 0)//马达故障码
                                             {
                                                 // The count check keeps SelectedIndex within the
@@ -146,7 +146,7 @@ namespace X3000_MotionControlUI
                                                 {
                                                 }
                                                 else
-                                                    ErrorCode_comBoBoxEx.SelectedIndex = j + 1;
+                                                    ErrorCode_comBoBoxEx.SelectedIndex = ErrorCode_comBoBoxEx.Items.Count - 1;
                                             }
                                             else
                                             {
@@ -161,14 +161,14 @@ namespace X3000_MotionControlUI
                                             }
 
                                             // 24641 is 0x6041, the status word. It follows the
-                                            // same j + 1 and fallback rules as the fault code.
+                                            // same selection and fallback rules as the fault code.
                                             if (slave.PDOList[i].PDOEntriesList[j].Index == 24641 && slave.PDOList[i].PDOEntriesList[j].SubIndex == 0)//马达状态位
                                             {
                                                 if (j + 1 > StatusWord_comBoBoxEx.Items.Count)
                                                 {
                                                 }
                                                 else
-                                                    StatusWord_comBoBoxEx.SelectedIndex = j + 1;
+                                                    StatusWord_comBoBoxEx.SelectedIndex = StatusWord_comBoBoxEx.Items.Count - 1;
 
                                             }
                                             else
@@ -186,7 +186,7 @@ namespace X3000_MotionControlUI
                                                 {
                                                 }
                                                 else
-                                                    ModesOfOperationDisplay_comBoBoxEx.SelectedIndex = j + 1;
+                                                    ModesOfOperationDisplay_comBoBoxEx.SelectedIndex = ModesOfOperationDisplay_comBoBoxEx.Items.Count - 1;
 
                                             }
                                             else
@@ -204,7 +204,7 @@ namespace X3000_MotionControlUI
                                                 {
                                                 }
                                                 else
-                                                    PositionActualValue_comBoBoxEx.SelectedIndex = j + 1;
+                                                    PositionActualValue_comBoBoxEx.SelectedIndex = PositionActualValue_comBoBoxEx.Items.Count - 1;
 
                                             }
                                             else
@@ -222,7 +222,7 @@ namespace X3000_MotionControlUI
                                                 {
                                                 }
                                                 else
-                                                    VelocityActualValue_comBoBoxEx.SelectedIndex = j + 1;
+                                                    VelocityActualValue_comBoBoxEx.SelectedIndex = VelocityActualValue_comBoBoxEx.Items.Count - 1;
 
                                             }
                                             else
@@ -240,7 +240,7 @@ namespace X3000_MotionControlUI
                                                 {
                                                 }
                                                 else
-                                                    TorqueActualValue_comBoBoxEx.SelectedIndex = j + 1;
+                                                    TorqueActualValue_comBoBoxEx.SelectedIndex = TorqueActualValue_comBoBoxEx.Items.Count - 1;
 
                                             }
                                             else
@@ -258,7 +258,7 @@ namespace X3000_MotionControlUI
                                                 {
                                                 }
                                                 else
-                                                    CurrentActualValue_comBoBoxEx.SelectedIndex = j + 1;
+                                                    CurrentActualValue_comBoBoxEx.SelectedIndex = CurrentActualValue_comBoBoxEx.Items.Count - 1;
 
                                             }
                                             else
@@ -276,7 +276,7 @@ namespace X3000_MotionControlUI
                                                 {
                                                 }
                                                 else
-                                                    Dig_Inputs_comBoBoxEx.SelectedIndex = j + 1;
+                                                    Dig_Inputs_comBoBoxEx.SelectedIndex = Dig_Inputs_comBoBoxEx.Items.Count - 1;
 
                                             }
                                             else
