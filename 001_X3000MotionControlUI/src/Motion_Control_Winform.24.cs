@@ -82,6 +82,12 @@ namespace X3000_MotionControlUI
 						AxisErrorCode_toolTip.SetToolTip(AxisError_textBox, logiclabInterFace.Translate(GetErrorCodeDescription(0)));
 						var EcatMasterNew = (ECATMaster)m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
 						if (EcatMasterNew != null) EcatMaster = EcatMasterNew;
+						else
+						{
+							MotionHome_tabControl.SelectedIndex = 0;
+							MessageBox.Show(TranslateCH("Get Master State failed !"));
+							return;
+						}
 						// Disconnects first so the following connect starts from a fresh online
 						// session.
 						EcatMasterNew.OnlineDisconnect();
