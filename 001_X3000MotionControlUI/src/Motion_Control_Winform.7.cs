@@ -52,10 +52,15 @@ namespace X3000_MotionControlUI
             {
                 // The count includes the point itself: "1.234" gives 5 - 1 = 4, so with NumLenth 3
                 // it is replaced by MaxNum.
-                if ((((TextBox)sender).Text.Length - ((TextBox)sender).Text.IndexOf('.')) > NumLenth)
+                if ((((TextBox)sender).Text.Length - ((TextBox)sender).Text.IndexOf('.')) > NumLenth && ((TextBox)sender).Text.IndexOf('-') == -1)
                 {//If the input has too many decimal places, reset to the maximum value
                     ((TextBox)sender).Text = Convert.ToString(MaxNum);
                     m_BNF.MessageBox(TranslateCH_BNFrame("The maximum value is", m_BNF) + MaxNum + TranslateCH_BNFrame("Please standardize the input!", m_BNF));
+                }
+                else if ((((TextBox)sender).Text.Length - ((TextBox)sender).Text.IndexOf('.')) > NumLenth)
+                {//A negative input with too many decimal places resets to the minimum value
+                    ((TextBox)sender).Text = Convert.ToString(MinNum);
+                    m_BNF.MessageBox(TranslateCH_BNFrame("The minimum value is", m_BNF) + MinNum + TranslateCH_BNFrame("Please standardize the input!", m_BNF));
                 }
             }
             double num;
