@@ -73,7 +73,7 @@ namespace X3000_MotionControlUI
             // The step is 1/7200 of the table's span, so each curve gets about 7200 samples
             // whatever the range. A span of 360 gives a step of 0.05.
             double d = 0.0001388888888888889 * delta1;
-            for (double i1 = start; i1 <= end; i1 += d)   //d代表离散度
+            for (double i1 = start; d > 0 && i1 <= end; i1 += d)   //d代表离散度
             {
                 // Row z2 is the end of the current segment, and that segment's type is read from
                 // its end row. Row 0 is only the start point, so the table needs at least two
