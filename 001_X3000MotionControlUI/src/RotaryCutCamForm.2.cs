@@ -81,12 +81,12 @@ namespace X3000_MotionControlUI
                 double tmp_x_value = Convert.ToDouble(dataGridView1.Rows[z2].Cells[1].Value); //得到x的值
                 if (i1 <= tmp_x_value)
                 {
-                    if (dataGridView1.Rows[z2].Cells[6].Value.ToString() == "LINE")
+                    if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "LINE")
                     {
                         // A type other than LINE or POLY5 keeps z1 from the previous sample.
                         z1 = 1;
                     }
-                    else if (dataGridView1.Rows[z2].Cells[6].Value.ToString() == "POLY5")  //这一段序号的类型是多项式类型 
+                    else if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "POLY5")  //这一段序号的类型是多项式类型 
                     {
                         z1 = 5;
                     }
@@ -97,11 +97,11 @@ namespace X3000_MotionControlUI
                     // each segment must be wider than the step. Because the loop stops at the last
                     // row's value, z2 never passes the last row.
                     z2++;
-                    if (dataGridView1.Rows[z2].Cells[6].Value.ToString() == "LINE")  //第二段序号的类型是线性类型 
+                    if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "LINE")  //第二段序号的类型是线性类型 
                     {
                         z1 = 1;
                     }
-                    else if (dataGridView1.Rows[z2].Cells[6].Value.ToString() == "POLY5") //画出来是S型曲线
+                    else if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "POLY5") //画出来是S型曲线
                     {
                         z1 = 5;
                     }

@@ -56,9 +56,10 @@ namespace X3000_MotionControlUI
 			this.m_BNFrameworkIntf = m_BNFrameworkIntf1;
 			this.m_datapath = m_datapath1;
             dataGridView1 = dataGridView;
-			// Runs the column-1 slope update on row 2 before the key points are read, so keyPoints
-			// holds the adjusted slope table.
-			Line_deal(2, 1);
+			// Runs the column-1 slope update on row 2, when the grid has one, before the key points
+			// are read, so keyPoints holds the adjusted slope table.
+			if (dataGridView1.RowCount > 2)
+				Line_deal(2, 1);
             DataGridViewConverToPointF_List();
             Getgid();
 		}
@@ -98,14 +99,14 @@ namespace X3000_MotionControlUI
                 switch (columnIndex)
 					{
 						case 1:
-							// Row 2 is read here before any bounds check, so the grid must have at
-							// least three rows when the constructor runs. Column 6 must also be
-							// non-null in this row and its neighbour, or ToString throws.
-							if (dataGridView1.Rows[rowindex].Cells[6].Value.ToString() == "LINE")
+							// The row is read here before any bounds check, so the constructor only
+							// calls this when the grid has at least three rows. An empty column 6
+							// cell in this row or its neighbour reads as an empty string.
+							if (Convert.ToString(dataGridView1.Rows[rowindex].Cells[6].Value) == "LINE")
 							{
 								if (rowindex - 1 >= 0 && rowindex < dataGridView1.RowCount)
 								{
-									if (dataGridView1.Rows[rowindex - 1].Cells[6].Value.ToString() != "LINE")
+									if (Convert.ToString(dataGridView1.Rows[rowindex - 1].Cells[6].Value) != "LINE")
 									{
 										spa = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[1].Value);
 										spacing = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
@@ -129,7 +130,7 @@ namespace X3000_MotionControlUI
 								// segment was edited.
 								if (rowindex + 1 < dataGridView1.RowCount)
 								{
-									if (dataGridView1.Rows[rowindex + 1].Cells[6].Value.ToString() == "LINE")
+									if (Convert.ToString(dataGridView1.Rows[rowindex + 1].Cells[6].Value) == "LINE")
 									{
 										spacing = Convert.ToDouble(dataGridView1.Rows[rowindex + 1].Cells[1].Value);
 										spa = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
