@@ -31,9 +31,9 @@ namespace X3000_MotionControlUI.util
             {
                 byte[] b = ByteUtil.to2Bytes(s);
                 if (pos<=7)
-                    return GetBitOnOffFromByte(b[1], pos);
+                    return GetBitOnOffFromByte(b[0], pos);
                 else
-                    return GetBitOnOffFromByte(b[0], pos - 8);
+                    return GetBitOnOffFromByte(b[1], pos - 8);
             }
         }
 
