@@ -276,7 +276,7 @@ namespace X3000_MotionControlUI.util
         /// <summary>
         /// Like analys_value, but in the linked case the value's high byte and low byte form a
         /// "high.low" code looked up in var_fun_code. Example: 0x0102 gives "1.2". A code not found
-        /// gives IndexOf -1 and the lookup throws.
+        /// is shown as the "high.low" text itself.
         /// </summary>
         public static string analys_value_2(uint data_value, int bit10, int bit8, int bit1, int bit9, int bit12_11, int bit17)
         {
@@ -298,7 +298,8 @@ namespace X3000_MotionControlUI.util
                     byte[] return_Bytee = ByteUtil.to2Bytes((UInt16)read_limit);
                     string return_limit = Convert.ToString(return_Bytee[1])+ "."+Convert.ToString(return_Bytee[0]);
 
-                    return_value = var_fun_code_name[var_fun_code.IndexOf(return_limit)];
+                    int code_index = var_fun_code.IndexOf(return_limit);
+                    return_value = code_index >= 0 ? var_fun_code_name[code_index] : return_limit;
                 }
             }
 
