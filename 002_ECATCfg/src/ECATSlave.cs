@@ -1038,7 +1038,9 @@ namespace ECATCfg
                         previousDevice = subDevices[subDevIdx - 1];
 
                     ECATSlavesList targetList;
-                    if (subDeviceInfo != null && subDeviceInfo.PreviousPortNoSpecified)
+                    if (previousDevice == null)
+                        targetList = null;
+                    else if (subDeviceInfo != null && subDeviceInfo.PreviousPortNoSpecified)
                     {
                         // Attaching at the predecessor's OutPortNum port means it sits in the same
                         // list as the predecessor, after it.
@@ -4193,7 +4195,7 @@ namespace ECATCfg
                         chnlInfo.DisplayName = ENIFile.NameType.CopyFromESINameType(esiChInfo.DisplayName); // Optional element on module level, use the names from the device level for the modules for which the name is not specified.
                         chAnnoys.Add(chnlInfo);
 
-                        if (esiProfile.ProfileNo == 402)
+                        if (esiChInfo.ProfileNo == 402)
                             isDS402 = true;
                     }
                 }
