@@ -69,11 +69,10 @@ namespace GarteVia.action
                             break;
                         }
                     }
-                    // If a packet fails after all retries, only retB is cleared and the loop goes
-                    // on to the next packet.
+                    // If a packet fails after all retries, the upload stops and reports failure.
                     if (retBytes == null)
                     {
-                        retB = false;
+                        return false;
                     }
 
                     if (retBytes != null && retBytes.Length >= 4)
