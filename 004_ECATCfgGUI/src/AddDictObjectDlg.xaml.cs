@@ -63,9 +63,10 @@ namespace ECATCfgGUI
 
         private void txtFilter_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // m_collView is only set when objects were supplied, so typing in the filter with an
-            // empty list throws here.
-            m_collView.Refresh();
+            // m_collView is only set when objects were supplied, so with an empty list there is
+            // nothing to refresh.
+            if (m_collView != null)
+                m_collView.Refresh();
         }
 
         private bool UserFilter(object item)
