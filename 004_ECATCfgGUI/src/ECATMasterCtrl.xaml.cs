@@ -451,12 +451,12 @@ namespace ECATCfgGUI
             {
                 return null;    // selected cmd not found
             }
-            // Assumes the selected row has a generated container; with row virtualization a row
-            // scrolled out of view could return null here.
+            // With row virtualization a row scrolled out of view has no generated container, so
+            // null is returned here.
             DataGridRow dgRow = (DataGridRow)gridRawCmd.ItemContainerGenerator.ContainerFromItem(selectedRawCmd);
 
             // If the row is not expanded, the 2nd datagrid is not present
-            if(dgRow.DetailsVisibility != Visibility.Visible)
+            if(dgRow == null || dgRow.DetailsVisibility != Visibility.Visible)
             {
                 return null;
             }
