@@ -384,10 +384,10 @@ namespace ECATCfgGUI
             if (pdo == null)
                 return null;
 
-            // The row container can be null when the row is virtualized out of view. This code
-            // dereferences it without a check.
+            // The row container can be null when the row is virtualized out of view. Then no
+            // entry is returned.
             DataGridRow pdoGridRow = (DataGridRow)grid.ItemContainerGenerator.ContainerFromItem(pdo);
-            if (pdoGridRow.DetailsVisibility != Visibility.Visible)
+            if (pdoGridRow == null || pdoGridRow.DetailsVisibility != Visibility.Visible)
                 return null;
 
             var pdoEntryGrid = Utils.FindVisualChild<DataGrid>(pdoGridRow);
@@ -632,6 +632,8 @@ namespace ECATCfgGUI
             currPDO.AddPDOEntry(newPDOEntry);
 
             var pdoGridRow = (DataGridRow)grid.ItemContainerGenerator.ContainerFromItem(currPDO);
+            if (pdoGridRow == null)
+                return;
             // If the details were closed, opening them creates the entry grid, so there is nothing
             // to select yet. Otherwise the new entry is scrolled into view and selected.
             if (pdoGridRow.DetailsVisibility != Visibility.Visible)
