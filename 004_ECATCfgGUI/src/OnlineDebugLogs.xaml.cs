@@ -200,6 +200,7 @@ namespace ECATCfgGUI
             });
 
             // Run asynchronous task where we read debug logs
+            uint idxToRead = m_idxToRead;
             m_updateTask = Task.Run(() =>
             {
                 while (!token.IsCancellationRequested)
@@ -207,10 +208,11 @@ namespace ECATCfgGUI
                     int sleepTime = 500;
                     try
                     {
-                        // m_idxToRead is read here but advanced only when the report runs, so a
-                        // fast next poll may request the same range again.
-                        ECATDebugLog[] logs = m_master.ReadDebugLogs(m_idxToRead, MAX_RECORDS);
+                        // The polling thread keeps its own index, advanced as soon as a batch is
+                        // read, so the next poll does not wait for the report to run.
+                        ECATDebugLog[] logs = m_master.ReadDebugLogs(idxToRead, MAX_RECORDS);
                         if (logs.Length > 0) { // did we get any ?
+                            idxToRead += (uint)logs.Length;
                             progress.Report(logs);
                             // After a non-empty batch the next poll follows almost at once to
                             // catch up; otherwise it waits 500 ms.
