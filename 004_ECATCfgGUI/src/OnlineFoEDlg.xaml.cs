@@ -190,6 +190,7 @@ namespace ECATCfgGUI
                 {
                     // The transfer is released on the UI thread once the device reports an end
                     // state.
+                    StopUpdateTask();
                     StopFoE();
                     UpdateUI();
                 }
@@ -217,11 +218,8 @@ namespace ECATCfgGUI
                             progress.Report(Tuple.Create<ECATCfg.ECATFoEState, uint>(state, current - last));     // since progress.Report is not immediate do all calculations in this thread and pas just the values
                             if (state == ECATCfg.ECATFoEState.Finished || state == ECATCfg.ECATFoEState.Error)
                             {
-                                // The task clears its own fields on completion, so a later
-                                // StopUpdateTask finds nothing to cancel or wait for.
-                                m_cancToken.Dispose();
-                                m_cancToken = null;
-                                m_updateTask = null;
+                                // The loop ends here; the UI thread releases the task and token
+                                // when it handles this report.
                                 break;
                             }
                         }
