@@ -322,6 +322,7 @@ namespace ECATCfgGUI
                 lstInitCmdLogs.ScrollIntoView(lstInitCmdLogs.Items.CurrentItem);
             });
 
+            var idxToRead = m_idxToRead;
             m_updateTask = Task.Run(() =>
             {
                 while (!token.IsCancellationRequested)
@@ -329,14 +330,14 @@ namespace ECATCfgGUI
                     int sleepMs = 500;
                     try
                     {
-                        // Reads m_idxToRead, which is advanced only in the callback. If the
-                        // callback has not run yet, the next poll can ask for the same index
-                        // again.
-                        var logs = m_master.ReadInitCmdLogs(m_idxToRead, MAX_RECORDS);
+                        // Reads from a local index advanced here, so the next poll does not
+                        // depend on the callback having run yet.
+                        var logs = m_master.ReadInitCmdLogs(idxToRead, MAX_RECORDS);
 
                         if (logs.Length > 0)
                         {
                             ((IProgress<ECATInitCmdLog[]>)progress).Report(logs);
+                            idxToRead += (uint)logs.Length;
 
                             // When records are still arriving, the task polls again after 10 ms
                             // instead of 500 ms to drain the backlog quickly.
