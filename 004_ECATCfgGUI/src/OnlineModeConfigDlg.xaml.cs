@@ -228,10 +228,18 @@ namespace ECATCfgGUI
                 {
                     return;
                 }
+                // Validate only checks that the fields are not empty, so the numbers are parsed
+                // here before anything is written to the master.
+                uint remoteTimeout;
+                ushort remotePort;
+                if (!uint.TryParse(txtRemoteTimeout.Text, out remoteTimeout)
+                    || !ushort.TryParse(txtRemotePort.Text, out remotePort))
+                {
+                    MessageBox.Show("Invalid connection settings", null, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 m_master.OnlineMode = ECATOnlineMode.External;
-                // Parse throws on text that is not numeric or out of range, because Validate only
-                // checks that the fields are not empty.
-                m_master.OnlineCommConf = Utils.BuildGDBCommString(uint.Parse(txtRemoteTimeout.Text), txtRemoteIP.Text, ushort.Parse(txtRemotePort.Text));
+                m_master.OnlineCommConf = Utils.BuildGDBCommString(remoteTimeout, txtRemoteIP.Text, remotePort);
             }
             DialogResult = true;
         }
