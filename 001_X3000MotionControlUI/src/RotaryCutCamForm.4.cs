@@ -133,8 +133,8 @@ namespace X3000_MotionControlUI
                         for (j = 0; j < Input_varibles2.Axis_N; j++)
                         {
                             // An Or_L_S value below 0.1 selects the blended curve. Otherwise the
-                            // segment is straight and only position is written, leaving velocity,
-                            // acceleration and jerk at 0.
+                            // segment is straight: position and its slope as velocity are written,
+                            // leaving acceleration and jerk at 0.
                             if (Input_varibles2.Or_L_S[i - 1] < 0.1)
                             {
                                 // For example, with S_P 0 and 10, both DSDM 0, and Mp at the
@@ -154,6 +154,7 @@ namespace X3000_MotionControlUI
                             else
                             {
                                 Real_Kinematics.Slave_position[j] = Input_varibles2.S_P[i - 1] + (Mp - Input_varibles2.M_P[i - 1]) * (Input_varibles2.S_P[i] - Input_varibles2.S_P[i - 1]) / (Input_varibles2.M_P[i] - Input_varibles2.M_P[i - 1]);
+                                Real_Kinematics.Slave_velocity[j] = (Input_varibles2.S_P[i] - Input_varibles2.S_P[i - 1]) / (Input_varibles2.M_P[i] - Input_varibles2.M_P[i - 1]);
                             }
 
                         }
@@ -273,6 +274,7 @@ namespace X3000_MotionControlUI
                             else
                             {
                                 Real_Kinematics.Slave_position[j] = Input_varibles2.S_P[i - 1] + (Mp - Input_varibles2.M_P[i - 1]) * (Input_varibles2.S_P[i] - Input_varibles2.S_P[i - 1]) / (Input_varibles2.M_P[i] - Input_varibles2.M_P[i - 1]);
+                                Real_Kinematics.Slave_velocity[j] = (Input_varibles2.S_P[i] - Input_varibles2.S_P[i - 1]) / (Input_varibles2.M_P[i] - Input_varibles2.M_P[i - 1]);
                             }
                         }
                     }
@@ -409,6 +411,7 @@ namespace X3000_MotionControlUI
                             else
                             {
                                 Real_Kinematics.Slave_position[j] = Input_varibles2.S_P[i - 1] + (Mp - Input_varibles2.M_P[i - 1]) * (Input_varibles2.S_P[i] - Input_varibles2.S_P[i - 1]) / (Input_varibles2.M_P[i] - Input_varibles2.M_P[i - 1]);
+                                Real_Kinematics.Slave_velocity[j] = (Input_varibles2.S_P[i] - Input_varibles2.S_P[i - 1]) / (Input_varibles2.M_P[i] - Input_varibles2.M_P[i - 1]);
                             }
 
                         }
