@@ -18,9 +18,10 @@ namespace X3000_MotionControlUI
         private void MasterEnd_textBox_Leave(object sender, EventArgs e)
         {
             TB_Leave = new Motion_Control_Winform();
-            // Runs when focus leaves the field. An end at or below the start is rejected and the
-            // field goes back to the last accepted end.
-            if (Convert.ToDouble(MasterStart_textBox.Text)  >= Convert.ToDouble(MasterEnd_textBox.Text))
+            // Runs when focus leaves the field. An empty end, or one at or below the start, is
+            // rejected and the field goes back to the last accepted end.
+            double masterEnd;
+            if (!double.TryParse(MasterEnd_textBox.Text, out masterEnd) || Convert.ToDouble(MasterStart_textBox.Text) >= masterEnd)
             {
                 MasterEnd_textBox.Text = MasterEndValue;
                 m_BNFrameworkIntf.MessageBox(TranslateCH("<The end value of the master axis position must be greater than the start value of the master axis position!"));
