@@ -260,6 +260,12 @@ namespace Tests.Ecam
                     Assert.Equal(editor.linen[k].YValues[i], viewer.linen[k].YValues[i], 6);
                 }
             }
+
+            // A cam of two points opens too.
+            SetPoints(new object[] { 0, 0, 0, 0, 0, "POLY5" }, new object[] { 360, 300, 0, 0, 0, "LINE" });
+            editor.RefreshWindow(Cam, 1);
+            viewer = new RotaryCutCamForm(editor.dataGridView1, framework, Cam + "/");
+            Assert.Equal(new[] { "0", "360" }, viewer.points[0].XValues.Value.Select(v => Framework.Text(v)));
         }
 
         private static void Leave(Control dialog, string box, string text)
@@ -292,6 +298,11 @@ namespace Tests.Ecam
             Assert.Equal("360", dialog.Controls.Find("MasterEnd_textBox", true)[0].Text);
             Assert.Equal("360", framework.DataGet(Cam + "/ECAM_From/@MasterEnd", 0));
             Assert.Contains("must be greater than the start value", framework.Messages.Last());
+
+            // An emptied field gets its last accepted value back.
+            Leave(dialog, "MasterStart_textBox", "");
+            Leave(dialog, "MasterEnd_textBox", "");
+            Assert.Equal(new[] { "0", "360" }, new[] { "MasterStart_textBox", "MasterEnd_textBox" }.Select(box => dialog.Controls.Find(box, true)[0].Text));
 
             Leave(dialog, "MasterEnd_textBox", "200");
             Assert.Equal("200", framework.DataGet(Cam + "/ECAM_From/@MasterEnd", 0));

@@ -319,6 +319,11 @@ namespace Tests.Motion
             Ui.Get<TextBox>(axis, "PresetPosition_textBox").Text = "100";
             Ui.Raise(Ui.Get<Button>(axis, "setP_button"), "OnClick", EventArgs.Empty);
             Assert.Equal(100, drive.Position);
+            // An emptied preset sends nothing and leaves the link unlocked.
+            Ui.Get<TextBox>(axis, "PresetPosition_textBox").Text = "";
+            Ui.Raise(Ui.Get<Button>(axis, "setP_button"), "OnClick", EventArgs.Empty);
+            Assert.Equal(100, drive.Position);
+            Assert.False(framework.DeviceLink.Locked);
             Ui.Get<TextBox>(axis, "PositiveJog_textBox").Text = "10";
             Ui.Raise(Ui.Get<Button>(axis, "JogUp_button"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Assert.Equal(10, drive.Velocity);
