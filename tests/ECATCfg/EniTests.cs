@@ -200,5 +200,30 @@ namespace Tests.ECATCfg
             Assert.Equal(ECATErrorCode.ERROR_WRITE_ENI, err.Code);
             Assert.Equal("LocalENIFileName", err.PropertyName);
         }
+
+        /// <summary>
+        /// A drive that gives profile 402 per channel, not for the whole device, is a CiA-402 drive
+        /// too: its interpolation period (0x60C2:1) gets the mantissa of the 1 ms cycle.
+        /// </summary>
+        [Fact]
+        public void ADriveOfProfile402PerChannelGetsTheCycleTimeAsItsInterpolationPeriod()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "Channel402_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.Copy(DataFile("Drive402.eds"), Path.Combine(dir, "Drive402.eds"));
+            File.WriteAllText(Path.Combine(dir, "Drive402.xml"), File.ReadAllText(DataFile("Drive402.xml"))
+                .Replace("<ProfileNo>402</ProfileNo>", "<ChannelInfo><ProfileNo>402</ProfileNo></ChannelInfo>"));
+            var factory = new ECATFactory { CatalogPath = Path.Combine(dir, "Catalog") };
+            factory.ImportESI(Path.Combine(dir, "Drive402.xml"), null);
+            ECATMaster master = factory.CreateMaster();
+            Assert.True(factory.CreatePrj(dir).AddMaster(master));
+            ECATSlave drive = master.SlavesList.AddSlaveFromTemplate(factory.LoadDeviceTemplate(factory.QueryCatalogForDeviceTemplate(0x999, 0x1234, 0x00020001, null)));
+            ECATCoeInitCmd period = factory.CreateCoeInitCmd();
+            period.Index = 0x60C2;
+            period.SubIndex = 1;
+            period.Data = new byte[] { 0 };
+            Assert.True(drive.AddCoeInitCmd(period));
+            Assert.Equal(new byte[] { 1 }, master.GenerateENI().Config.Slave[0].Mailbox.CoE.InitCmds.Single(c => c.Index == 0x60C2).Data);
+        }
     }
 }
