@@ -52,8 +52,7 @@ namespace GarteVia.action
                 {
                     String st = "";
                     // The value sits at bytes 6 and 7 and the decimal-place code at byte 8.
-                    byte[] data = ByteUtil.subBytes(retBytes, 6, 2);
-                    entity.data = ByteUtil.toUInt16(data);
+                    entity.data = ByteUtil.toUInt16(ByteUtil.subBytes(retBytes, 6, 2));
                     ushort x = ByteUtil.toUInt16(ByteUtil.subBytes(retBytes, 6, 2));
                     int type = retBytes[8];
 

@@ -62,8 +62,7 @@ namespace GarteVia.action
                     {
                         // Each entry is 3 bytes starting at offset 6: a 2-byte value followed by a
                         // 1-byte decimal code.
-                        byte[] data2 = ByteUtil.subBytes(retBytes, 6, len * 3);
-                        addnum(data2, len * 3);
+                        addnum(ByteUtil.subBytes(retBytes, 6, len * 3), len * 3);
                         retB = true;
                     }
                     begin = begin + len;
@@ -99,8 +98,7 @@ namespace GarteVia.action
 
                         if (retBytes != null && retBytes.Length >= 7)
                         {
-                            byte[] data2 = ByteUtil.subBytes(retBytes, 6, len * 3);
-                            addnum(data2, num_125_a_1 * 3);
+                            addnum(ByteUtil.subBytes(retBytes, 6, len * 3), num_125_a_1 * 3);
                             retB = true;
                         }
                     }

@@ -54,8 +54,7 @@ namespace GarteVia.action
                 }
                 else
                 {
-                    byte[] data = ByteUtil.subBytes(retBytes, 6, 2);
-                    entity.data = ByteUtil.toUInt16(data);
+                    entity.data = ByteUtil.toUInt16(ByteUtil.subBytes(retBytes, 6, 2));
                     retB = true;
                 }
                 

@@ -45,8 +45,7 @@ namespace GarteVia.action
                 }
                 if (retBytes != null && retBytes.Length >= 7)
                 {
-                    ushort x = ByteUtil.toUInt16(ByteUtil.subBytes(retBytes, 6, 2));
-                    Form1.getInstance().erase_num = x;
+                    Form1.getInstance().erase_num = ByteUtil.toUInt16(ByteUtil.subBytes(retBytes, 6, 2));
                     retB = true;
                 }
             }
@@ -62,8 +61,7 @@ namespace GarteVia.action
             byte[] retBytes = null;
             // The erase value is cast to ushort, so only its low 16 bits are sent, in bytes 6 and
             // 7.
-            ushort erase = (ushort)Form2.getInstance().erase_plc;
-            byte[] data1 = ByteUtil.to2Bytes(erase);
+            byte[] data1 = ByteUtil.to2Bytes((ushort)Form2.getInstance().erase_plc);
             entity.write_inquire[6] = data1[0];
             entity.write_inquire[7] = data1[1];
 
@@ -93,8 +91,7 @@ namespace GarteVia.action
 
             // A status byte of 0 at offset 6 means the erase was accepted; any other value means
             // it failed.
-            int i2 = retBytes[6];
-            if (i2 == 0)
+            if (retBytes[6] == 0)
             {
                 return true;
             }

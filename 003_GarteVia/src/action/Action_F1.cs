@@ -78,8 +78,7 @@ namespace GarteVia.action
                     if (retBytes != null && retBytes.Length >= 4)
                     {
                         // Byte 7 of the reply is stored as complete_index.
-                        byte data = retBytes[7];
-                        Form1.getInstance().complete_index = data;
+                        Form1.getInstance().complete_index = retBytes[7];
                         retB = true;
                         Form1.getInstance().BeginInvoke(new Action<int>(value => Form1.getInstance().progressBar1.Value = value), i2);
                     }
@@ -119,8 +118,7 @@ namespace GarteVia.action
 
                     if (retBytes != null && retBytes.Length >= 4)
                     {
-                        byte data = retBytes[7];
-                        Form1.getInstance().complete_index = data;
+                        Form1.getInstance().complete_index = retBytes[7];
                         retB = true;
                     }
                 }

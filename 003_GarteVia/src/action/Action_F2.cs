@@ -24,9 +24,7 @@ namespace GarteVia.action
             bool retB = false;
             // The image length is sent as 4 bytes in BitConverter order at offset 3, followed by
             // the entity type at byte 7.
-            byte[] d1 = System.BitConverter.GetBytes(Form1.getInstance().binData.Length);
-
-            ByteUtil.copyBytes(d1, 0, 4, entity.write_inquire, 3);
+            ByteUtil.copyBytes(System.BitConverter.GetBytes(Form1.getInstance().binData.Length), 0, 4, entity.write_inquire, 3);
             entity.write_inquire[7] = entity.type;
 
             lock (CCommModbus.getInstance().obj)
