@@ -29,7 +29,7 @@ namespace X3000_MotionControlUI
         /// </summary>
         private void KinAxesName_dataGridView_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            ((dynamic)m_BNFrameworkIntf).ModifiedFlag = true;
+            m_BNFrameworkIntf.ModifiedFlag = true;
         }
 
         private void ComboBox_SelectedIndexChanged2(object sender, EventArgs e)
