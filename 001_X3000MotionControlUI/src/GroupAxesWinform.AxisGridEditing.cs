@@ -12,8 +12,7 @@ namespace X3000_MotionControlUI
             string[] strArray = new string[(int)motionDList.length];
             for (int i = 0; i < motionDList.length; i++)
             {
-                dynamic obj2 = motionDList[i].getAttribute("caption");
-                strArray[i] = (string)obj2;
+                strArray[i] = (string)motionDList[i].getAttribute("caption");
             }
             return strArray;
         }
