@@ -170,7 +170,6 @@ namespace X3000_MotionControlUI.util
 
                 {
 
-                    RadioButton RadioButton_temp = (RadioButton)init_control;
 
 
                     init_control.Text = TranslateCH(init_control.Text);
@@ -182,7 +181,6 @@ namespace X3000_MotionControlUI.util
                 if (init_control is CheckBox)
 
                 {
-                    CheckBox CheckBox_temp = (CheckBox)init_control;
 
                     init_control.Text = TranslateCH(init_control.Text);
 
@@ -193,7 +191,6 @@ namespace X3000_MotionControlUI.util
 
                 {
 
-                    GroupBox GroupBox_temp =(GroupBox)init_control;
 
                     init_control.Text = TranslateCH(init_control.Text);
 
@@ -206,7 +203,6 @@ namespace X3000_MotionControlUI.util
 
                 {
 
-                    Button Button_temp = (Button)init_control;
 
                     init_control.Text = TranslateCH(init_control.Text);
 
