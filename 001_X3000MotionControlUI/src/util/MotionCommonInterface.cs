@@ -49,12 +49,11 @@ namespace X3000_MotionControlUI.util
 
             string dataPathSub = m_dataPath.Remove(m_dataPath.LastIndexOf("/"), 1);
 
-            dynamic s_Node = m_BNFrameworkIntf.SelectNodesXML(dataPathSub);
 
 
 
 
-            return s_Node;
+            return m_BNFrameworkIntf.SelectNodesXML(dataPathSub);
 
         }
 
@@ -67,8 +66,7 @@ namespace X3000_MotionControlUI.util
         {
 
 
-            str = Fram.CallFunction("MOTION.Translate_Csharp", str);
-            return str;
+            return Fram.CallFunction("MOTION.Translate_Csharp", str);
 
         }
 
@@ -76,8 +74,7 @@ namespace X3000_MotionControlUI.util
         {
 
 
-            str = m_BNFrameworkIntf.CallFunction("MOTION.Translate_Csharp", str);
-            return str;
+            return m_BNFrameworkIntf.CallFunction("MOTION.Translate_Csharp", str);
         }
 
 
