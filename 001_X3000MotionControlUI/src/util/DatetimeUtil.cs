@@ -24,8 +24,7 @@ namespace X3000_MotionControlUI.util
         public static string strNow2()
         {
             string formatStr = "{0:yyyy-MM-dd HH:mm:ss}";
-            string strNow = String.Format(formatStr, DateTime.Now);
-            return strNow;
+            return String.Format(formatStr, DateTime.Now);
         }
 
         /// <summary>
@@ -58,8 +57,7 @@ namespace X3000_MotionControlUI.util
             TimeSpan ts = new TimeSpan(t2.Ticks).Subtract(new TimeSpan(t1.Ticks));
             // Only the hour, minute and second parts are shown; whole days are dropped, so 26
             // hours prints as 2 时. If t2 is before t1 each part is negative.
-            string strTime = ts.Hours.ToString() + " 时:" + ts.Minutes + " 分:" + ts.Seconds + " 秒";
-            return strTime;
+            return ts.Hours.ToString() + " 时:" + ts.Minutes + " 分:" + ts.Seconds + " 秒";
         }
 
         /// <summary>
@@ -71,8 +69,7 @@ namespace X3000_MotionControlUI.util
         {
             // 当前时间减去days天
             DateTime t1 = DateTime.Now - new TimeSpan(days, 0, 0,0);
-            string strDateTime = string.Format("{0:yyyy-MM-dd}", t1);
-            return strDateTime;
+            return string.Format("{0:yyyy-MM-dd}", t1);
         }
     }
 }
