@@ -131,14 +131,12 @@ namespace X3000_MotionControlUI.util
 
         public static byte[] to4Bytes(UInt32 value)
         {
-            byte[] buff = BitConverter.GetBytes(value);
-            return buff;
+            return BitConverter.GetBytes(value);
         }
 
         public static byte[] to2Bytes(UInt16 value)
         {
-            byte[] buff = BitConverter.GetBytes(value);
-            return buff;
+            return BitConverter.GetBytes(value);
         }
         public static byte[] to2Bytes(bool value)
         {
