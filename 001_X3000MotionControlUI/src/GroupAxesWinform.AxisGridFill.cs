@@ -27,22 +27,22 @@ namespace X3000_MotionControlUI
 
 
             // KinAxesName_dataGridView에 할당이 되어 있는 애들은  used true로 해줌.
-            string[,] diguonl = getAllAxseNameDistribute();
+            string[,] axisAssignments = getAllAxseNameDistribute();
             // Both arrays are rebuilt at the size of axisName so that used[k] and AttributeName[k]
             // describe axisName[k]. All entries start as false and null.
             Axse_used_info.used = new bool[Axse_used_info.axisName.Length];
             Axse_used_info.AttributeName = new string[Axse_used_info.axisName.Length];
-            // diguonl holds names in row 0 and attribute names in row 1, one column per
+            // axisAssignments holds names in row 0 and attribute names in row 1, one column per
             // assignment. A name not among the defined axes is skipped.
-            for (int i = 0; i < diguonl.GetLength(1); i++)
+            for (int i = 0; i < axisAssignments.GetLength(1); i++)
             {
-                int indexOf = Array.IndexOf(Axse_used_info.axisName,diguonl[0,i]);
+                int indexOf = Array.IndexOf(Axse_used_info.axisName,axisAssignments[0,i]);
 
                 if (indexOf == -1)//-1이면 존재하지 않음
                     continue;
                 Axse_used_info.used[indexOf] = true;
 
-                Axse_used_info.AttributeName[indexOf] = diguonl[1, i];
+                Axse_used_info.AttributeName[indexOf] = axisAssignments[1, i];
             }
 
             for (int RowCount = 0; RowCount < KinAxesName_dataGridView.RowCount; RowCount++)
@@ -60,7 +60,7 @@ namespace X3000_MotionControlUI
                             continue;
                         combo.Items.Add(Axse_used_info.axisName[k]);
                     }
-                    else if(Axse_used_info.AttributeName[k] == KinAxesName_dataGridView.Rows[RowCount].Cells[0].Value.ToString() && diguonl[0, RowCount + diguonl.GetLength(1) / 2] != Axse_used_info.axisName[k])
+                    else if(Axse_used_info.AttributeName[k] == KinAxesName_dataGridView.Rows[RowCount].Cells[0].Value.ToString() && axisAssignments[0, RowCount + axisAssignments.GetLength(1) / 2] != Axse_used_info.axisName[k])
                     {
                         if (combo.Items.Contains(Axse_used_info.axisName[k]))
                             continue;
@@ -90,7 +90,7 @@ namespace X3000_MotionControlUI
                             continue;
                         combo.Items.Add(Axse_used_info.axisName[k]);
                     }
-                    else if (Axse_used_info.AttributeName[k] == KinAxesName_dataGridView.Rows[RowCount].Cells[0].Value.ToString() && diguonl[0, RowCount] != Axse_used_info.axisName[k])
+                    else if (Axse_used_info.AttributeName[k] == KinAxesName_dataGridView.Rows[RowCount].Cells[0].Value.ToString() && axisAssignments[0, RowCount] != Axse_used_info.axisName[k])
                     {
                         if (combo.Items.Contains(Axse_used_info.axisName[k]))
                             continue;
