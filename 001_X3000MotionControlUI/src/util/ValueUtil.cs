@@ -114,7 +114,7 @@ namespace X3000_MotionControlUI.util
         /// Label tables for the 18 attribute fields, in the same order as the analys_cha_value
         /// result; filled once by cha_value_analyse.
         /// </summary>
-        public static string[][] cha_str = new string[18][];
+        public static string[][] cha_str = new string[cha_count][];
 
 
 
