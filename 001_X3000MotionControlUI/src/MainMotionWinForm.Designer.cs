@@ -58,7 +58,7 @@ namespace X3000_MotionControlUI
         /// <param name="intf"> BN framework API interface </param>
         public void Init(object intf)
         {
-            m_BNFrameworkIntf = (object)intf;
+            m_BNFrameworkIntf = intf;
 
             //BN API function: GeneralTypes_NET is types of passing parameter.
             dynamic TheGeneralTypes_NET = m_BNFrameworkIntf.CallFunction("common.GetGeneralTypes");

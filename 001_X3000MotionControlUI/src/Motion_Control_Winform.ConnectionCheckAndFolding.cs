@@ -41,7 +41,7 @@ namespace X3000_MotionControlUI
             // escapes the tick handler.
             try
             {
-                object obj = ((dynamic)m_BNFrameworkIntf).CallFunction("MOTION.OLE");
+                object obj = m_BNFrameworkIntf.CallFunction("MOTION.OLE");
                 // The timer is stopped and the tab switched before the modal message box, so no
                 // further tick fires while the box is open.
                 if (((dynamic)obj).ConnectedInError)
@@ -50,7 +50,7 @@ namespace X3000_MotionControlUI
                     MotionHome_tabControl.SelectedIndex = 0;
                     MessageBox.Show(TranslateCH("The connection to the controller is incorrect, please check the network first!"));
 
-                    ((dynamic)m_BNFrameworkIntf).CallFunction("ECATCfg.GetMaster").OnlineDisconnect();
+                    m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster").OnlineDisconnect();
 
                     
                     return;
@@ -63,7 +63,7 @@ namespace X3000_MotionControlUI
                     {
                         timer2.Enabled = false;
                         MotionHome_tabControl.SelectedIndex = 0;
-                        ((dynamic)m_BNFrameworkIntf).CallFunction("ECATCfg.GetMaster").OnlineDisconnect();
+                        m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster").OnlineDisconnect();
                         return;
                     }
                     else 
@@ -74,7 +74,7 @@ namespace X3000_MotionControlUI
                             MotionHome_tabControl.SelectedIndex = 0;
                             MessageBox.Show(TranslateCH("The connection to the controller is disconnet, please check the network first!"));
 
-                            ((dynamic)m_BNFrameworkIntf).CallFunction("ECATCfg.GetMaster").OnlineDisconnect();
+                            m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster").OnlineDisconnect();
                             return;
                         }
 
@@ -97,7 +97,7 @@ namespace X3000_MotionControlUI
                             }
                             // AutoIncrAddr is stored as a string; "-1" means no slave is bound to
                             // this axis.
-                            object AutoIncrAddr = ((dynamic)m_BNFrameworkIntf).DataGet(m_datapath + "AxisBaseSetUp/AutoIncrAddr", 0);
+                            object AutoIncrAddr = m_BNFrameworkIntf.DataGet(m_datapath + "AxisBaseSetUp/AutoIncrAddr", 0);
                             if (((dynamic)AutoIncrAddr) == "-1")
                             {
                                 MotionHome_tabControl.SelectedIndex = 0;

@@ -94,7 +94,7 @@ namespace X3000_MotionControlUI
         {
             // The dynamic call is bound at run time; a missing function or a result that is not an
             // ECATMaster fails only when the mouse hovers.
-            ECATMaster master = ((dynamic)m_BNFrameworkIntf).CallFunction("ECATCfg.GetMaster");
+            ECATMaster master = m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
             if (master != null)
             {
                 // The tooltip is set only when the master is disabled and is never cleared here,
@@ -132,7 +132,7 @@ namespace X3000_MotionControlUI
         #region 窗体组件切换语言
         private string TranslateCH(string str)
         {
-            str = ((dynamic)m_BNFrameworkIntf).CallFunction("MOTION.Translate_Csharp", str);
+            str = m_BNFrameworkIntf.CallFunction("MOTION.Translate_Csharp", str);
             return str;
         }
         private string TranslateCH_BNFrame(string str, object Fram)

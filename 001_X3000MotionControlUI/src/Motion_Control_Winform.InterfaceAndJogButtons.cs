@@ -24,7 +24,7 @@ namespace X3000_MotionControlUI
         {
             // Nothing is sent, and nothing is logged, unless the framework reports the controller
             // as connected.
-            if (!((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.get_Connected"))
+            if (!m_BNFrameworkIntf.CallFunction("logiclab.get_Connected"))
             {
                 return;
             }
@@ -32,7 +32,7 @@ namespace X3000_MotionControlUI
             {
 
                 GDBDEVLib.Gdb device;
-                device = ((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.GetDeviceLink");
+                device = m_BNFrameworkIntf.CallFunction("logiclab.GetDeviceLink");
 
 
                 short nLockHandle = 3;
@@ -46,7 +46,7 @@ namespace X3000_MotionControlUI
                 byte[] answer = device.PacketVARIANT(nLockHandle, data, messageType, destination);
 
                 //Unlock the communication with the device
-                ((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.UnlockComm");
+                m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
                 // The reference is cleared before GC.Collect so the COM wrapper for the device
                 // link is unreachable and can be collected.
                 device = null;
@@ -55,9 +55,9 @@ namespace X3000_MotionControlUI
             }
             catch
             {
-                ((dynamic)m_BNFrameworkIntf).PrintMessage("error setP");
+                m_BNFrameworkIntf.PrintMessage("error setP");
                 //Unlock the communication with the device
-                ((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.UnlockComm");
+                m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
                 return;
             }
         }
@@ -66,11 +66,11 @@ namespace X3000_MotionControlUI
         #region Maddox Button
         private void JogUp_button_MouseDown(object sender, MouseEventArgs e)
         {
-            if (!((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.get_Connected"))
+            if (!m_BNFrameworkIntf.CallFunction("logiclab.get_Connected"))
             {
                 return;
             }
-            GDBDEVLib.Gdb device = ((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.GetDeviceLink");
+            GDBDEVLib.Gdb device = m_BNFrameworkIntf.CallFunction("logiclab.GetDeviceLink");
            
             try
             {
@@ -87,7 +87,7 @@ namespace X3000_MotionControlUI
                 byte[] answer = device.PacketVARIANT(nLockHandle, data, messageType, destination);
 
                 //Unlock the communication with the device
-                ((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.UnlockComm");
+                m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
                 device = null;
                 //Collect all RCW's managed by the common language runtime. Always
                 GC.Collect();
@@ -95,12 +95,12 @@ namespace X3000_MotionControlUI
             catch
             {
 
-                ((dynamic)m_BNFrameworkIntf).PrintMessage(" JogUp_button_MouseDown error");
+                m_BNFrameworkIntf.PrintMessage(" JogUp_button_MouseDown error");
 
 
 
                 //Unlock the communication with the device
-                ((dynamic)m_BNFrameworkIntf).CallFunction("logiclab.UnlockComm");
+                m_BNFrameworkIntf.CallFunction("logiclab.UnlockComm");
                 device = null;
                 //Collect all RCW's managed by the common language runtime. Always
                 GC.Collect();

@@ -16,7 +16,7 @@ namespace X3000_MotionControlUI
         {
             // The master comes through the dynamic framework interface, so a wrong function name
             // or return type fails only at run time.
-            ECATCfg.ECATMaster master = ((dynamic)m_BNFrameworkIntf).CallFunction("ECATCfg.GetMaster");
+            ECATCfg.ECATMaster master = m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
 
             ECATCfg.ECATSlave[] allSlavesList = master.GetAllEnabledSlaves();//获取主站全部通信通道
 
@@ -304,7 +304,7 @@ namespace X3000_MotionControlUI
                                                 // the stored value is the unassigned text. Otherwise
                                                 // the current selection is left for other code to
                                                 // set.
-                                                if (((dynamic)m_BNFrameworkIntf).DataGet(m_datapath + EncoderCurrentCountValue_Path, 0) == UNASSIGNED_CH_EN)
+                                                if (m_BNFrameworkIntf.DataGet(m_datapath + EncoderCurrentCountValue_Path, 0) == UNASSIGNED_CH_EN)
                                                 {
                                                     EncoderCurrentCountValue_comBoBoxEx2.SelectedIndex = 0;
                                                 }

@@ -38,7 +38,7 @@ namespace X3000_MotionControlUI
                 dynamic mm_Type = Var.Type;
                 // Size comes from a separate framework call on the declared type; a null result
                 // means the type size is unknown and the variable is skipped.
-                dynamic size = ((dynamic)m_BNFrameworkIntf).CallFunction("common.GetIECTypeSize", Var.type);
+                dynamic size = m_BNFrameworkIntf.CallFunction("common.GetIECTypeSize", Var.type);
                 if (size != null)
                 {
                     // Only 4-byte variables are offered for the count value, so types of any other

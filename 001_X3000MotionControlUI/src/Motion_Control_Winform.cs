@@ -500,7 +500,7 @@ namespace X3000_MotionControlUI
             // The framework object is called late-bound through dynamic. If it has no
             // CurrentLanguage member, a RuntimeBinderException is thrown at run time rather than a
             // compile error.
-            language = ((dynamic)m_BNFrameworkIntf).CurrentLanguage();
+            language = m_BNFrameworkIntf.CurrentLanguage();
             // Every language other than "zh-CN" gets the English placeholder text for unassigned
             // items. The comparison is exact and case-sensitive, so a code such as "zh-cn" counts
             // as English.
