@@ -57,57 +57,57 @@ namespace X3000_MotionControlUI
 								// Indexes 0 to 7 carry a 4-byte float starting at byte 4, shown
 								// with 10 significant digits.
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num3 = BitConverter.ToSingle(value, 0);
-								PositionSettingValue_label.Text = Convert.ToString(EffectiveNumber(num3, 10));
+								float cmdPos = BitConverter.ToSingle(value, 0);
+								PositionSettingValue_label.Text = Convert.ToString(EffectiveNumber(cmdPos, 10));
 								break;
 							}
 						case 1:
 							{
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num4 = BitConverter.ToSingle(value, 0);
-								ActualValueOFposition_label.Text =Convert.ToString(EffectiveNumber(num4,10));
+								float actPos = BitConverter.ToSingle(value, 0);
+								ActualValueOFposition_label.Text =Convert.ToString(EffectiveNumber(actPos,10));
 								break;
 							}
 						case 2:
 							{
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num5 = BitConverter.ToSingle(value, 0);
-								SpeedSettingValue_label.Text= Convert.ToString(EffectiveNumber(num5, 10));
+								float cmdVel = BitConverter.ToSingle(value, 0);
+								SpeedSettingValue_label.Text= Convert.ToString(EffectiveNumber(cmdVel, 10));
 								break;
 							}
 						case 3:
 							{
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num6 = BitConverter.ToSingle(value, 0);
-								ActualVelocityValue_label.Text= Convert.ToString(EffectiveNumber(num6, 10));
+								float actVel = BitConverter.ToSingle(value, 0);
+								ActualVelocityValue_label.Text= Convert.ToString(EffectiveNumber(actVel, 10));
 								break;
 							}
 						case 4:
 							{
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num7 = BitConverter.ToSingle(value, 0);
-								AccelerationSettingValue_label.Text = Convert.ToString(EffectiveNumber(num7, 10));
+								float cmdAcc = BitConverter.ToSingle(value, 0);
+								AccelerationSettingValue_label.Text = Convert.ToString(EffectiveNumber(cmdAcc, 10));
 								break;
 							}
 						case 5:
 							{
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num8 = BitConverter.ToSingle(value, 0);
-								ActualAccelerationValue_label.Text = Convert.ToString(EffectiveNumber(num8, 10));
+								float actAcc = BitConverter.ToSingle(value, 0);
+								ActualAccelerationValue_label.Text = Convert.ToString(EffectiveNumber(actAcc, 10));
 								break;
 							}
 						case 6:
 							{
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num9 = BitConverter.ToSingle(value, 0);
-								TorqueSettingValue_label.Text = Convert.ToString(EffectiveNumber(num9, 10));
+								float cmdTor = BitConverter.ToSingle(value, 0);
+								TorqueSettingValue_label.Text = Convert.ToString(EffectiveNumber(cmdTor, 10));
 								break;
 							}
 						case 7:
 							{
 								byte[] value = array.Skip(4).Take(4).ToArray();
-								float num10 = BitConverter.ToSingle(value, 0);
-								ActualTorqueValue_label.Text =  Convert.ToString(EffectiveNumber(num10, 10));
+								float actTor = BitConverter.ToSingle(value, 0);
+								ActualTorqueValue_label.Text =  Convert.ToString(EffectiveNumber(actTor, 10));
                             
                             break;
 							}
@@ -116,8 +116,8 @@ namespace X3000_MotionControlUI
 								// For indexes 8 to 13, any nonzero byte 4 counts as true and is
 								// shown in white on green.
 								MotionState_label.Text = Convert.ToBoolean(array[4]).ToString();
-								bool flag2 = Convert.ToBoolean(array[4]);
-								if (flag2)
+								bool motionState = Convert.ToBoolean(array[4]);
+								if (motionState)
 								{
 									MotionState_label.BackColor = Color.Green;
 									MotionState_label.ForeColor = Color.White;
@@ -132,8 +132,8 @@ namespace X3000_MotionControlUI
 						case 9:
 							{
 								HardwarePositiveLimitState_label.Text = Convert.ToBoolean(array[4]).ToString();
-								bool flag3 = Convert.ToBoolean(array[4]);
-								if (flag3)
+								bool positiveHardLimit = Convert.ToBoolean(array[4]);
+								if (positiveHardLimit)
 								{
 									HardwarePositiveLimitState_label.ForeColor = Color.White;
 									HardwarePositiveLimitState_label.BackColor = Color.Green;
@@ -148,8 +148,8 @@ namespace X3000_MotionControlUI
 						case 10:
 							{
 								HardwareNegativeLimitState_label.Text = Convert.ToBoolean(array[4]).ToString();
-								bool flag4 = Convert.ToBoolean(array[4]);
-								if (flag4)
+								bool negativeHardLimit = Convert.ToBoolean(array[4]);
+								if (negativeHardLimit)
 								{
 									HardwareNegativeLimitState_label.ForeColor = Color.White;
 									HardwareNegativeLimitState_label.BackColor = Color.Green;
@@ -164,8 +164,8 @@ namespace X3000_MotionControlUI
 						case 11:
 							{
 								OriginSwitchingState_label.Text = Convert.ToBoolean(array[4]).ToString();
-								bool flag5 = Convert.ToBoolean(array[4]);
-								if (flag5)
+								bool originSwitch = Convert.ToBoolean(array[4]);
+								if (originSwitch)
 								{
 									OriginSwitchingState_label.ForeColor = Color.White;
 									OriginSwitchingState_label.BackColor = Color.Green;
@@ -180,8 +180,8 @@ namespace X3000_MotionControlUI
 						case 12:
 							{
 								SoftwarePositiveLimitState_label.Text = Convert.ToBoolean(array[4]).ToString();
-								bool flag6 = Convert.ToBoolean(array[4]);
-								if (flag6)
+								bool positiveSoftLimit = Convert.ToBoolean(array[4]);
+								if (positiveSoftLimit)
 								{
 									SoftwarePositiveLimitState_label.ForeColor = Color.White;
 									SoftwarePositiveLimitState_label.BackColor = Color.Green;
@@ -196,8 +196,8 @@ namespace X3000_MotionControlUI
 						case 13:
 							{
 								SoftwareNegativeLimitState_label.Text = Convert.ToBoolean(array[4]).ToString();
-								bool flag7 = Convert.ToBoolean(array[4]);
-								if (flag7)
+								bool negativeSoftLimit = Convert.ToBoolean(array[4]);
+								if (negativeSoftLimit)
 								{
 									SoftwareNegativeLimitState_label.ForeColor = Color.White;
 									SoftwareNegativeLimitState_label.BackColor = Color.Green;
@@ -211,13 +211,13 @@ namespace X3000_MotionControlUI
 							}
 						case 14:
 							{
-								int num11 = Convert.ToInt32(array[4]);
+								int axisState = Convert.ToInt32(array[4]);
 								// Status bytes that are not defined in MC_AxisStatus leave the
 								// last shown state unchanged.
-								bool flag8 = Enum.IsDefined(typeof(MC_AxisStatus), num11);
-								if (flag8)
+								bool isKnownState = Enum.IsDefined(typeof(MC_AxisStatus), axisState);
+								if (isKnownState)
 								{
-									MC_AxisStatus mc_AxisStatus = (MC_AxisStatus)num11;
+									MC_AxisStatus mc_AxisStatus = (MC_AxisStatus)axisState;
 									string text = mc_AxisStatus.ToString();
 									State_textBox.Text = text;
 								}
@@ -228,10 +228,10 @@ namespace X3000_MotionControlUI
 								// Error codes are 16-bit values in bytes 4 and 5, and BitConverter
 								// reads them in the machine's byte order.
 								byte[] value = array.Skip(4).Take(2).ToArray();
-								ushort num12 = BitConverter.ToUInt16(value, 0);
+								ushort axisErrorCode = BitConverter.ToUInt16(value, 0);
 								
-								bool flag9 = num12 == 0;
-								if (flag9)
+								bool noAxisError = axisErrorCode == 0;
+								if (noAxisError)
 								{
 									AxisError_textBox.ForeColor = Color.Black;
 									AxisErrorCode_toolTip.ToolTipIcon = ToolTipIcon.Info;
@@ -244,22 +244,22 @@ namespace X3000_MotionControlUI
 								
 								// The tooltip text is rebuilt only when the error code changes, so
 								// repeated polls of the same code skip the translation call.
-								if (AXIS_ERROR_CODE_INT!=num12)
+								if (AXIS_ERROR_CODE_INT!=axisErrorCode)
 								{
-									AxisErrorCode_toolTip.SetToolTip(AxisError_textBox, logiclabInterFace.Translate(GetErrorCodeDescription(num12)));
+									AxisErrorCode_toolTip.SetToolTip(AxisError_textBox, logiclabInterFace.Translate(GetErrorCodeDescription(axisErrorCode)));
 								}
-								AXIS_ERROR_CODE_INT = num12;
+								AXIS_ERROR_CODE_INT = axisErrorCode;
 								// The code is shown in decimal and in hexadecimal, for example
 								// 4660 appears as "4660/16#1234".
-								AxisError_textBox.Text = num12.ToString() + "/16#" + num12.ToString("X");
+								AxisError_textBox.Text = axisErrorCode.ToString() + "/16#" + axisErrorCode.ToString("X");
 								break;
 							}
 						case 16:
 							{
 								byte[] value = array.Skip(4).Take(2).ToArray();
-								ushort num13 = BitConverter.ToUInt16(value, 0);
-								bool flag10 = num13 == 0;
-								if (flag10)
+								ushort servoErrorCode = BitConverter.ToUInt16(value, 0);
+								bool noServoError = servoErrorCode == 0;
+								if (noServoError)
 								{
 									ServoError_textBox.ForeColor = Color.Black;
 								}
@@ -267,14 +267,14 @@ namespace X3000_MotionControlUI
 								{
 									ServoError_textBox.ForeColor = Color.Red;
 								}
-								ServoError_textBox.Text = num13.ToString() + "/16#" + num13.ToString("X");
+								ServoError_textBox.Text = servoErrorCode.ToString() + "/16#" + servoErrorCode.ToString("X");
 								break;
 							}
 						case 17:
 							{
-								bool flag11 = Convert.ToBoolean(array[4]);
+								bool debugMode = Convert.ToBoolean(array[4]);
                                 //调试模式状态
-                                if (flag11)
+                                if (debugMode)
 								{
                                     EnterServoDebugMode_button.Text= TranslateCH("Exit servo debugging>>>");
                                     EnterServoDebugMode_button.ForeColor = Color.Red;
@@ -297,9 +297,9 @@ namespace X3000_MotionControlUI
 							}
 						case 18:
 							{
-								bool flag12 = Convert.ToBoolean(array[4]);
+								bool servoEnabled = Convert.ToBoolean(array[4]);
                                 //伺服启动状态
-                                if (flag12)
+                                if (servoEnabled)
 								{
                                     Enable_button.Text= TranslateCH("-Disable-");
                                     Enable_button.BackColor = Color.Green;
@@ -382,10 +382,10 @@ namespace X3000_MotionControlUI
         /// </summary>
         private void MotionHome_tabControl_Selecting(object sender, TabControlCancelEventArgs e)
 		{
-			dynamic controlViamDB = m_BNFrameworkIntf.CallFunction("MOTION.OLE");
+			dynamic motionControlOLE = m_BNFrameworkIntf.CallFunction("MOTION.OLE");
             // The controller object is late bound through dynamic, so a missing Connected or
             // ConnectedInError member shows up only at run time as a binder exception.
-            if (!controlViamDB.Connected || controlViamDB.ConnectedInError)
+            if (!motionControlOLE.Connected || motionControlOLE.ConnectedInError)
             {
                 return;
             }
@@ -395,13 +395,13 @@ namespace X3000_MotionControlUI
         /// </summary>
         private void Home_Selected_Del()
 		{
-			List<int> list = null;
-			List<int> list2 = null;
-			List<int> list3 = null;
-			List<int> list4 = null;
-			List<int> list5 = null;
-			List<int> list6 = null;
-			List<int> list7 = new List<int>
+			List<int> originSignalMethods = null;
+			List<int> zSignalMethods = null;
+			List<int> positiveLimitMethods = null;
+			List<int> negativeLimitMethods = null;
+			List<int> returnDirectionMethods = null;
+			List<int> inputDetectionMethods = null;
+			List<int> allMethods = new List<int>
 			{
 				1,
 				2,
@@ -435,7 +435,7 @@ namespace X3000_MotionControlUI
 				34,
 				35
 			};
-			List<int> list8 = new List<int>
+			List<int> originSignal1Methods = new List<int>
 			{
 				3,
 				4,
@@ -462,7 +462,7 @@ namespace X3000_MotionControlUI
 				29,
 				30
 			};
-			List<int> list9 = new List<int>
+			List<int> originSignal2Methods = new List<int>
 			{
 				1,
 				2,
@@ -472,7 +472,7 @@ namespace X3000_MotionControlUI
 				34,
 				35
 			};
-			List<int> list10 = new List<int>
+			List<int> zSignal1Methods = new List<int>
 			{
 				1,
 				2,
@@ -491,7 +491,7 @@ namespace X3000_MotionControlUI
 				33,
 				34
 			};
-			List<int> list11 = new List<int>
+			List<int> zSignal2Methods = new List<int>
 			{
 				17,
 				18,
@@ -509,7 +509,7 @@ namespace X3000_MotionControlUI
 				30,
 				35
 			};
-			List<int> list12 = new List<int>
+			List<int> positiveLimit1Methods = new List<int>
 			{
 				2,
 				7,
@@ -522,7 +522,7 @@ namespace X3000_MotionControlUI
 				25,
 				26
 			};
-			List<int> list13 = new List<int>
+			List<int> positiveLimit2Methods = new List<int>
 			{
 				1,
 				3,
@@ -546,7 +546,7 @@ namespace X3000_MotionControlUI
 				34,
 				35
 			};
-			List<int> list14 = new List<int>
+			List<int> negativeLimit1Methods = new List<int>
 			{
 				1,
 				11,
@@ -559,7 +559,7 @@ namespace X3000_MotionControlUI
 				29,
 				30
 			};
-			List<int> list15 = new List<int>
+			List<int> negativeLimit2Methods = new List<int>
 			{
 				2,
 				3,
@@ -583,7 +583,7 @@ namespace X3000_MotionControlUI
 				34,
 				35
 			};
-			List<int> list16 = new List<int>
+			List<int> returnDirection1Methods = new List<int>
 			{
 				2,
 				3,
@@ -601,7 +601,7 @@ namespace X3000_MotionControlUI
 				26,
 				34
 			};
-			List<int> list17 = new List<int>
+			List<int> returnDirection2Methods = new List<int>
 			{
 				1,
 				5,
@@ -619,7 +619,7 @@ namespace X3000_MotionControlUI
 				30,
 				33
 			};
-			List<int> list18 = new List<int>
+			List<int> inputDetection1Methods = new List<int>
 			{
 				4,
 				5,
@@ -634,7 +634,7 @@ namespace X3000_MotionControlUI
 				27,
 				29
 			};
-			List<int> list19 = new List<int>
+			List<int> inputDetection2Methods = new List<int>
 			{
 				3,
 				6,
@@ -652,13 +652,13 @@ namespace X3000_MotionControlUI
             switch (OriginSignal_comBoBoxEx.SelectedIndex)
             {
                 case 0:
-                    list = list7;
+                    originSignalMethods = allMethods;
                     break;
                 case 1:
-                    list = list8;
+                    originSignalMethods = originSignal1Methods;
                     break;
                 case 2:
-                    list = list9;
+                    originSignalMethods = originSignal2Methods;
                     break;
                 default:
                     // Any selection outside 0 to 2, including -1 for no selection, leaves the
@@ -668,13 +668,13 @@ namespace X3000_MotionControlUI
             switch (Zsignal_comBoBoxEx.SelectedIndex)
             {
                 case 0:
-                    list2 = list7;
+                    zSignalMethods = allMethods;
                     break;
                 case 1:
-                    list2 = list10;
+                    zSignalMethods = zSignal1Methods;
                     break;
                 case 2:
-                    list2 = list11;
+                    zSignalMethods = zSignal2Methods;
                     break;
                 default:
                     return;
@@ -682,10 +682,10 @@ namespace X3000_MotionControlUI
             switch (PositiveLimit_comBoBoxEx.SelectedIndex)
             {
                 case 0:
-                    list3 = list7;
+                    positiveLimitMethods = allMethods;
                     break;
                 case 1:
-                    list3 = list12;
+                    positiveLimitMethods = positiveLimit1Methods;
                     break;
                 case 2:
                     // When one limit is set to option 1 and the other to option 2, the option 2
@@ -693,11 +693,11 @@ namespace X3000_MotionControlUI
                     // and for both return directions.
                     if (NegativeLimit_comBoBoxEx.SelectedIndex == 1)
                     {
-                        list3 = list7;
+                        positiveLimitMethods = allMethods;
                     }
                     else
                     {
-                        list3 = list13;
+                        positiveLimitMethods = positiveLimit2Methods;
                     }
 
                     break;
@@ -707,19 +707,19 @@ namespace X3000_MotionControlUI
             switch (NegativeLimit_comBoBoxEx.SelectedIndex)
             {
                 case 0:
-                    list4 = list7;
+                    negativeLimitMethods = allMethods;
                     break;
                 case 1:
-                    list4 = list14;
+                    negativeLimitMethods = negativeLimit1Methods;
                     break;
                 case 2:
                     if (PositiveLimit_comBoBoxEx.SelectedIndex == 1)
                     {
-                        list4 = list7;
+                        negativeLimitMethods = allMethods;
                     }
                     else
                     {
-                        list4 = list15;
+                        negativeLimitMethods = negativeLimit2Methods;
                     }
 
                     break;
@@ -729,27 +729,27 @@ namespace X3000_MotionControlUI
             switch (OriginReturnDirection_comBoBoxEx.SelectedIndex)
             {
                 case 0:
-                    list5 = list7;
+                    returnDirectionMethods = allMethods;
                     break;
                 case 1:
                     if (PositiveLimit_comBoBoxEx.SelectedIndex == 1)
                     {
-                        list5 = list7;
+                        returnDirectionMethods = allMethods;
                     }
                     else
                     {
-                        list5 = list16;
+                        returnDirectionMethods = returnDirection1Methods;
                     }
 
                     break;
                 case 2:
                     if (NegativeLimit_comBoBoxEx.SelectedIndex == 1)
                     {
-                        list5 = list7;
+                        returnDirectionMethods = allMethods;
                     }
                     else
                     {
-                        list5 = list17;
+                        returnDirectionMethods = returnDirection2Methods;
                     }
 
                     break;
@@ -759,13 +759,13 @@ namespace X3000_MotionControlUI
             switch (OriginInputDetection_comBoBoxEx.SelectedIndex)
             {
                 case 0:
-                    list6 = list7;
+                    inputDetectionMethods = allMethods;
                     break;
                 case 1:
-                    list6 = list18;
+                    inputDetectionMethods = inputDetection1Methods;
                     break;
                 case 2:
-                    list6 = list19;
+                    inputDetectionMethods = inputDetection2Methods;
                     break;
                 default:
                     return;
@@ -773,11 +773,11 @@ namespace X3000_MotionControlUI
 			// Each list holds the homing method numbers allowed by one setting; the offered
 			// methods are those allowed by all six. An empty intersection leaves the list empty
 			// and selects nothing.
-			IEnumerable<int> enumerable = list.Intersect(list2);
-			enumerable = enumerable.Intersect(list3);
-			enumerable = enumerable.Intersect(list4);
-			enumerable = enumerable.Intersect(list5);
-			enumerable = enumerable.Intersect(list6);
+			IEnumerable<int> enumerable = originSignalMethods.Intersect(zSignalMethods);
+			enumerable = enumerable.Intersect(positiveLimitMethods);
+			enumerable = enumerable.Intersect(negativeLimitMethods);
+			enumerable = enumerable.Intersect(returnDirectionMethods);
+			enumerable = enumerable.Intersect(inputDetectionMethods);
 			OriginReturnsList_comBoBoxEx.Items.Clear();
 			foreach (int num in enumerable)
 			{
