@@ -11,31 +11,31 @@ namespace X3000_MotionControlUI
 		{
 			// Each text change fetches the bus master and reconnects online before any PDO access.
 			var eCATMaster = (ECATMaster)m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
-			ECATSlave[] VE = eCATMaster.GetAllEnabledSlaves();
-			var VF = eCATMaster.OnlineConnect();
-			bool VG = false;
+			ECATSlave[] enabledSlaves = eCATMaster.GetAllEnabledSlaves();
+			var onlineResult = eCATMaster.OnlineConnect();
+			bool forced = false;
 			// PDO lookups run only when the online connection reports no error; any other result
 			// skips reading.
-			if (ECATOnlineResult.OK == VF)
+			if (ECATOnlineResult.OK == onlineResult)
 			{
 				// Only the first enabled slave is used, so an empty slave list would fail here.
-				var ECATPDOPDOStatusWord = VE[0].FindPDO(0x1B03);
+				var ECATPDOPDOStatusWord = enabledSlaves[0].FindPDO(0x1B03);
 				var ECATPDOEntryStatusWord = ECATPDOPDOStatusWord.FindPDOEntry(0x6041, 0x00);
-				// Reads object 0x6041 sub-index 0 from PDO 0x1B03; VG is an out argument that
+				// Reads object 0x6041 sub-index 0 from PDO 0x1B03; forced is an out argument that
 				// receives a flag from the read.
-				var statusWord = VE[0].ReadPDOEntry(ECATPDOEntryStatusWord, out VG);
+				var statusWord = enabledSlaves[0].ReadPDOEntry(ECATPDOEntryStatusWord, out forced);
 			}
 		}
 		private void TextBox2_TextChanged(object sender, EventArgs e)
 		{
 			var eCATMaster = (ECATMaster)m_BNFrameworkIntf.CallFunction("ECATCfg.GetMaster");
-			ECATSlave[] VE = eCATMaster.GetAllEnabledSlaves();
-			var VF = eCATMaster.OnlineConnect();
-			if (ECATOnlineResult.OK == VF)
+			ECATSlave[] enabledSlaves = eCATMaster.GetAllEnabledSlaves();
+			var onlineResult = eCATMaster.OnlineConnect();
+			if (ECATOnlineResult.OK == onlineResult)
 			{
 				// Looks up entry 0x6040 in PDO 0x1703, the output mapping, rather than the 0x1B03
 				// input mapping.
-				var ECATPDOPDOStatusWord = VE[0].FindPDO(0x1703);
+				var ECATPDOPDOStatusWord = enabledSlaves[0].FindPDO(0x1703);
 				var ECATPDOEntryStatusWord = ECATPDOPDOStatusWord.FindPDOEntry(0x6040, 0x00);
 			}
 		}
@@ -48,11 +48,11 @@ namespace X3000_MotionControlUI
 			{
 				return;
 			}
-			ECATSlave[] VE = eCATMaster.GetAllEnabledSlaves();
-			var VF = eCATMaster.OnlineConnect();
-			if (ECATOnlineResult.OK == VF)
+			ECATSlave[] enabledSlaves = eCATMaster.GetAllEnabledSlaves();
+			var onlineResult = eCATMaster.OnlineConnect();
+			if (ECATOnlineResult.OK == onlineResult)
 			{
-				var ECATPDOPDOStatusWord = VE[0].FindPDO(0x1B03);
+				var ECATPDOPDOStatusWord = enabledSlaves[0].FindPDO(0x1B03);
 				var ECATPDOEntryStatusWord = ECATPDOPDOStatusWord.FindPDOEntry(0x6041, 0x00);
 			}
 		}
@@ -62,8 +62,8 @@ namespace X3000_MotionControlUI
 			// Tab index 4 is the axis test page; every other tab disables polling below.
 			if (MotionHome_tabControl.SelectedIndex == 4)
 			{
-				dynamic prileVanIntf_MotionControlOLE = m_BNFrameworkIntf.CallFunction("MOTION.OLE");
-				if (!prileVanIntf_MotionControlOLE.Connected)
+				dynamic motionControlOLE = m_BNFrameworkIntf.CallFunction("MOTION.OLE");
+				if (!motionControlOLE.Connected)
 				{
 					// Switching back to tab 0 re-enters this handler, which stops timer2 and
 					// clears both read flags.
@@ -72,7 +72,7 @@ namespace X3000_MotionControlUI
 				}
 				else
 				{
-					if (prileVanIntf_MotionControlOLE.ConnectedInError)
+					if (motionControlOLE.ConnectedInError)
 					{
 						MessageBox.Show(TranslateCH("Connection to controller is wrong, please check the network!"));
 						MotionHome_tabControl.SelectedIndex = 0;

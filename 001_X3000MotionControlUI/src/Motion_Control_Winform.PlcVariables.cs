@@ -68,9 +68,9 @@ namespace X3000_MotionControlUI
         public bool codeOK()
         {
 
-            var cody = m_BNFrameworkIntf.CallFunction("logiclab.GetSourceCodeID");
+            var sourceCodeId = m_BNFrameworkIntf.CallFunction("logiclab.GetSourceCodeID");
             // True only when the controller's current source code ID equals the stored codeID.
-            if (codeID == (uint)Convert.ToUInt32(cody))
+            if (codeID == (uint)Convert.ToUInt32(sourceCodeId))
             {
                 return true;
             }

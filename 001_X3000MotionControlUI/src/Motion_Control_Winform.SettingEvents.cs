@@ -34,7 +34,7 @@ namespace X3000_MotionControlUI
             for(int i = 0; i < Vars.length; i++)
             {
                 dynamic Var = Vars.item(i);
-                dynamic mm_BNFrameworkIntf = Var.Name;
+                dynamic varName = Var.Name;
                 dynamic mm_Type = Var.Type;
                 // Size comes from a separate framework call on the declared type; a null result
                 // means the type size is unknown and the variable is skipped.
@@ -45,12 +45,12 @@ namespace X3000_MotionControlUI
                     // size never appear in the list.
                     if (size == 4)
                     {
-                        EncoderCurrentCountValue_comBoBoxEx2.Items.Add(mm_BNFrameworkIntf);
+                        EncoderCurrentCountValue_comBoBoxEx2.Items.Add(varName);
                         // A match selects the entry and marks the cache as found; duplicate names
                         // would simply select the last matching one.
-                        if(CachePath == mm_BNFrameworkIntf)
+                        if(CachePath == varName)
                         {
-                            EncoderCurrentCountValue_comBoBoxEx2.Text = mm_BNFrameworkIntf;
+                            EncoderCurrentCountValue_comBoBoxEx2.Text = varName;
                             checkCache = true;
                         }
                     }

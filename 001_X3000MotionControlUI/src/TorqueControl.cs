@@ -123,9 +123,9 @@ namespace X3000_MotionControlUI
                     // objects become plain strings after this loop.
                     for (int i = 0; i < childControl1.Items.Count; i++)
                     {
-                        string abc = childControl1.GetItemText(childControl1.Items[i]);
-                        abc = TranslateCH(abc);
-                        childControl1.Items[i] = abc;
+                        string itemText = childControl1.GetItemText(childControl1.Items[i]);
+                        itemText = TranslateCH(itemText);
+                        childControl1.Items[i] = itemText;
                     }
                 }
                 if (childControl is TabControl)
