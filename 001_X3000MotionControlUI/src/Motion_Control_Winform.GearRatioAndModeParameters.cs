@@ -16,7 +16,7 @@ namespace X3000_MotionControlUI
         {
             // The denominator's range starts at 1.0, so zero cannot be stored as a divisor; the
             // upper bound is int.MaxValue (0x7fffffff).
-            TextBox_Leave(sender, e, 1.0, 0x7fffffff, 1.0, 10, GearRatioDenominator_Path, this.m_BNFrameworkIntf, this.m_datapath); 
+            TextBox_Leave(sender, e, 1.0, Int32.MaxValue, 1.0, 10, GearRatioDenominator_Path, this.m_BNFrameworkIntf, this.m_datapath); 
         }
 
         private void GearRatioDenominator_textBox_KeyPress(object sender, KeyPressEventArgs e)
