@@ -32,9 +32,9 @@ namespace X3000_MotionControlUI
             {
                 // With several cells selected, only the last one visited is kept as the pre-edit
                 // value and position.
-                last_cell_data = dataGridView1.Rows[(int)oneCell.RowIndex].Cells[(int)oneCell.ColumnIndex].Value;
-                rows_data = (int)oneCell.RowIndex;
-                colums_data = (int)oneCell.ColumnIndex;
+                last_cell_data = dataGridView1.Rows[oneCell.RowIndex].Cells[oneCell.ColumnIndex].Value;
+                rows_data = oneCell.RowIndex;
+                colums_data = oneCell.ColumnIndex;
             }
         }
 
@@ -49,8 +49,8 @@ namespace X3000_MotionControlUI
             for (int i = 0; i < dataGridView1.RowCount; i++)
             {
                 // A null cell gives 0; non-numeric text throws.
-                x = (double)Convert.ToDouble(dataGridView1.Rows[i].Cells[COL_XValue].Value);  //为了防止将字符型转换为浮点型出现问题
-                y = (double)Convert.ToDouble(dataGridView1.Rows[i].Cells[COL_YValue].Value);
+                x = Convert.ToDouble(dataGridView1.Rows[i].Cells[COL_XValue].Value);  //为了防止将字符型转换为浮点型出现问题
+                y = Convert.ToDouble(dataGridView1.Rows[i].Cells[COL_YValue].Value);
 
                 PointD keyPoint = new PointD(x, y);
                 keyPoints.Add(keyPoint);

@@ -507,7 +507,7 @@ namespace X3000_MotionControlUI
 				DragPoint_flag = 1;
 				dataGridView1.Rows[index].Cells[1].Value = sender.Series.XValues.Value[index];
 				//yvalue
-				if (Convert.ToBoolean(((dynamic)m_BNFrameworkIntf).DataGet(m_datapath + "ECAM_From/@SmoothOver", 0)) && index == dataGridView1.RowCount - 1)
+				if (Convert.ToBoolean(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SmoothOver", 0)) && index == dataGridView1.RowCount - 1)
 				{
 					dataGridView1.Rows[index].Cells[2].Value = dataGridView1.Rows[0].Cells[2].Value = sender.Series.YValues.Value[0] = sender.Series.YValues.Value[index];
 				}

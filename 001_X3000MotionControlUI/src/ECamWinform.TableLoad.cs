@@ -28,7 +28,7 @@ namespace X3000_MotionControlUI
             // Removes only the last "/" itself, joining the final two segments, so "/Cfg/Axis"
             // becomes "/CfgAxis"; a path without "/" throws here.
             string path_ = m_datapath.Remove(m_datapath.LastIndexOf("/"), 1);
-            dynamic Doc = ((dynamic)this.m_BNFrameworkIntf).SelectNodesXML(path_);
+            dynamic Doc = this.m_BNFrameworkIntf.SelectNodesXML(path_);
             dynamic node_list = Doc[0].childNodes;
             string node = node_list[0].nodeName;
 
@@ -50,13 +50,13 @@ namespace X3000_MotionControlUI
                 for (int i = 0; i < iNode; i++)
                 {
                     // XPath positions are 1-based, hence i + 1 for grid row i.
-                    dataGridView1.Rows[i].Cells[0].Value = ((dynamic)this.m_BNFrameworkIntf).DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@ordinal",0);
-                    dataGridView1.Rows[i].Cells[1].Value = ((dynamic)this.m_BNFrameworkIntf).DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dX", 0);
-                    dataGridView1.Rows[i].Cells[2].Value = ((dynamic)this.m_BNFrameworkIntf).DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dY", 0);
-                    dataGridView1.Rows[i].Cells[3].Value = ((dynamic)this.m_BNFrameworkIntf).DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dV", 0);
-                    dataGridView1.Rows[i].Cells[4].Value = ((dynamic)this.m_BNFrameworkIntf).DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dA", 0);
-                    dataGridView1.Rows[i].Cells[5].Value = ((dynamic)this.m_BNFrameworkIntf).DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dJ", 0);
-                    dataGridView1.Rows[i].Cells[6].Value = ((dynamic)this.m_BNFrameworkIntf).DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@type", 0);
+                    dataGridView1.Rows[i].Cells[0].Value = this.m_BNFrameworkIntf.DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@ordinal",0);
+                    dataGridView1.Rows[i].Cells[1].Value = this.m_BNFrameworkIntf.DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dX", 0);
+                    dataGridView1.Rows[i].Cells[2].Value = this.m_BNFrameworkIntf.DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dY", 0);
+                    dataGridView1.Rows[i].Cells[3].Value = this.m_BNFrameworkIntf.DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dV", 0);
+                    dataGridView1.Rows[i].Cells[4].Value = this.m_BNFrameworkIntf.DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dA", 0);
+                    dataGridView1.Rows[i].Cells[5].Value = this.m_BNFrameworkIntf.DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@dJ", 0);
+                    dataGridView1.Rows[i].Cells[6].Value = this.m_BNFrameworkIntf.DataGet(m_datapath + "/ECAM_Points/point[" + (i + 1) + "]/@type", 0);
                 }
                 dataGridView1.ResumeLayout(true);
                 dataGridView1.Rows[0].Cells[1].ReadOnly = true;

@@ -139,12 +139,12 @@ namespace X3000_MotionControlUI
 
             // The follower start and end used while dragging are re-read from the host store in
             // both SetData and RefreshWindow, so they follow the current host values.
-            this.SlaveEnd_drag = Convert.ToDouble(((dynamic)m_BNFrameworkIntf).DataGet(m_datapath + "ECAM_From/@SlaveEnd", 0));
-            this.SlaveStart_drag = Convert.ToDouble(((dynamic)m_BNFrameworkIntf).DataGet(m_datapath + "ECAM_From/@SlaveStart", 0));
+            this.SlaveEnd_drag = Convert.ToDouble(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveEnd", 0));
+            this.SlaveStart_drag = Convert.ToDouble(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveStart", 0));
 
-            var tmp = ((dynamic)m_BNFrameworkIntf).CallFunction("ECAM.MessageBox_Tr");
-            object functions = ((dynamic)m_BNFrameworkIntf).CallFunction("common.GetGeneralFunctions");
-            object logLevels = ((dynamic)tmp).enuLogLevels;
+            var tmp = m_BNFrameworkIntf.CallFunction("ECAM.MessageBox_Tr");
+            object functions = m_BNFrameworkIntf.CallFunction("common.GetGeneralFunctions");
+            object logLevels = tmp.enuLogLevels;
             Tanslate_Control(this.splitContainer1);
         }
 
@@ -170,8 +170,8 @@ namespace X3000_MotionControlUI
             DataGridViewConverToPointF_List();
             Getgid();
 
-            this.SlaveEnd_drag = Convert.ToDouble(((dynamic)m_BNFrameworkIntf).DataGet(m_datapath + "ECAM_From/@SlaveEnd", 0));
-            this.SlaveStart_drag = Convert.ToDouble(((dynamic)m_BNFrameworkIntf).DataGet(m_datapath + "ECAM_From/@SlaveStart", 0));
+            this.SlaveEnd_drag = Convert.ToDouble(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveEnd", 0));
+            this.SlaveStart_drag = Convert.ToDouble(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveStart", 0));
         }
 
         private void SplitContainer1_Panel1_Paint(object sender, PaintEventArgs e)
