@@ -35,17 +35,17 @@ namespace X3000_MotionControlUI
 
             // The dynamic comparison means a value that is not a string gives a binder error at
             // run time. The element box is editable only for the two array compile types.
-            if ((bool)((dynamic)m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@CompileType", 0) == "polynomial"))
+            if ((bool)(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@CompileType", 0) == "polynomial"))
             {
                 CompileType_radioButton1.Checked = true;
                 element_comBoBoxEx.Enabled = false;
             }
-            if ((bool)((dynamic)m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@CompileType", 0) == "array1"))
+            if ((bool)(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@CompileType", 0) == "array1"))
             {
                 CompileType_radioButton2.Checked = true;
                 element_comBoBoxEx.Enabled = true;
             }
-            if ((bool)((dynamic)m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@CompileType", 0) == "array2"))
+            if ((bool)(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@CompileType", 0) == "array2"))
             {
                 CompileType_radioButton3.Checked = true;
                 element_comBoBoxEx.Enabled = true;
