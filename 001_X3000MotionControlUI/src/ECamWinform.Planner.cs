@@ -13,8 +13,7 @@ namespace X3000_MotionControlUI
             // 第一步：计算输入参数 a0 a1 b0 b1 c0 c1
             Real_para _Para = Pre_treatment_for_profile(CurveType);
             // 第二步：进行运动学规划并返回值
-            Realtime_KINEMATICS ret = Real_interpolation(MasterPosition, _Para, CurveType);
-            return ret;
+            return Real_interpolation(MasterPosition, _Para, CurveType);
         }
         Input_varibles DataToStruct()
         {

@@ -13,8 +13,7 @@ namespace X3000_MotionControlUI
         /// </summary>
         private dynamic TranslateCH(string str)
         {
-            dynamic FWintf = m_BNFrameworkIntf;
-            return FWintf.CallFunction("ECAM.Translate_Csharp", str);
+            return m_BNFrameworkIntf.CallFunction("ECAM.Translate_Csharp", str);
         }
         private void Tanslate_Control(Control control)
         {

@@ -48,8 +48,7 @@ namespace X3000_MotionControlUI
             // The profile is rebuilt from the curve type on every call before interpolating, so
             // each master position pays for the full pre-treatment.
             Real_para Real_para8 = Pre_treatment_for_profile(CurveType);
-            Realtime_KINEMATICS Realtime_KINEMATICS1 = Real_interpolation(MasterPosition, Real_para8, CurveType);
-            return Realtime_KINEMATICS1;
+            return Real_interpolation(MasterPosition, Real_para8, CurveType);
         }
         private Input_varibles DataToStruct()
         {
