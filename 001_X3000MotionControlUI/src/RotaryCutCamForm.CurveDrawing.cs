@@ -53,61 +53,61 @@ namespace X3000_MotionControlUI
             for (int i = 0; i < dataGridView1.RowCount; i++)  //数据添加
             {
                 //点的画法
-                float j = Convert.ToSingle(dataGridView1.Rows[i].Cells[1].Value);     //循环得到单元格的值
-                float dx = Convert.ToSingle(dataGridView1.Rows[i].Cells[2].Value);
-                float hh = Convert.ToSingle(dataGridView1.Rows[i].Cells[3].Value);
-                float hl = Convert.ToSingle(dataGridView1.Rows[i].Cells[4].Value);
-                float id = Convert.ToSingle(dataGridView1.Rows[i].Cells[5].Value);
+                float masterPosition = Convert.ToSingle(dataGridView1.Rows[i].Cells[1].Value);     //循环得到单元格的值
+                float slavePosition = Convert.ToSingle(dataGridView1.Rows[i].Cells[2].Value);
+                float velocity = Convert.ToSingle(dataGridView1.Rows[i].Cells[3].Value);
+                float acceleration = Convert.ToSingle(dataGridView1.Rows[i].Cells[4].Value);
+                float jerk = Convert.ToSingle(dataGridView1.Rows[i].Cells[5].Value);
 
-                this._data = new double[4, 1] { { dx }, { hh }, { hl }, { id } };
+                this._data = new double[4, 1] { { slavePosition }, { velocity }, { acceleration }, { jerk } };
 
                 for (int j1 = 0; j1 < this.line_title.Length; j1++)     //设置下方三向图的值                                       
                 {
-                    this.points[j1].Add(j, this._data[j1, 0]);
+                    this.points[j1].Add(masterPosition, this._data[j1, 0]);
                 }
             }
             //曲线的画法
-            byte z1 = 1;
-            int z2 = 1;
+            byte curveType = 1;
+            int segmentEndRow = 1;
             float delta1 = Convert.ToSingle(dataGridView1.Rows[dataGridView1.RowCount - 1].Cells[1].Value) - Convert.ToSingle(dataGridView1.Rows[0].Cells[1].Value);
             // The step is 1/7200 of the table's span, so each curve gets about 7200 samples
             // whatever the range. A span of 360 gives a step of 0.05.
             double d = 0.0001388888888888889 * delta1;
             for (double i1 = start; d > 0 && i1 <= end; i1 += d)   //d代表离散度
             {
-                // Row z2 is the end of the current segment, and that segment's type is read from
+                // Row segmentEndRow is the end of the current segment, and that segment's type is read from
                 // its end row. Row 0 is only the start point, so the table needs at least two
                 // rows.
-                double tmp_x_value = Convert.ToDouble(dataGridView1.Rows[z2].Cells[1].Value); //得到x的值
+                double tmp_x_value = Convert.ToDouble(dataGridView1.Rows[segmentEndRow].Cells[1].Value); //得到x的值
                 if (i1 <= tmp_x_value)
                 {
-                    if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "LINE")
+                    if (Convert.ToString(dataGridView1.Rows[segmentEndRow].Cells[6].Value) == "LINE")
                     {
-                        // A type other than LINE or POLY5 keeps z1 from the previous sample.
-                        z1 = 1;
+                        // A type other than LINE or POLY5 keeps curveType from the previous sample.
+                        curveType = 1;
                     }
-                    else if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "POLY5")  //这一段序号的类型是多项式类型 
+                    else if (Convert.ToString(dataGridView1.Rows[segmentEndRow].Cells[6].Value) == "POLY5")  //这一段序号的类型是多项式类型 
                     {
-                        z1 = 5;
+                        curveType = 5;
                     }
                 }
                 else
                 {
                     // This advances only one row per sample. Column 1 must therefore ascend, and
                     // each segment must be wider than the step. Because the loop stops at the last
-                    // row's value, z2 never passes the last row.
-                    z2++;
-                    if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "LINE")  //第二段序号的类型是线性类型 
+                    // row's value, segmentEndRow never passes the last row.
+                    segmentEndRow++;
+                    if (Convert.ToString(dataGridView1.Rows[segmentEndRow].Cells[6].Value) == "LINE")  //第二段序号的类型是线性类型 
                     {
-                        z1 = 1;
+                        curveType = 1;
                     }
-                    else if (Convert.ToString(dataGridView1.Rows[z2].Cells[6].Value) == "POLY5") //画出来是S型曲线
+                    else if (Convert.ToString(dataGridView1.Rows[segmentEndRow].Cells[6].Value) == "POLY5") //画出来是S型曲线
                     {
-                        z1 = 5;
+                        curveType = 5;
                     }
                 }
                 //从端规划
-                Realtime_KINEMATICS Ecam_Axis_Pointxy = Ecam_Planer(i1, z1);
+                Realtime_KINEMATICS Ecam_Axis_Pointxy = Ecam_Planer(i1, curveType);
                 double x1 = Ecam_Axis_Pointxy.Slave_position[0];
                 double x2 = Ecam_Axis_Pointxy.Slave_velocity[0];
                 double x3 = Ecam_Axis_Pointxy.Slave_acceleration[0];

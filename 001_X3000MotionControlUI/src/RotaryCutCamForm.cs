@@ -70,19 +70,19 @@ namespace X3000_MotionControlUI
 		/// </summary>
 		private void DataGridViewConverToPointF_List()
 		{
-			int t;
-			int s;
-			double tt;
-			double ss;
+			int COL_XValue;
+			int COL_YValue;
+			double x;
+			double y;
 
-			t = 1;
-			s = 2;
+			COL_XValue = 1;
+			COL_YValue = 2;
 			keyPoints.Clear();
 			for (int i = 0; i < dataGridView1.RowCount; i++)
 			{
-				tt = Convert.ToDouble(dataGridView1.Rows[i].Cells[t].Value);
-				ss = Convert.ToDouble(dataGridView1.Rows[i].Cells[s].Value);
-				PointD keyPoint = new PointD(tt, ss);
+				x = Convert.ToDouble(dataGridView1.Rows[i].Cells[COL_XValue].Value);
+				y = Convert.ToDouble(dataGridView1.Rows[i].Cells[COL_YValue].Value);
+				PointD keyPoint = new PointD(x, y);
 				keyPoints.Add(keyPoint);
 			}
 		}
@@ -90,11 +90,11 @@ namespace X3000_MotionControlUI
 
 		private void Line_deal(int rowindex, int columnIndex)
 			{
-				double acc;
-				double spacing;
-				double spacingA;
-                double aaa;
-				double spa;
+				double k;
+				double xi1;
+				double yi;
+                double yi1;
+				double xi;
 
                 switch (columnIndex)
 					{
@@ -108,18 +108,18 @@ namespace X3000_MotionControlUI
 								{
 									if (Convert.ToString(dataGridView1.Rows[rowindex - 1].Cells[6].Value) != "LINE")
 									{
-										spa = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[1].Value);
-										spacing = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
-										spacingA = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[2].Value);
-										aaa = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[2].Value);
+										xi = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[1].Value);
+										xi1 = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
+										yi = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[2].Value);
+										yi1 = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[2].Value);
 
 										// This is the slope between the previous key point and
 										// this LINE row, from column 1 (X) and column 2 (Y). For
 										// example, (0,2) to (10,7) gives 0.5, which is written
 										// into column 3 of both rows.
-										acc = (aaa - spacingA) / (spacing - spa);
+										k = (yi1 - yi) / (xi1 - xi);
 
-										dataGridView1.Rows[rowindex - 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = Math.Round(acc,8);
+										dataGridView1.Rows[rowindex - 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = Math.Round(k,8);
 									}
 								}
 							}
@@ -132,14 +132,14 @@ namespace X3000_MotionControlUI
 								{
 									if (Convert.ToString(dataGridView1.Rows[rowindex + 1].Cells[6].Value) == "LINE")
 									{
-										spacing = Convert.ToDouble(dataGridView1.Rows[rowindex + 1].Cells[1].Value);
-										spa = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
-										aaa = Convert.ToDouble(dataGridView1.Rows[rowindex + 1].Cells[2].Value);
-										spacingA = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[2].Value);
+										xi1 = Convert.ToDouble(dataGridView1.Rows[rowindex + 1].Cells[1].Value);
+										xi = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
+										yi1 = Convert.ToDouble(dataGridView1.Rows[rowindex + 1].Cells[2].Value);
+										yi = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[2].Value);
 
-										acc = (aaa - spacingA) / (spacing - spa);
+										k = (yi1 - yi) / (xi1 - xi);
 
-										dataGridView1.Rows[rowindex + 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = acc;
+										dataGridView1.Rows[rowindex + 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = k;
 									}
 
 								}
@@ -153,14 +153,14 @@ namespace X3000_MotionControlUI
 								{
 									if (dataGridView1.Rows[rowindex - 1].Cells[6].Value.ToString() != "LINE")
 									{
-										spa = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[1].Value);
-										spacing = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
-										spacingA = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[2].Value);
-										aaa = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[2].Value);
+										xi = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[1].Value);
+										xi1 = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[1].Value);
+										yi = Convert.ToDouble(dataGridView1.Rows[rowindex - 1].Cells[2].Value);
+										yi1 = Convert.ToDouble(dataGridView1.Rows[rowindex].Cells[2].Value);
 
-										acc = (aaa - spacingA) / (spacing - spa);
+										k = (yi1 - yi) / (xi1 - xi);
 
-										dataGridView1.Rows[rowindex - 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = Math.Round(acc,8);
+										dataGridView1.Rows[rowindex - 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = Math.Round(k,8);
 									}
 								}
 							}
@@ -170,14 +170,14 @@ namespace X3000_MotionControlUI
 								{
 									if (dataGridView1.Rows[rowindex + 1].Cells[6].Value.ToString() == "LINE")
 									{
-										spacing = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[1].Value);
-										spa = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[1].Value);
-										aaa = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[2].Value);
-										spacingA = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[2].Value);
+										xi1 = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[1].Value);
+										xi = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[1].Value);
+										yi1 = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[2].Value);
+										yi = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[2].Value);
 
-										acc = (aaa - spacingA) / (spacing - spa);
+										k = (yi1 - yi) / (xi1 - xi);
 
-										dataGridView1.Rows[rowindex + 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = Math.Round(acc,8);
+										dataGridView1.Rows[rowindex + 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value = Math.Round(k,8);
 									}
 								}
 							}
@@ -199,15 +199,15 @@ namespace X3000_MotionControlUI
                                         }
                                         else
                                         {
-                                            acc = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[3].Value);
-                                            spa = Convert.ToSingle(dataGridView1.Rows[rowindex - 1].Cells[1].Value);
-                                            spacing = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[1].Value);
-                                            spacingA = Convert.ToSingle(dataGridView1.Rows[rowindex - 1].Cells[2].Value);
+                                            k = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[3].Value);
+                                            xi = Convert.ToSingle(dataGridView1.Rows[rowindex - 1].Cells[1].Value);
+                                            xi1 = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[1].Value);
+                                            yi = Convert.ToSingle(dataGridView1.Rows[rowindex - 1].Cells[2].Value);
                                             // Solves for this row's Y from the previous point.
                                             // With slope 0.5, X from 0 to 10 and previous Y 2, the
                                             // new Y is 7.
-                                            aaa = acc * (spacing - spa) + spacingA;
-                                            dataGridView1.Rows[rowindex].Cells[2].Value = aaa;
+                                            yi1 = k * (xi1 - xi) + yi;
+                                            dataGridView1.Rows[rowindex].Cells[2].Value = yi1;
 
                                             dataGridView1.Rows[rowindex - 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value;
                                         }
@@ -226,17 +226,17 @@ namespace X3000_MotionControlUI
                                         }
                                         else
                                         {
-                                            acc = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[3].Value);                                         
-                                            spa = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[1].Value);
-                                            spacing = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[1].Value);                                            
-                                            aaa = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[2].Value);
+                                            k = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[3].Value);                                         
+                                            xi = Convert.ToSingle(dataGridView1.Rows[rowindex].Cells[1].Value);
+                                            xi1 = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[1].Value);                                            
+                                            yi1 = Convert.ToSingle(dataGridView1.Rows[rowindex + 1].Cells[2].Value);
                                             // Solves backwards for this row's Y so that the
                                             // following LINE row keeps its Y. With next Y 7, slope
                                             // 0.5 and X from 0 to 10, this gives 2.
-                                            spacingA = aaa - acc * (spacing - spa);
+                                            yi = yi1 - k * (xi1 - xi);
 
                                             dataGridView1.Rows[rowindex + 1].Cells[3].Value = dataGridView1.Rows[rowindex].Cells[3].Value ;
-                                            dataGridView1.Rows[rowindex].Cells[2].Value = spacingA;
+                                            dataGridView1.Rows[rowindex].Cells[2].Value = yi;
                                         }
 									}
 								}
@@ -272,8 +272,8 @@ namespace X3000_MotionControlUI
 							// Sample index from the spacing of the first two X values. It assumes
 							// evenly spaced samples starting at zero and only chooses how the X
 							// value is rounded.
-							int ixx = (int)(x / (linen[0].XValues[1] - linen[0].XValues[0]));
-							if (ixx < linen[0].YValues.Count - 1 && ixx > -1)
+							int sampleIndex = (int)(x / (linen[0].XValues[1] - linen[0].XValues[0]));
+							if (sampleIndex < linen[0].YValues.Count - 1 && sampleIndex > -1)
 							{
                                     str = str + x + ","+Math.Round(this.cursorTool1.GetVertAxis.CalcPosPoint(e.Y),2).ToString() + "\r\n";                                      
 							}
@@ -326,8 +326,8 @@ namespace X3000_MotionControlUI
 						{
 							this.cursorTool2.Series = linen[1];
 							double x = Math.Round(this.cursorTool2.GetHorizAxis.CalcPosPoint(e.X),3);
-							int ixx = (int)(x/(linen[1].XValues[1] - linen[1].XValues[0]));
-							if (ixx < linen[1].YValues.Count - 1 && ixx > -1)
+							int sampleIndex = (int)(x/(linen[1].XValues[1] - linen[1].XValues[0]));
+							if (sampleIndex < linen[1].YValues.Count - 1 && sampleIndex > -1)
 							{
 									str = str + x + "," + Math.Round(this.cursorTool2.GetVertAxis.CalcPosPoint(e.Y),2).ToString() + "\r\n";
 							}
@@ -375,8 +375,8 @@ namespace X3000_MotionControlUI
 						{
 							this.cursorTool3.Series = linen[2];
 							double x = Math.Round(this.cursorTool3.GetHorizAxis.CalcPosPoint(e.X),3);
-							int ixx = (int)(x / (linen[2].XValues[1] - linen[2].XValues[0]));
-							if (ixx < linen[2].YValues.Count - 1 && ixx > -1)
+							int sampleIndex = (int)(x / (linen[2].XValues[1] - linen[2].XValues[0]));
+							if (sampleIndex < linen[2].YValues.Count - 1 && sampleIndex > -1)
 							{
 									str = str + x + "," + Math.Round(this.cursorTool3.GetVertAxis.CalcPosPoint(e.Y),2).ToString() + "\r\n";
 							}
