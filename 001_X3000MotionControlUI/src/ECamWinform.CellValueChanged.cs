@@ -35,11 +35,11 @@ namespace X3000_MotionControlUI
 					}
 					if (colums_data == 2)
 					{
-						string fileName = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveEnd", 0);
-						string text = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveStart", 0);
+						string slaveEnd = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveEnd", 0);
+						string slaveStart = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_From/@SlaveStart", 0);
 						string value4 = Convert.ToString(dataGridView1.Rows[rows_data].Cells[colums_data].Value);
 						// A slave position must stay within SlaveStart..SlaveEnd inclusive.
-						if (Convert.ToDouble(value4) < Convert.ToDouble(text) || Convert.ToDouble(value4) > Convert.ToDouble(fileName))
+						if (Convert.ToDouble(value4) < Convert.ToDouble(slaveStart) || Convert.ToDouble(value4) > Convert.ToDouble(slaveEnd))
 						{
 							dataGridView1.Rows[rows_data].Cells[colums_data].Value = last_cell_data;
 							return;
@@ -128,14 +128,14 @@ namespace X3000_MotionControlUI
 				// Setting cells below re-raises CellValueChanged; the flag keeps those nested
 				// calls from running Line_deal and Getgid.
 				DragPoint_flag = 1;
-				double num = Convert.ToSingle(dataGridView1.Rows[rowIndex - 1].Cells[3].Value);
-				double num2 = Convert.ToSingle(dataGridView1.Rows[rowIndex - 1].Cells[1].Value);
-				double num3 = Convert.ToSingle(dataGridView1.Rows[rowIndex].Cells[1].Value);
-				double num4 = Convert.ToSingle(dataGridView1.Rows[rowIndex - 1].Cells[2].Value);
+				double k = Convert.ToSingle(dataGridView1.Rows[rowIndex - 1].Cells[3].Value);
+				double xi = Convert.ToSingle(dataGridView1.Rows[rowIndex - 1].Cells[1].Value);
+				double xi1 = Convert.ToSingle(dataGridView1.Rows[rowIndex].Cells[1].Value);
+				double yi = Convert.ToSingle(dataGridView1.Rows[rowIndex - 1].Cells[2].Value);
 				// The end point follows the previous point's velocity: V=2, X from 10 to 15, Y 4
 				// gives 2*5+4=14.
-				double index = num * (num3 - num2) + num4;
-				dataGridView1.Rows[rowIndex].Cells[2].Value = index;
+				double yi1 = k * (xi1 - xi) + yi;
+				dataGridView1.Rows[rowIndex].Cells[2].Value = yi1;
 				dataGridView1.Rows[rowIndex].Cells[3].Value = dataGridView1.Rows[rowIndex - 1].Cells[3].Value;
 				DragPoint_flag = 0;
 			}

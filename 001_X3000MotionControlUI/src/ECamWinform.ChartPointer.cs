@@ -210,15 +210,15 @@ namespace X3000_MotionControlUI
 						if (linen[0].XValues.Count > 1)
 						{
 							cursorTool1.Series = linen[0];
-							double YO_val = Round(cursorTool1.GetHorizAxis.CalcPosPoint(e.X), 3);
+							double x = Round(cursorTool1.GetHorizAxis.CalcPosPoint(e.X), 3);
 							// Turns the cursor X into a sample index by counting sample spacings
 							// from zero. For example, with a spacing of 0.1, X = 2.345 gives 23.
 							// Inside the sampled range X is shown to 3 decimals, and outside it X
 							// is rounded more coarsely.
-							int lack = (int)(YO_val / (linen[0].XValues[1] - linen[0].XValues[0]));
-							if (lack < linen[0].YValues.Count - 1 && lack > -1)
+							int sampleIndex = (int)(x / (linen[0].XValues[1] - linen[0].XValues[0]));
+							if (sampleIndex < linen[0].YValues.Count - 1 && sampleIndex > -1)
 							{
-								text = text + YO_val + "," + Round(cursorTool1.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
+								text = text + x + "," + Round(cursorTool1.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
 							}
 							else
 							{
@@ -263,11 +263,11 @@ namespace X3000_MotionControlUI
 						{
 							cursorTool2.Series = linen[1];
 							{
-								double YO_val = Round(cursorTool2.GetHorizAxis.CalcPosPoint(e.X), 3);
-								int lack = (int)(YO_val / (linen[1].XValues[1] - linen[1].XValues[0]));
-								if (lack < linen[1].YValues.Count - 1 && lack > -1)
+								double x = Round(cursorTool2.GetHorizAxis.CalcPosPoint(e.X), 3);
+								int sampleIndex = (int)(x / (linen[1].XValues[1] - linen[1].XValues[0]));
+								if (sampleIndex < linen[1].YValues.Count - 1 && sampleIndex > -1)
 								{
-									text = text + YO_val + "," + Round(cursorTool2.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
+									text = text + x + "," + Round(cursorTool2.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
 								}
 								else
 								{
@@ -311,11 +311,11 @@ namespace X3000_MotionControlUI
 						{
 							cursorTool3.Series = linen[2];
 							{
-								double YO_val = Round(cursorTool3.GetHorizAxis.CalcPosPoint(e.X), 3);
-								int lack = (int)(YO_val / (linen[2].XValues[1] - linen[2].XValues[0]));
-								if (lack < linen[2].YValues.Count - 1 && lack > -1)
+								double x = Round(cursorTool3.GetHorizAxis.CalcPosPoint(e.X), 3);
+								int sampleIndex = (int)(x / (linen[2].XValues[1] - linen[2].XValues[0]));
+								if (sampleIndex < linen[2].YValues.Count - 1 && sampleIndex > -1)
 								{
-									text = text + YO_val + "," + Round(cursorTool3.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
+									text = text + x + "," + Round(cursorTool3.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
 								}
 								else
 								{
@@ -359,11 +359,11 @@ namespace X3000_MotionControlUI
 						{
 							cursorTool4.Series = linen[3];
 							{
-								double YO_val = Round(cursorTool4.GetHorizAxis.CalcPosPoint(e.X), 3);
-								int lack = (int)(YO_val / (linen[3].XValues[1] - linen[3].XValues[0]));
-								if (lack < linen[3].YValues.Count - 1 && lack > -1)
+								double x = Round(cursorTool4.GetHorizAxis.CalcPosPoint(e.X), 3);
+								int sampleIndex = (int)(x / (linen[3].XValues[1] - linen[3].XValues[0]));
+								if (sampleIndex < linen[3].YValues.Count - 1 && sampleIndex > -1)
 								{
-									text = text + YO_val + "," + Round(cursorTool4.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
+									text = text + x + "," + Round(cursorTool4.GetVertAxis.CalcPosPoint(e.Y), 2).ToString() + "\r\n";
 								}
 								else
 								{
