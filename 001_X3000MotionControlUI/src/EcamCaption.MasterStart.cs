@@ -47,10 +47,10 @@ namespace X3000_MotionControlUI
                             // 1..3 and the count becomes 4.
                             for (int j = i; j < now; j++)
                             {
-                                string SS = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + j + "]/@dX", 0);
+                                string pointX = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + j + "]/@dX", 0);
 
                                 m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_Points/point[@ordinal=" + (j - i + 1) +
-                             "]/@dX", 0, SS);
+                             "]/@dX", 0, pointX);
                             }
                             m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_Points/@nElements", 0, now - i + 1);
                             break;

@@ -21,10 +21,10 @@ namespace X3000_MotionControlUI
             {
                 // The refresh type is looked up through the host's general types instead of being
                 // hard-coded. The host window is fully reloaded only when settings were modified.
-                var winDisabel = this.m_BNFrameworkIntf.CallFunction("common.GetGeneralTypes");
+                var generalTypes = this.m_BNFrameworkIntf.CallFunction("common.GetGeneralTypes");
                 this.m_BNFrameworkIntf.RefreshWindow(
                     this.m_BNFrameworkIntf.GetCurrentWindowName(),
-                    winDisabel["enuRefreshWinType"]["refFullReload"]
+                    generalTypes["enuRefreshWinType"]["refFullReload"]
                     );
             }
 
@@ -51,10 +51,10 @@ namespace X3000_MotionControlUI
                 return;
             }
             string text = ((comBoBoxEx)sender).Items[e.Index].ToString();
-            Brush mybsh = Brushes.Black;
+            Brush brush = Brushes.Black;
 
             Font MyFont = new Font("宋体", 10);
-            e.Graphics.DrawString(text, MyFont, mybsh, e.Bounds.X, e.Bounds.Y + 3);
+            e.Graphics.DrawString(text, MyFont, brush, e.Bounds.X, e.Bounds.Y + 3);
         }
 
         //从站起始位置和从站偏移地址只能输入数字

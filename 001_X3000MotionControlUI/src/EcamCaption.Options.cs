@@ -98,41 +98,41 @@ namespace X3000_MotionControlUI
         {
             // The sender is tested against each container type in turn; only the matching one
             // takes focus, so any other control type is ignored.
-            TabPage tpg1 = sender as TabPage;
-            if (tpg1 != null)
+            TabPage tabPage = sender as TabPage;
+            if (tabPage != null)
             {
-                tpg1.Focus();
+                tabPage.Focus();
             }
-            Panel tpg2 = sender as Panel;
-            if (tpg2 != null)
+            Panel panel = sender as Panel;
+            if (panel != null)
             {
-                tpg2.Focus();
+                panel.Focus();
             }
-            PictureBox tpg3 = sender as PictureBox;
-            if (tpg3 != null)
+            PictureBox pictureBox = sender as PictureBox;
+            if (pictureBox != null)
             {
-                tpg3.Focus();
+                pictureBox.Focus();
             }
-            Label tpg4 = sender as Label;
-            if (tpg4 != null)
+            Label label = sender as Label;
+            if (label != null)
             {
-                tpg4.Focus();
+                label.Focus();
             }
-            GroupBox tpg5 = sender as GroupBox;
-            if (tpg5 != null)
+            GroupBox groupBox = sender as GroupBox;
+            if (groupBox != null)
             {
-                tpg5.Focus();
+                groupBox.Focus();
             }
-            TableLayoutPanel tpg6 = sender as TableLayoutPanel;
-            if (tpg6 != null)
+            TableLayoutPanel tableLayoutPanel = sender as TableLayoutPanel;
+            if (tableLayoutPanel != null)
             {
-                tpg6.Focus();
+                tableLayoutPanel.Focus();
 
             }
             // When the whole panel receives the event, focus goes to groupBox1 instead, since the
             // panel itself is not meant to hold focus.
-            EcamCaption tpg7 = sender as EcamCaption;
-            if (tpg7 != null)
+            EcamCaption caption = sender as EcamCaption;
+            if (caption != null)
             {
                 groupBox1.Focus();
 

@@ -34,15 +34,15 @@ namespace X3000_MotionControlUI
                 SlaveStartValue = SlaveStart_textBox.Text;
                 // Point count is read before the loop so every stored point is checked against the
                 // new start.
-                int MorePoint = Convert.ToInt16(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/@nElements", 0));
+                int pointCount = Convert.ToInt16(m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/@nElements", 0));
                 TB_Leave.TextBox_Leave(sender, e, 0, 9999999, -9999999, 8, "ECAM_From/@SlaveStart", m_BNFrameworkIntf, m_datapath);
-                for (int j = 0; j < MorePoint; j++)
+                for (int j = 0; j < pointCount; j++)
                 {
-                    dynamic Y0x;
-                    Y0x = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + j + "]/@dY", 0);
+                    dynamic pointY;
+                    pointY = m_BNFrameworkIntf.DataGet(m_datapath + "ECAM_Points/point[@ordinal=" + j + "]/@dY", 0);
                     // Any point whose dY is below the new start is raised to it, e.g. start 5
                     // turns dY 3 into 5; points at or above stay unchanged.
-                    if (Convert.ToDouble(Y0x) < Convert.ToDouble(SlaveStart_textBox.Text))
+                    if (Convert.ToDouble(pointY) < Convert.ToDouble(SlaveStart_textBox.Text))
                     {
                         m_BNFrameworkIntf.DataSet(m_datapath + "ECAM_Points/point[@ordinal=" + j + "]/@dY", 0, SlaveStart_textBox.Text);
                     }
