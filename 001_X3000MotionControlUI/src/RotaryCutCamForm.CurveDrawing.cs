@@ -75,9 +75,9 @@ namespace X3000_MotionControlUI
             double d = 0.0001388888888888889 * delta1;
             for (double i1 = start; d > 0 && i1 <= end; i1 += d)   //d代表离散度
             {
-                // Row segmentEndRow is the end of the current segment, and that segment's type is read from
-                // its end row. Row 0 is only the start point, so the table needs at least two
-                // rows.
+                // Row segmentEndRow is the end of the current segment, and that segment's type is
+                // read from its end row. Row 0 is only the start point, so the table needs at least
+                // two rows.
                 double tmp_x_value = Convert.ToDouble(dataGridView1.Rows[segmentEndRow].Cells[1].Value); //得到x的值
                 if (i1 <= tmp_x_value)
                 {
