@@ -21,13 +21,14 @@ namespace X3000_MotionControlUI
 				else
 				{
 					// A master position must lie strictly between its neighbours' master
-					// positions, else the previous value is restored.
+					// positions, else the previous value is restored. The first and last rows
+					// have one neighbour.
 					if (colums_data == 1)
 					{
-						string value = Convert.ToString(dataGridView1.Rows[rows_data - 1].Cells[colums_data].Value);
-						string value2 = Convert.ToString(dataGridView1.Rows[rows_data + 1].Cells[colums_data].Value);
+						string value = rows_data > 0 ? Convert.ToString(dataGridView1.Rows[rows_data - 1].Cells[colums_data].Value) : null;
+						string value2 = rows_data < dataGridView1.RowCount - 1 ? Convert.ToString(dataGridView1.Rows[rows_data + 1].Cells[colums_data].Value) : null;
 						string value3 = Convert.ToString(dataGridView1.Rows[rows_data].Cells[colums_data].Value);
-						if (Convert.ToDouble(value3) >= Convert.ToDouble(value2) || Convert.ToDouble(value3) <= Convert.ToDouble(value))
+						if ((value2 != null && Convert.ToDouble(value3) >= Convert.ToDouble(value2)) || (value != null && Convert.ToDouble(value3) <= Convert.ToDouble(value)))
 						{
 							dataGridView1.Rows[rows_data].Cells[colums_data].Value = last_cell_data;
 							return;

@@ -108,6 +108,13 @@ namespace Tests.Ecam
             Assert.Equal(new[] { "0", "90", "270", "360" }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[1].Value)));
             Assert.Equal("LINE", grid.Rows[2].Cells[6].Value);
 
+            // Also with the last point's master position selected beside the cell typed in.
+            grid.CurrentCell = grid.Rows[1].Cells[1];
+            grid.Rows[3].Cells[1].Selected = true;
+            grid.BeginEdit(false);
+            grid.EditingControl.Text = "110";
+            grid.EndEdit();
+            Assert.Equal("110", Point(2, "dX"));
             Edit(grid, 1, 1, "100");
             Assert.Equal("100", Point(2, "dX"));
             // A master position must stay between its neighbours', a slave position within the slave range.
