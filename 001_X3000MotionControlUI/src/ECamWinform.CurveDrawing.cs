@@ -204,11 +204,12 @@ namespace X3000_MotionControlUI
             }
             else
             {
-                // Flags 1 and 3 stretch the window from the row before the drag to two rows after it.
-                // When that row does not exist, Max_x stays 0 and the loop below does not run.
+                // Flags 1 and 3 stretch the window from the row before the drag to two rows after it,
+                // or to the last row when the drag is on the row before it.
                 if (drag_line_falg == 1 || drag_line_falg == 3)
                 {
                     Min_x = Convert.ToDouble(dataGridView1.Rows[DragPoint_index - 1].Cells[1].Value);
+                    Max_x = Convert.ToDouble(dataGridView1.Rows[DragPoint_index + 1].Cells[1].Value);
                     if (DragPoint_index + 2 < dataGridView1.RowCount)
                     {
                         Max_x = Convert.ToDouble(dataGridView1.Rows[DragPoint_index + 2].Cells[1].Value);
@@ -219,8 +220,9 @@ namespace X3000_MotionControlUI
                 }
                 else if (drag_line_falg == 2 || drag_line_falg == 4)
                 {
-                    // Flags 2 and 4 stretch the window to two rows before the drag and one row
-                    // after.
+                    // Flags 2 and 4 stretch the window to two rows before the drag (the first row
+                    // when the drag is on row 1) and one row after.
+                    Min_x = Convert.ToDouble(dataGridView1.Rows[DragPoint_index - 1].Cells[1].Value);
                     if ((DragPoint_index - 2) >= 0)
                     {
                         Min_x = Convert.ToDouble(dataGridView1.Rows[DragPoint_index - 2].Cells[1].Value);

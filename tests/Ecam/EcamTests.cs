@@ -226,6 +226,15 @@ namespace Tests.Ecam
             Assert.Equal(0.001, Convert.ToDouble(grid.Rows[3].Cells[5].Value), 4);
             Assert.Equal(Framework.Text(grid.Rows[3].Cells[5].Value), Point(4, "dJ"));
             Assert.Equal(Convert.ToDouble(grid.Rows[3].Cells[5].Value), editor.linen[3].YValues[Sample(editor.linen[3], 359.95)], 5);
+
+            // The curve is redrawn through a point dragged next to the first point or the last one, before a LINE
+            // segment or after it.
+            SetPoints(new object[] { 30, 0, 0, 0, 0, "POLY5" }, new object[] { 90, 60, 1, 0, 0, "LINE" }, new object[] { 270, 240, 1, 0, 0, "POLY5" }, new object[] { 360, 300, 1, 0, 0, "LINE" });
+            editor.RefreshWindow(Cam, 1);
+            Drag(editor.tChart1, editor.points[0], 1, 120, 100);
+            Assert.Equal(editor.points[0].YValues[1], editor.linen[0].YValues[Sample(editor.linen[0], editor.points[0].XValues[1])], 0.05);
+            Drag(editor.tChart1, editor.points[0], 2, 250, 230);
+            Assert.Equal(editor.points[0].YValues[2], editor.linen[0].YValues[Sample(editor.linen[0], editor.points[0].XValues[2])], 0.05);
         }
 
         /// <summary>
