@@ -203,11 +203,10 @@ namespace X3000_MotionControlUI.util
             return toUInt32(bytes);
         }
 
-        public static UInt32 reverseToUInt64(byte[] bytes)
+        public static UInt64 reverseToUInt64(byte[] bytes)
         {
-            // Reverses all 8 bytes but converts only the first 4 into a UInt32.
             Array.Reverse(bytes, 0, 8);
-            return toUInt32(bytes);
+            return BitConverter.ToUInt64(bytes, 0);
         }
 
         /// <summary>
