@@ -243,7 +243,7 @@ namespace X3000_MotionControlUI
         }
         public void Btn_ECam_PSO_Check()
         {
-            bool flag = checkbox_selfmotion.Checked;
+            bool flag = checkbox_PSO.Checked;
 
             if (flag == true)
             {
